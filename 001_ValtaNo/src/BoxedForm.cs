@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using CYDADEXBaseControl;
+using CCDPBaseControl;
 using System.ComponentModel;
 
 namespace ValtaNo

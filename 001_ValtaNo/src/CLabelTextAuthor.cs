@@ -1,4 +1,4 @@
-using CYDADEXRefDll.PC_CYDADEX.CYDADEXCommon.Common;
+using static CCDPRefDll.PC_CCDP.CCDPCommon.Common;
 using System;
 using System.ComponentModel;
 using System.Drawing;
