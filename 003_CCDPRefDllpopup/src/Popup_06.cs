@@ -6,7 +6,6 @@ using CCDPRefDll.PC_CCDP.device;
 using CCDPDeviceRefDll;
 using CCDPRefDll.PC_CCDP.common;
 using System.Windows.Forms;
-using CCDPRefDll.PC_CCDP.engine.contracts;
 using CCDPRefDll.PC_CCDP.net.http;
 
 namespace CCDPRefDll.popup

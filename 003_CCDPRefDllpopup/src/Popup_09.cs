@@ -1,6 +1,5 @@
 using System;
 using CCDPRefDll.PC_CCDP.net.http;
-using CCDPRefDll.PC_CCDP.engine.contracts;
 using CCDPRefDll.PC_CCDP.tools.YTool;
 using CCDPRefDll.PC_CCDP.tools;
 using CCDPRefDll.PC_CCDP.device;

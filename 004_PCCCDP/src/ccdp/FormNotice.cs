@@ -4,9 +4,6 @@ using System.IO;
 using System.Windows.Forms;
 using CCDPRefDll.PC_CCDP.CCDPCommon;
 using CCDPRefDll.PC_CCDP.common;
-using LifeCycleControl.Field;
-using PC_CCDP.HandScan;
-using PC_CCDP.Log;
 using PC_CCDP.Properties;
 
 namespace PC_CCDP.ccdp

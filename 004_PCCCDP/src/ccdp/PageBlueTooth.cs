@@ -7,7 +7,6 @@ using CCDPBaseControl;
 using ValtaNo;
 using CCDPRefDll.PC_CCDP.CCDPCommon;
 using CCDPRefDll.PC_CCDP.common;
-using LifeCycleControl.Field;
 using PC_CCDP.Properties;
 
 namespace PC_CCDP.ccdp

@@ -10,21 +10,15 @@ using CCDPRefDll.tools;
 using CCDPRefDll.tools.xml;
 using CCDPRefDll.PC_CCDP.common;
 using CCDPRefDll.PC_CCDP.CCDPCommon;
-using CCDPRefDll.PC_CCDP.CCDPCommon.Common;
+using static CCDPRefDll.PC_CCDP.CCDPCommon.Common;
 using CCDPRefDll.PC_CCDP.device;
-using CCDPRefDll.PC_CCDP.directory;
-using CCDPRefDll.PC_CCDP.network.common;
 using CCDPRefDll.PC_CCDP.log;
 using CCDPRefDll.PC_CCDP.tools.YTool;
-using ScreenCapture;
 using System.Runtime.InteropServices;
 using PC_CCDP.layer;
 using PC_CCDP.function.popup;
 using PC_CCDP.function;
-using CCDPRefDll.PC_CCDP.communication;
 using PC_CCDP.function.hex;
-using CCDPRefDll.PC_CCDP.cloud.jv100;
-using CCDPRefDll.PC_CCDP.CCDPMoudle.SourceVersion10;
 
 namespace PC_CCDP.ccdp
 {
@@ -108,7 +102,7 @@ namespace PC_CCDP.ccdp
         /// <summary>
         /// Status values other than the four constants are ignored.
         /// </summary>
-        public void SetConnectStatus(int status, short wifiStrength)
+        public void SetConnectStatus(int status, short wifiStrength = 0)
         {
             if (status == StatusConnected)
             {

@@ -197,7 +197,7 @@ namespace PC_CCDP.function
             thd.Start();
         }
 
-        public override void On_1201_StopDiagnose(byte[] buffer)
+        public override void On_1201_StopDiagnose(byte[] buffer = null)
         {
             this.Close();
             this.MMainFrame.ShowPanel(MainFrame.PageBusiness, new Dictionary<string, object>() { { "color", MQuitOk } });

@@ -154,7 +154,7 @@ namespace PC_CCDP.function
         {
         }
 
-        public virtual void On_1201_StopDiagnose(byte[] buffer)
+        public virtual void On_1201_StopDiagnose(byte[] buffer = null)
         {
         }
 

@@ -63,7 +63,7 @@ namespace PC_CCDP.function.antisteel
         private System.Windows.Forms.PictureBox pictureBoxLoading;
 
 
-        public FormAntiSteel(mainlayer.MainFrame mainFrame, System.Collections.Generic.Dictionary<string, object> map) : base(mainFrame)
+        public FormAntiSteel(MainFrame mainFrame, System.Collections.Generic.Dictionary<string, object> map) : base(mainFrame)
         {
             _mMapParams = map;
 
@@ -407,11 +407,11 @@ namespace PC_CCDP.function.antisteel
                     YTextMap.Get(YStrings.AddLicense.IfBuy)
                 ) == DialogResult.Yes)
                 {
-                    MMainFrame.ShowPanel(mainlayer.MainFrame.PageAddLicense);
+                    MMainFrame.ShowPanel(MainFrame.PageAddLicense);
                 }
                 else
                 {
-                    MMainFrame.ShowPanel(mainlayer.MainFrame.PageBusiness);
+                    MMainFrame.ShowPanel(MainFrame.PageBusiness);
                 }
             }
             else if (what == WhatShowInfo)
@@ -559,12 +559,12 @@ namespace PC_CCDP.function.antisteel
                 DeviceManager.Manager.Device.broadcast_detect(6001);
 
                 // The business, anti-steel and help pages are closed before the box page is shown.
-                App.MFrame.ClosePanel(mainlayer.MainFrame.PageBusiness);
-                App.MFrame.ClosePanel(mainlayer.MainFrame.PageAntiSteel);
+                App.MFrame.ClosePanel(MainFrame.PageBusiness);
+                App.MFrame.ClosePanel(MainFrame.PageAntiSteel);
 
-                App.MFrame.ClosePanel(mainlayer.MainFrame.PageHelp);
+                App.MFrame.ClosePanel(MainFrame.PageHelp);
 
-                App.MFrame.ShowPanel(mainlayer.MainFrame.PageBox);
+                App.MFrame.ShowPanel(MainFrame.PageBox);
             }
         }
 

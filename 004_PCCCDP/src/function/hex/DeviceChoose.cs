@@ -8,11 +8,12 @@ using System.Windows.Forms;
 using CCDPRefDll.CCDPFileReader.cfg.staticpage;
 using CCDPRefDll.CCDPFileReader.XML;
 using CCDPRefDll.PC_CCDP.CCDPCommon;
-using CCDPRefDll.PC_CCDP.CCDPCommon.Common;
+using static CCDPRefDll.PC_CCDP.CCDPCommon.Common;
+using Common = CCDPRefDll.PC_CCDP.CCDPCommon.Common;
 using CCDPRefDll.PC_CCDP.common;
 using CCDPRefDll.PC_CCDP.net.http;
 using CCDPRefDll.PC_CCDP.tools.YTool;
-using MIPS_ACDP_PC.Properties;
+using PC_CCDP.Properties;
 using PC_CCDP.layer;
 
 namespace PC_CCDP.function.hex

@@ -4,10 +4,7 @@ using System.IO;
 using System.Collections;
 using System.Collections.Generic;
 using CCDPRefDll.PC_CCDP.device;
-using CCDPRefDll.PC_CCDP.device.cpkg;
 using CCDPRefDll.PC_CCDP.CCDPCommon;
-using CCDPRefDll.PC_CCDP.Plugin;
-using PC_CCDP.common;
 using PC_CCDP.layer;
 using System.Drawing;
 using System.ComponentModel;
@@ -56,7 +53,7 @@ namespace PC_CCDP.function.hex
             labelTip.Text = YTextMap.Get(YStrings.Hex.HexDataImportChars);
             buttonOK.Text = YTextMap.Get(YStrings.Hex.HexDataImportOk);
             buttonQuit.Text = YTextMap.Get(YStrings.Hex.HexDataImportCancel);
-            this.Icon = Properties.Resource.pc;
+            this.Icon = Properties.Resources.pc;
         }
 
         /// <summary>

@@ -1,5 +1,5 @@
 using CCDPRefDll.PC_CCDP.common;
-using CCDPRefDll.PC_CCDP.common.YCache;
+using static CCDPRefDll.PC_CCDP.common.YCache;
 using CCDPRefDll.PC_CCDP.json;
 
 namespace PC_CCDP.tech.chat

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using RestSharp;
 using System.Collections.Specialized;
 using Newtonsoft.Json;
-using RongCloudFunctions;
+using static PC_CCDP.tech.chat.RongCloudFunctions;
 
 namespace PC_CCDP.tech.chat
 {

@@ -1,7 +1,7 @@
 using System;
 using RestSharp;
 using System.Collections.Specialized;
-using RongCloudFunctions;
+using static PC_CCDP.tech.chat.RongCloudFunctions;
 using Newtonsoft.Json;
 
 namespace PC_CCDP.tech.chat

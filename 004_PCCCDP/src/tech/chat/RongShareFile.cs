@@ -7,7 +7,7 @@ using System.IO;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using CCDPRefDll.PC_CCDP.net.http;
-using CCDPRefDll.PC_CCDP.common.ChatCommand;
+using static CCDPRefDll.PC_CCDP.common.ChatCommand;
 using CCDPRefDll.PC_CCDP.tools.YTool;
 
 namespace PC_CCDP.tech.chat

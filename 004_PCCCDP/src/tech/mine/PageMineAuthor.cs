@@ -10,6 +10,7 @@ using PC_CCDP.layer;
 using CCDPBaseControl;
 using CCDPRefDll.PC_CCDP.common;
 using CCDPRefDll.PC_CCDP.tools;
+using YTool = CCDPRefDll.PC_CCDP.tools.YTool;
 using CCDPRefDll.PC_CCDP.json;
 using CCDPRefDll.PC_CCDP.net.http;
 

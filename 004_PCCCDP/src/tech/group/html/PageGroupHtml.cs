@@ -5,8 +5,6 @@ using CCDPRefDll.PC_CCDP.net.http;
 using CCDPRefDll.PC_CCDP.tools.YTool;
 using CefSharp;
 using CefSharp.WinForms;
-using PC_C;
-using PC_CCDP.app;
 using PC_CCDP.layer;
 using PC_CCDP.web;
 using System;

@@ -5,7 +5,7 @@ using PC_CCDP.layer;
 using PC_CCDP.Properties;
 using CCDPRefDll.PC_CCDP.CCDPCommon;
 using CCDPRefDll.PC_CCDP.common;
-using CCDPRefDll.PC_CCDP.common.YCache;
+using static CCDPRefDll.PC_CCDP.common.YCache;
 using CCDPRefDll.PC_CCDP.net.http;
 using CCDPRefDll.PC_CCDP.tools.YTool;
 using CefSharp;

@@ -3,7 +3,7 @@ using CefSharp.WinForms;
 using ValtaNo;
 using CCDPRefDll.PC_CCDP.CCDPCommon;
 using CCDPRefDll.PC_CCDP.common;
-using CCDPRefDll.PC_CCDP.common.ChatCommand;
+using static CCDPRefDll.PC_CCDP.common.ChatCommand;
 using CCDPRefDll.PC_CCDP.device;
 using CCDPRefDll.PC_CCDP.net.http;
 using CCDPRefDll.PC_CCDP.tools.YTool;

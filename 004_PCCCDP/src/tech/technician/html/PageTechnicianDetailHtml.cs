@@ -12,6 +12,7 @@ using CCDPRefDll.PC_CCDP.common;
 using CCDPRefDll.PC_CCDP.net.http;
 
 using CCDPRefDll.PC_CCDP.tools;
+using YTool = CCDPRefDll.PC_CCDP.tools.YTool;
 
 namespace PC_CCDP.tech.technician.html
 {

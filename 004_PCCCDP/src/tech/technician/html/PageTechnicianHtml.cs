@@ -7,7 +7,7 @@ using ValtaNo;
 using CCDPRefDll.PC_CCDP;
 using CCDPRefDll.PC_CCDP.CCDPCommon;
 using CCDPRefDll.PC_CCDP.common;
-using CCDPRefDll.PC_CCDP.common.YCache;
+using static CCDPRefDll.PC_CCDP.common.YCache;
 using CCDPRefDll.PC_CCDP.json;
 using CCDPRefDll.PC_CCDP.net.http;
 using CCDPRefDll.PC_CCDP.tools.YTool;
@@ -15,7 +15,7 @@ using CefSharp;
 using CefSharp.WinForms;
 using PC_CCDP.layer;
 using PC_CCDP.tech.chat;
-using PC_CCDP.tech.chat.RongCloud;
+using static PC_CCDP.tech.chat.RongCloud;
 using PC_CCDP.web;
 
 namespace PC_CCDP.tech.technician.html {

@@ -3,20 +3,20 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using CYDADEXBaseControl;
+using CCDPBaseControl;
 using ValtaNo;
-using CYDADEXRefDll.CYDADEXFileReader.cfg.staticpage;
-using CYDADEXRefDll.PC_CYDADEX.CYDADEXCommon;
- using CYDADEXRefDll.PC_CYDADEX.common;
- using CYDADEXRefDll.PC_CYDADEX.common.YCache;
- using CYDADEXRefDll.PC_CYDADEX.net.ftp;
- using CYDADEXRefDll.PC_CYDADEX.net.http;
- using CYDADEXRefDll.PC_CYDADEX.tools.YTool;
- using PC_CYDADEX.layer;
- using Common = CYDADEXRefDll.CYDADEXFileReader.cfg.staticpage.Common;
- using YFont = CYDADEXRefDll.PC_CYDADEX.CYDADEXCommon.Common.YFont;
+using CCDPRefDll.CCDPFileReader.cfg.staticpage;
+using CCDPRefDll.PC_CCDP.CCDPCommon;
+ using CCDPRefDll.PC_CCDP.common;
+ using static CCDPRefDll.PC_CCDP.common.YCache;
+ using CCDPRefDll.PC_CCDP.net.ftp;
+ using CCDPRefDll.PC_CCDP.net.http;
+ using CCDPRefDll.PC_CCDP.tools.YTool;
+ using PC_CCDP.layer;
+ using Common = CCDPRefDll.CCDPFileReader.cfg.staticpage.Common;
+ using YFont = CCDPRefDll.PC_CCDP.CCDPCommon.Common.YFont;
 
-namespace PC_CYDADEX.cydadex
+namespace PC_CCDP.ccdp
 {
     public class PageFtpFile : BoxedForm
     {

@@ -4,16 +4,16 @@ using System.Drawing;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
-using CYDADEXBaseControl;
+using CCDPBaseControl;
 using ValtaNo;
 using ValtaNo.ex;
-using CYDADEXRefDll.PC_CYDADEX.CYDADEXCommon;
-using CYDADEXRefDll.PC_CYDADEX.common;
-using CYDADEXRefDll.PC_CYDADEX.net.http;
-using CYDADEXRefDll.PC_CYDADEX.tools.YTool;
-using PC_CYDADEX.thread;
+using CCDPRefDll.PC_CCDP.CCDPCommon;
+using CCDPRefDll.PC_CCDP.common;
+using CCDPRefDll.PC_CCDP.net.http;
+using CCDPRefDll.PC_CCDP.tools.YTool;
+using PC_CCDP.thread;
 
-namespace PC_CYDADEX.cydadex
+namespace PC_CCDP.ccdp
 {
     public class PageSetup : BoxedForm
     {

@@ -6,17 +6,16 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using ValtaNo;
 using ValtaNo.ex;
-using CYDADEXDeviceRefDll;
-using CYDADEXRefDll.PC_CYDADEX.CYDADEXCommon;
-using CYDADEXRefDll.PC_CYDADEX.common;
-using CYDADEXRefDll.PC_CYDADEX.device;
-using CYDADEXRefDll.PC_CYDADEX.tools.YTool;
-using CYDADEXRefDll.tools;
-using PC_CYDADEX.component;
-using PC_CYDADEX.layer;
-using PC_CYDADEX.thread;
+using CCDPDeviceRefDll;
+using CCDPRefDll.PC_CCDP.CCDPCommon;
+using CCDPRefDll.PC_CCDP.common;
+using CCDPRefDll.PC_CCDP.device;
+using CCDPRefDll.PC_CCDP.tools.YTool;
+using CCDPRefDll.tools;
+using PC_CCDP.layer;
+using PC_CCDP.thread;
 
-namespace PC_CYDADEX.cydadex
+namespace PC_CCDP.ccdp
 {
     public class PageConnectToDev : BoxedForm
     {
@@ -55,9 +54,9 @@ namespace PC_CYDADEX.cydadex
 
             // When the cached state is bound, a bind broadcast is sent once; otherwise a single
             // detect broadcast asks devices to announce themselves.
-            if (CYDADEXRefDll.PC_CYDADEX.device.DeviceManager.Manager.IsBindStatusBios)
-                CYDADEXRefDll.tools.Device.broadcast_bind_once();
-            else CYDADEXRefDll.PC_CYDADEX.device.DeviceManager.Manager.Device.broadcast_detect_once();
+            if (CCDPRefDll.PC_CCDP.device.DeviceManager.Manager.IsBindStatusBios)
+                CCDPRefDll.tools.Device.broadcast_bind_once();
+            else CCDPRefDll.PC_CCDP.device.DeviceManager.Manager.Device.broadcast_detect_once();
 
             _mDeviceItem = new System.Collections.Generic.List<YDevice>();
         }
@@ -186,7 +185,7 @@ namespace PC_CYDADEX.cydadex
             YCacheFunction.Device.SetValidDevice(true);
             YCacheFunction.Configure.Flush();
             // Binding targets the default broadcast port, not device.Port.
-            CYDADEXRefDll.tools.Device.broadcast_bind(device.DeviceId, device.Ip, YCache.DefaultBroadcastPort);
+            CCDPRefDll.tools.Device.broadcast_bind(device.DeviceId, device.Ip, YCache.DefaultBroadcastPort);
         }
 
         private void HandleAddDeviceItem(YDevice device)
@@ -377,9 +376,9 @@ namespace PC_CYDADEX.cydadex
 
         public override void process_important(EBusinessLevel level, EBusinessStep step, string msg)
         {
-            if (step == CYDADEXDeviceRefDll.EBusinessStep.Detect)
+            if (step == CCDPDeviceRefDll.EBusinessStep.Detect)
             {
-                var di = CYDADEXRefDll.tools.Device.GetDeviceInfo(msg);
+                var di = CCDPRefDll.tools.Device.GetDeviceInfo(msg);
                 // Devices whose name contains "VALBEREL2" are never listed.
                 if (di.deviceNameAscii.Contains("VALBEREL2"))
                     return;
@@ -394,16 +393,16 @@ namespace PC_CYDADEX.cydadex
                 };
                 _mForm.HandleMessage(_mForm.WhatAddDeviceItem, device);
             }
-            else if (step == CYDADEXDeviceRefDll.EBusinessStep.Bind ||
-                     step == CYDADEXDeviceRefDll.EBusinessStep.RereadyConnectBind)
+            else if (step == CCDPDeviceRefDll.EBusinessStep.Bind ||
+                     step == CCDPDeviceRefDll.EBusinessStep.RereadyConnectBind)
             {
                 // A bind is reported through the add path with the cached current device, so it is
                 // listed once and shown in the label.
-                var device = CYDADEXRefDll.PC_CYDADEX.common.YCache.Cache.CurrentDevice;
+                var device = CCDPRefDll.PC_CCDP.common.YCache.Cache.CurrentDevice;
                 _mForm.HandleMessage(_mForm.WhatAddDeviceItem, device);
             }
-            else if (step == CYDADEXDeviceRefDll.EBusinessStep.UnBind ||
-                     step == CYDADEXDeviceRefDll.EBusinessStep.LostBind)
+            else if (step == CCDPDeviceRefDll.EBusinessStep.UnBind ||
+                     step == CCDPDeviceRefDll.EBusinessStep.LostBind)
             {
                 // Unbind and lost bind both only reset the label; the list is kept.
                 _mForm.HandleMessage(_mForm.WhatLostBind);

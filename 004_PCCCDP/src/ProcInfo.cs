@@ -1,4 +1,4 @@
-namespace PC_CYDADEX
+namespace PC_CCDP
 {
     /// <summary>
     /// One port and its owning process; setters accept any value unchecked.
