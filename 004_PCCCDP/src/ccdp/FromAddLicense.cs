@@ -4,7 +4,6 @@ using CCDPBaseControl;
 using ValtaNo;
 using PC_CCDP.Properties;
 using CCDPRefDll.PC_CCDP.CCDPCommon;
-using mainlayer;
 using CCDPRefDll.PC_CCDP.common;
 using System.Net;
 using System.IO;
@@ -185,7 +184,7 @@ namespace PC_CCDP.ccdp
                           license;
             }
             else
-                license = "http://192.168.1.26:10001/ccdp/financial.do?fn=selfHelfAuthorization&cardno=" + code + "&deviceId=" + deviceId + "&lang=" + lang +
+                license = "http://" + YCache.Cache.GetSetting("LicenseServer", "192.168.1.26:10001") + "/ccdp/financial.do?fn=selfHelfAuthorization&cardno=" + code + "&deviceId=" + deviceId + "&lang=" + lang +
                           license;
 
 

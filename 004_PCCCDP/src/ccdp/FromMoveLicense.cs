@@ -154,7 +154,7 @@ namespace PC_CCDP.ccdp
             else
             {
                 //本地地址
-                url = "http://192.168.1.26:10010/ccdp/financial.do?fn=authoCodeCheckAuthoTrans&code=";//本地
+                url = "http://" + YCache.Cache.GetSetting("LicenseServer", "192.168.1.26:10010") + "/ccdp/financial.do?fn=authoCodeCheckAuthoTrans&code=";//本地
             }
             //authoCodeCheckAuthoTrans?code=a000001&lang=cn
             url = url + Uri.EscapeDataString(this.textBox3.Text) + "&deviceId=" + Uri.EscapeDataString(this.textBox2.Text) + "&lang="+lang + "&devName=" + Uri.EscapeDataString(this.textBox1.Text);

@@ -389,7 +389,7 @@ namespace PC_CCDP.ccdp
                     DeviceName = di.deviceNameAscii,
                     Ip = di.ip,
                     Port = YParser.ParseToShort(di.port),
-                    Fpga = di.stm8
+                    Fpga = di.fpga
                 };
                 _mForm.HandleMessage(_mForm.WhatAddDeviceItem, device);
             }
@@ -401,7 +401,7 @@ namespace PC_CCDP.ccdp
                 var device = CCDPRefDll.PC_CCDP.common.YCache.Cache.CurrentDevice;
                 _mForm.HandleMessage(_mForm.WhatAddDeviceItem, device);
             }
-            else if (step == CCDPDeviceRefDll.EBusinessStep.UnBind ||
+            else if (step == CCDPDeviceRefDll.EBusinessStep.Unbind ||
                      step == CCDPDeviceRefDll.EBusinessStep.LostBind)
             {
                 // Unbind and lost bind both only reset the label; the list is kept.

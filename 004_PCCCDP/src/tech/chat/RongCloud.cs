@@ -39,7 +39,7 @@ namespace PC_CCDP.tech.chat
         ///<summary>  
         ///公共uri：http://api.cn.ronghub.com  
         ///</summary>  
-        public static string RongCloudUri = "http://api.cn.ronghub.com";
+        public static string RongCloudUri = YCache.Cache.GetSetting("RongCloud.Api", "http://api.cn.ronghub.com");
         /// <summary>  
         /// 公共手机短信服务uri：http://api.sms.ronghub.com  
         /// </summary>  

@@ -1,0 +1,298 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using CCDPDeviceRefDll;
+using CCDPRefDll.PC_CCDP;
+using CCDPRefDll.PC_CCDP.common;
+using CCDPRefDll.PC_CCDP.device;
+using CCDPRefDll.tools;
+using Xunit;
+
+namespace PC_CCDP.Tests
+{
+    // The device link through DeviceManager and the box's stand-in, which reads its Box.* keys
+    // from settings.txt in the test folder.
+    public class DeviceTests : IDisposable
+    {
+        private static readonly string SettingsFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "settings.txt");
+        private readonly string[] mOldSettings = File.Exists(SettingsFile) ? File.ReadAllLines(SettingsFile) : null;
+        private readonly Recorder mRecorder = new Recorder();
+        private readonly string mTemp = Path.Combine(Path.GetTempPath(), "device-tests-" + Guid.NewGuid().ToString("N"));
+
+        private class Recorder : IListener
+        {
+            public readonly BlockingCollection<string> Messages = new BlockingCollection<string>();
+
+            public override void process_important(EBusinessLevel level, EBusinessStep step, string msg)
+            {
+                Messages.Add(step + "|" + msg);
+            }
+
+            public override void process_dev(string hex)
+            {
+                Messages.Add("dev|" + hex);
+            }
+
+            public override void process_notify(int cmd, bool status, string content)
+            {
+                Messages.Add("notify" + cmd + "|" + content);
+            }
+
+            // The message of the next matching kind ("Bind", "dev"...), null after 5 s
+            public string Next(params string[] kinds)
+            {
+                return Within(5000, kinds);
+            }
+
+            public string Within(int ms, params string[] kinds)
+            {
+                string message;
+                DateTime end = DateTime.Now.AddMilliseconds(ms);
+                while (Messages.TryTake(out message, Math.Max(0, (int) (end - DateTime.Now).TotalMilliseconds)))
+                {
+                    if (kinds.Contains(message.Substring(0, message.IndexOf('|'))))
+                    {
+                        return message.Substring(message.IndexOf('|') + 1);
+                    }
+                }
+                return null;
+            }
+        }
+
+        public DeviceTests()
+        {
+            Directory.CreateDirectory(mTemp);
+            ListenerManager.manager().StartListen();
+            DeviceManager.Manager.AddListener(mRecorder);
+        }
+
+        public void Dispose()
+        {
+            DeviceManager.Manager.RemoveListener(mRecorder);
+            if (mOldSettings != null)
+            {
+                File.WriteAllLines(SettingsFile, mOldSettings);
+            }
+            else
+            {
+                File.Delete(SettingsFile);
+            }
+            Directory.Delete(mTemp, true);
+        }
+
+        private void Box(params string[] lines)
+        {
+            var kept = (mOldSettings ?? new string[0]).Where(l => !l.StartsWith("Box."));
+            File.WriteAllLines(SettingsFile, kept.Concat(new[] { "Box.Name=CCDP-Test", "Box.Id=T0001", "Box.Ip=127.0.0.1",
+                "Box.Port=6002", "Box.Fpga=2.5", "Box.Wifi=190", "Box.Voltage=12600" }).Concat(lines));
+        }
+
+        [Fact]
+        public void DetectIsAnsweredWithTheSettingsBox()
+        {
+            Box();
+            DeviceManager.Manager.Device.broadcast_detect(6001);
+            DeviceInfo info = Device.GetDeviceInfo(mRecorder.Next("Detect"));
+            Assert.Equal(new[] { "CCDP-Test", "T0001", "127.0.0.1", "6002", "2.5" },
+                         new[] { info.deviceNameAscii, info.deviceId, info.ip, info.port, info.fpga });
+
+            // The box hears detects on its own port only; a single detect goes to the last port
+            DeviceManager.Manager.Device.broadcast_detect(7001);
+            DeviceManager.Manager.Device.broadcast_detect_once();
+            Assert.Null(mRecorder.Within(500, "Detect"));
+            DeviceManager.Manager.Device.broadcast_detect(6001);
+            DeviceManager.Manager.Device.broadcast_detect_once();
+            Assert.NotNull(mRecorder.Next("Detect"));
+            Assert.NotNull(mRecorder.Next("Detect"));
+        }
+
+        [Fact]
+        public void BindIsAnsweredWithTheBoxStatusAndSetsTheBindState()
+        {
+            Box();
+            Device.broadcast_bind("T0001", "127.0.0.1", YCache.DefaultBroadcastPort);
+            WifiStrengthID status = Wifi.GetWifiStrengthID(mRecorder.Next("Bind", "BindBios", "BindFailTwice"));
+            Assert.Equal(new[] { "T0001", "190", "49", "56" }, new[] { status.id, status.strength, status.voltageH, status.voltageL });
+            Assert.False(DeviceManager.Manager.IsBindStatusNone);
+            Assert.False(DeviceManager.Manager.IsBindStatusBios);
+
+            Box("Box.Bios=1");
+            Device.broadcast_bind("T0001", "127.0.0.1", YCache.DefaultBroadcastPort);
+            Assert.NotNull(mRecorder.Next("BindBios"));
+            Assert.True(DeviceManager.Manager.IsBindStatusBios);
+
+            // A bind to another box's id fails; after it, and after an unbind, no box is bound
+            Device.broadcast_bind("OTHER", "127.0.0.1", YCache.DefaultBroadcastPort);
+            Assert.Equal("OTHER", mRecorder.Next("Bind", "BindBios", "BindFailTwice"));
+            Assert.True(DeviceManager.Manager.IsBindStatusNone);
+            DeviceManager.Manager.Device.broadcast_unbind();
+            Assert.Equal("T0001", mRecorder.Next("Unbind"));
+        }
+
+        [Fact]
+        public void ScenarioFramesFollowTheirCommandsAndCommandsAreKept()
+        {
+            string scenario = Path.Combine(mTemp, "scenario.txt");
+            File.WriteAllLines(scenario, new[] { "# start, then pop-up 01", "business_start_diagnose => 51 04 00 40 00 12",
+                "01 => 71 09 60 01 AA BB", "01 => 12 01" });
+            Box("Box.Scenario=" + scenario);
+            int before = DeviceManager.Manager.Device.Commands.Count;
+
+            DeviceManager.Manager.Device.business_start_diagnose();
+            Assert.Equal("510400400012", mRecorder.Next("dev"));
+            Assert.NotNull(mRecorder.Next("StartDiagnoseDone"));
+            Assert.Equal("00.40.00.12", DeviceManager.Manager.NodeAddress);
+
+            DeviceManager.Manager.Device.business_antisteel_command("01");
+            Device.DeviceFrameInfo frame = Device.GetDeviceFrameInfo(mRecorder.Next("dev"));
+            Assert.Equal(new[] { 6, 0x71, 0x09, 0x60, 0x01 }, new[] { frame.length, frame.mark1, frame.mark2, frame.flag, frame.win });
+            Assert.Equal(new byte[] { 0x60, 0x01, 0xAA, 0xBB }, frame.buffer);
+            Assert.Equal("1201", mRecorder.Next("dev"));
+
+            DeviceManager.Manager.Device.business_antisteel_command("02");
+            Assert.Null(mRecorder.Within(500, "dev"));
+            Assert.Equal(new[] { "business_start_diagnose", "01", "02" }, DeviceManager.Manager.Device.Commands.Skip(before));
+        }
+
+        [Fact]
+        public void StartDeviceNeedsTheBoundBoxAndItsFiles()
+        {
+            Box();
+            string dev = Path.Combine(mTemp, "f.dev");
+            File.WriteAllText(dev, "program");
+            DeviceManager.Manager.Device.broadcast_unbind();
+            var errors = new BlockingCollection<EBusinessError>();
+            var errorListener = new ErrorListener(errors);
+            DeviceManager.Manager.AddListener(errorListener);
+            try
+            {
+                DeviceManager.Manager.StartDevice("127.0.0.1", 6002, Path.Combine(mTemp, "f.lic"), dev, "");
+                EBusinessError error;
+                Assert.True(errors.TryTake(out error, 5000));
+                Assert.Equal(EBusinessError.Timeout, error);
+
+                Device.broadcast_bind("T0001", "127.0.0.1", YCache.DefaultBroadcastPort);
+                DeviceManager.Manager.StartDevice("127.0.0.1", 6002, Path.Combine(mTemp, "f.lic"), dev, "");
+                Assert.NotNull(mRecorder.Next("DataNoDev"));
+                Assert.False(DeviceManager.Manager.Device.is_on_application());
+
+                File.WriteAllText(Path.Combine(mTemp, "f.lic"), "licence");
+                DeviceManager.Manager.StartDevice("127.0.0.1", 6002, Path.Combine(mTemp, "f.lic"), dev, "");
+                Assert.Equal("0", Wifi.GetWifiStrength(mRecorder.Next("DataBin")).isBios);
+                Assert.True(DeviceManager.Manager.Device.is_on_application());
+            }
+            finally
+            {
+                DeviceManager.Manager.RemoveListener(errorListener);
+            }
+        }
+
+        private class ErrorListener : IListener
+        {
+            private readonly BlockingCollection<EBusinessError> mErrors;
+
+            public ErrorListener(BlockingCollection<EBusinessError> errors)
+            {
+                mErrors = errors;
+            }
+
+            public override void process_error(EBusinessError error, EBusinessStep step, string msg)
+            {
+                mErrors.Add(error);
+            }
+        }
+
+        [Fact]
+        public void EncryptorAsksTheBoxUntilStopped()
+        {
+            Box();
+            DeviceEncryptor.Encryptor.Start("0102");
+            // The box XORs with its id "T0001": 01^'T', 02^'0'
+            Assert.Equal("5532", mRecorder.Next("notify65535"));
+            DeviceEncryptor.Encryptor.Stop();
+            Assert.Null(mRecorder.Within(2500, "notify65535"));
+        }
+
+        [Fact]
+        public void StatusAndWifiListParsers()
+        {
+            WifiStrength status = Wifi.GetWifiStrength("{\"id\":\"X\",\"strength\":\"200\",\"voltageH\":\"48\",\"voltageL\":\"57\",\"isBios\":\"1\"}");
+            Assert.Equal(new[] { "1", "48", "57" }, new[] { status.isBios, status.voltageH, status.voltageL });
+            // A message that is no status (BS_STATUS's comma list, garbage) reads as no strength and no voltage
+            foreach (string msg in new[] { "HomeNet,1,1,127.0.0.1,200,41", "", "{\"id\":" })
+            {
+                WifiStrengthID none = Wifi.GetWifiStrengthID(msg);
+                Assert.Equal(new[] { "", "0", "0", "0", "" }, new[] { none.id, none.strength, none.voltageH, none.voltageL, none.isBios });
+            }
+
+            string list = "*:HomeNet:72\n:Cafe\\: Guest:40\n::20\n";
+            Assert.Equal("ok", Wifi.GetWifiStatus(list));
+            Assert.Equal("HomeNet", Wifi.GetWifiConnectedInfo(list));
+            Assert.Equal(new[] { "HomeNet:72", "Cafe: Guest:40" }, Wifi.GetWifiInfoList(list).Select(w => w.Name + ":" + w.Strength));
+            Assert.Equal("", Wifi.GetWifiConnectedInfo(":Cafe:40\n"));
+            Assert.Equal("nothing", Wifi.GetWifiStatus("::20\n"));
+            Assert.Equal("error", Wifi.GetWifiStatus("Error: NetworkManager is not running.\n"));
+        }
+
+        [Fact]
+        public void MalformedMessagesAndFramesReadAsEmpty()
+        {
+            DeviceInfo info = Device.GetDeviceInfo("not json");
+            Assert.Equal(new[] { "", "", "", "", "" }, new[] { info.deviceNameAscii, info.deviceId, info.ip, info.port, info.fpga });
+            Assert.Equal(0, Device.GetDeviceFrameInfo("zz").length);
+            Assert.Equal(new byte[0], Device.GetDeviceFrameInfo("5104").buffer);
+        }
+
+        [Fact]
+        public void BluetoothModuleAnswers()
+        {
+            string scan = "+LIST:001122334455,CCDP-Box\r\n+LIST:AABBCCDDEEFF,Phone\r\n+LIST:EN";
+            Assert.True(Device.QueryBluetoothDeviceExist(scan));
+            Assert.False(Device.QueryBluetoothDeviceInQE(scan));
+            Assert.Equal(new[] { "001122334455=CCDP-Box", "AABBCCDDEEFF=Phone" }, Device.QueryBluetoothDeviceList(scan).Select(d => d.mac + "=" + d.name));
+            Assert.True(Device.QueryBluetoothDeviceInQE(scan + "D\r\n"));
+            Assert.False(Device.QueryBluetoothDeviceExist("+LIST:0011"));
+
+            Assert.False(Device.QueryBluetoothDeviceConnected("+JOIN:FAIL\r\n"));
+            Assert.True(Device.QueryBluetoothDeviceConnected("\r\n+JOIN:CONNECTED\r\n"));
+
+            Assert.False(Device.QueryBluetoothDeviceConfiguredInfo("OK\r\n").isFound);
+            BluetoothConfiguredInfo part = Device.QueryBluetoothDeviceConfiguredInfo("x+SEND:WIFI_CON");
+            Assert.Equal(new object[] { true, 1, "+SEND:WIFI_CON" }, new object[] { part.isFound, part.status, part.retstring });
+            Assert.Equal(0, Device.QueryBluetoothDeviceConfiguredInfo("+SEND:WIFI_CONFIG_OK\r\n").status);
+            Assert.Equal(2, Device.QueryBluetoothDeviceConfiguredInfo("+SEND:WIFI_CONFIG_ER\r\n").status);
+        }
+
+        [Fact]
+        public void HotspotThroughTheWlanTool()
+        {
+            string tool = Path.Combine(RepoRoot(), "stubs", "wlan", "nmcli");
+            YCache.Cache.SetSetting("Wlan.Tool", tool);
+            Environment.SetEnvironmentVariable("NMCLI_STATE", Path.Combine(mTemp, "hotspot"));
+            BlueToothManager bluetooth = DeviceManager.Manager.BlueTooth;
+            try
+            {
+                Assert.Equal("HomeNet", Wifi.GetWifiConnectedInfo(bluetooth.QueryWifiName()));
+                bluetooth.StartHotspot("Shop \"A\"", "short");
+                Assert.False(bluetooth.isHotspotStart());
+                bluetooth.StartHotspot("Shop \"A\"", "12345678");
+                Assert.True(bluetooth.isHotspotStart());
+                Assert.Equal(new[] { "Shop \"A\"", "12345678" }, new[] { bluetooth.GetHotspotName(), bluetooth.GetHotspotPassword() });
+                bluetooth.StopHotspot();
+                Assert.False(bluetooth.isHotspotStart());
+            }
+            finally
+            {
+                YCache.Cache.SetSetting("Wlan.Tool", "");
+            }
+        }
+
+        // The repository of this source file (tests/PC_CCDP.Tests/DeviceTests.cs)
+        private static string RepoRoot([CallerFilePath] string source = "")
+        {
+            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(source), "..", ".."));
+        }
+    }
+}

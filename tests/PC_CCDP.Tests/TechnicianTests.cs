@@ -1,0 +1,239 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
+using Aliyun.OSS;
+using CCDPRefDll.PC_CCDP.common;
+using CCDPRefDll.PC_CCDP.json;
+using CCDPRefDll.PC_CCDP.net.ftp;
+using CCDPRefDll.PC_CCDP.net.http;
+using CCDPRefDll.PC_CCDP.net.udp;
+using CCDPRefDll.PC_CCDP.tech.database;
+using Xunit;
+
+namespace PC_CCDP.Tests
+{
+    // The technician server, RongCloud, the technician database, cloud storage and the phone app,
+    // each against its stand-in on this machine.
+    public class TechnicianTests : IDisposable
+    {
+        private readonly string mTemp = Path.Combine(Path.GetTempPath(), "tech-" + Guid.NewGuid().ToString("N"));
+        private StandInServer.Server mServer;
+
+        public TechnicianTests()
+        {
+            Directory.CreateDirectory(Path.Combine(mTemp, "data"));
+            SqLiteDatabase.TechnicianDatabase.Open(Path.Combine(mTemp, "technician.db"));
+            SqLiteDatabase.TechnicianDatabase.CreateMyTable();
+            SqLiteDatabase.TechnicianDatabase.CreateTableKeyVal();
+        }
+
+        public void Dispose()
+        {
+            mServer?.Stop();
+            YCache.Cache.Initialize();
+            Directory.Delete(mTemp, true);
+        }
+
+        private static int FreePort()
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        // The stand-in server on a free port, with the given data files; the client points at it
+        private string StartServer(params string[] nameAndText)
+        {
+            for (int i = 0; i + 1 < nameAndText.Length; i += 2)
+            {
+                File.WriteAllText(Path.Combine(mTemp, "data", nameAndText[i]), nameAndText[i + 1]);
+            }
+            int port = FreePort();
+            mServer = new StandInServer.Server(mTemp, Path.Combine(mTemp, "data"));
+            mServer.Start(port);
+            YCache.Cache.SetSetting("Technician.Host", "127.0.0.1");
+            YCache.Cache.SetSetting("Technician.Port", port.ToString());
+            return "http://127.0.0.1:" + port;
+        }
+
+        private static T Wait<T>(Action<Action<T>> call)
+        {
+            TaskCompletionSource<T> done = new TaskCompletionSource<T>();
+            call(r => done.TrySetResult(r));
+            Assert.True(done.Task.Wait(15000), "no answer");
+            return done.Task.Result;
+        }
+
+        private static string Login(string server, string account, string password)
+        {
+            using (WebClient client = new WebClient())
+            {
+                client.Headers[HttpRequestHeader.ContentType] = "application/x-www-form-urlencoded";
+                string answer = client.UploadString(server + "/technician/user/login", "account=" + account + "&password=" + password);
+                return new JsonObject(answer).GetObject("content").Get("token");
+            }
+        }
+
+        [Fact]
+        public void TokenLoginKeepsTheTokenAndOpensTheFriendListAndSupportStaff()
+        {
+            string server = StartServer("users.txt", "ann,pw,Ann,1,bob\nbob,pw,Bob\ncarl,pw,Carl,3 4\n");
+            string token = Login(server, "ann", "pw");
+
+            JsonObject self = new JsonObject(Wait<string>(cb => TechnicianClient.Ajax.LoginToken(token, cb)));
+            Assert.Equal("ok", self.Get("status"));
+            Assert.Equal("Ann", self.GetObject("content").Get("nickName"));
+            Assert.Equal(1, self.GetObject("content").GetArray("roleIds").GetInt(0));
+            Assert.Equal(token, SqLiteDatabase.TechnicianDatabase.QueryLoginToken());
+
+            // Pages and calls go as the technician whose token is kept
+            string friends = new WebClient().DownloadString(TechnicianClient.Web.GetFriendListUrl());
+            Assert.Contains("Bob", friends);
+            Assert.DoesNotContain("Carl", friends);
+            JsonObject sales = new JsonObject(Wait<string>(TechnicianClient.Ajax.QuerySales));
+            Assert.Equal("3", sales.GetArray("content").GetObject(0).Get("userId"));
+
+            // A token the server does not know logs nobody in, and nothing is kept
+            SqLiteDatabase.TechnicianDatabase.ClearMy();
+            Assert.Equal("error", new JsonObject(Wait<string>(cb => TechnicianClient.Ajax.LoginToken("stale", cb))).Get("status"));
+            Assert.Null(SqLiteDatabase.TechnicianDatabase.QueryLoginToken());
+            WebException refused = Assert.Throws<WebException>(() => new WebClient().DownloadString(TechnicianClient.Web.GetFriendListUrl()));
+            Assert.Equal(HttpStatusCode.Unauthorized, ((HttpWebResponse)refused.Response).StatusCode);
+        }
+
+        [Fact]
+        public void RongCloudTakesSignedCallsOnly()
+        {
+            string server = StartServer("users.txt", "ann,pw,Ann\nbob,pw,Bob\n", "rongcloud-apps.txt", "app1=secret1\n");
+            string form = "userId=1&userId=2&groupId=100000001&groupName=Ann+Sales";
+
+            string good = tech.chat.HttpClient.ExecutePost("app1", "secret1", server + "/group/create.json", form, "application/x-www-form-urlencoded");
+            Assert.Equal(200, new JsonObject(good).GetInt("code"));
+            string bad = tech.chat.HttpClient.ExecutePost("app1", "wrong", server + "/group/join.json", "userId=3&groupId=100000001&groupName=X", "application/x-www-form-urlencoded");
+            Assert.Equal(1004, new JsonObject(bad).GetInt("code"));
+
+            // The group holds the members of the signed call only
+            string token = Login(server, "ann", "pw");
+            Wait<string>(cb => TechnicianClient.Ajax.LoginToken(token, cb));
+            string members = new WebClient().DownloadString(TechnicianClient.Web.GetGroupMembersUrl("100000001"));
+            Assert.Contains("Bob", members);
+            Assert.Contains("Ann Sales", new WebClient().DownloadString(TechnicianClient.Web.GetGroupListUrl()));
+        }
+
+        [Fact]
+        public void KeyValuesOutliveTheConnection()
+        {
+            Assert.Null(SqLiteDatabase.TechnicianDatabase.GetKeyVal(SqliteField.KeyZone));
+            SqLiteDatabase.TechnicianDatabase.SetKeyVal(SqliteField.KeyZone, "+000");
+            SqLiteDatabase.TechnicianDatabase.SetKeyVal(SqliteField.KeyZone, "+086");
+            SqLiteDatabase.TechnicianDatabase.SetKeyVal("it's", "a 'quoted' value");
+
+            SqLiteDatabase.TechnicianDatabase.Open(Path.Combine(mTemp, "technician.db"));
+            Assert.Equal("+086", SqLiteDatabase.TechnicianDatabase.GetKeyVal(SqliteField.KeyZone));
+            Assert.Equal("a 'quoted' value", SqLiteDatabase.TechnicianDatabase.GetKeyVal("it's"));
+        }
+
+        // The upload of the box's files (MainFrame.HandleNeedUpToOSS, not in the build yet: its
+        // steps are taken here in its order, with its object name)
+        [Fact]
+        public void BoxFilesAreUploadedOnceUntilTheyChange()
+        {
+            string token = Login(StartServer("users.txt", "ann,pw,Ann\n", "oss-dirs.txt", "ATmatch\n"), "ann", "pw");
+            Wait<string>(cb => TechnicianClient.Ajax.LoginToken(token, cb));
+            YCache.Cache.SetSetting("Resource.Root", mTemp);
+            string file = Path.Combine(Resource.GetDevFromDevPath(), "ATmatch", "VAG", "a.bin");
+            Directory.CreateDirectory(Path.GetDirectoryName(file));
+            File.WriteAllText(file, "one");
+            File.WriteAllText(Path.Combine(Resource.GetDevFromDevPath(), "other.bin"), "not asked for");
+
+            Assert.Equal(new[] { "VAG/a.bin" }, Upload(Path.Combine(mTemp, "oss")));
+            Assert.Equal("one", File.ReadAllText(Path.Combine(mTemp, "oss", "acdp", "D1", "pc", "ATmatch", "VAG", "a.bin")));
+            Assert.Empty(Upload(Path.Combine(mTemp, "oss")));
+            File.WriteAllText(file, "two");
+            Assert.Equal(new[] { "VAG/a.bin" }, Upload(Path.Combine(mTemp, "oss")));
+        }
+
+        // One pass of the upload; the files the server asked for, relative to ATmatch
+        private static List<string> Upload(string endpoint)
+        {
+            TechnicianClient.Ajax.InitGetDirectoryFileList("");
+            TechnicianClient.Ajax.InitUpFileIdList("");
+            Wait<string>(TechnicianClient.Ajax.OSSopentask);
+            TechnicianClient.Ajax.GetDirectoryFileList(TechnicianClient.Ajax.OSSUpDirList);
+            Wait<string>(cb => TechnicianClient.Ajax.OSSaddAppFileInfo(cb, "D1", "BOX", TechnicianClient.Ajax.FilesinfoList));
+            Wait<string>(cb => TechnicianClient.Ajax.OSSfindUploadFile(cb, "D1"));
+            List<string> asked = new List<string>();
+            OssClient client = new OssClient(endpoint, "id", "secret");
+            foreach (string path in TechnicianClient.Ajax.OSSUPFilesList)
+            {
+                int pos = path.LastIndexOf("\\");
+                string dir = path.Substring(0, pos);
+                string tmp = @"\devfile\fromdev\";
+                string objname = ("D1/pc/" + dir.Substring(dir.IndexOf(tmp) + tmp.Length) + "/" + path.Substring(pos + 1)).Replace('\\', '/');
+                asked.Add(objname.Substring("D1/pc/ATmatch/".Length));
+                TechnicianClient.Ajax.OSSLocalFilesState.Add(1);
+                TechnicianClient.Ajax.OSSUPFilesState.Add(client.PutObject("acdp", objname, path).HttpStatusCode);
+            }
+            Wait<string>(cb => TechnicianClient.Ajax.OSSaddOssFileInfo(cb, "D1", "BOX", new List<string>(), new List<string>()));
+            return asked;
+        }
+
+        private static string SourceFolder([CallerFilePath] string source = "")
+        {
+            return Path.GetDirectoryName(source);
+        }
+
+        [Fact]
+        public void PhoneIsFoundAndHandsItsFileList()
+        {
+            Directory.CreateDirectory(Path.Combine(mTemp, "phone", "VAG", "Golf", "0003"));
+            Directory.CreateDirectory(Path.Combine(mTemp, "phone", "isn"));
+            UdpClient probe = new UdpClient(0);
+            int udp = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
+            probe.Close();
+            int ftp = FreePort();
+            string script = Path.Combine(SourceFolder(), "..", "..", "stubs", "phone", "phone.py");
+            Process phone = Process.Start(new ProcessStartInfo("/usr/bin/python3", "\"" + script + "\" \"" + Path.Combine(mTemp, "phone") + "\" --name Pixel --udp " + udp + " --ftp " + ftp) { UseShellExecute = false });
+            YCache.Cache.SetSetting("Phone.Port", udp.ToString());
+            YCache.Cache.SetSetting("Phone.Broadcast", "127.0.0.1");
+            PhoneDetector detector = new PhoneDetector(42);
+            FtpConnector connector = new FtpConnector();
+            try
+            {
+                // The phone app may still be starting: the detector asks again until it answers
+                Tuple<string, IPEndPoint> found = Wait<Tuple<string, IPEndPoint>>(cb => detector.Start("255.255.255.255", () => { }, (m, e) => cb(Tuple.Create(m, e))));
+                Assert.Equal("Pixel", new JsonObject(found.Item1).GetObject("data").Get("hostName"));
+
+                string answer = Wait<string>(cb =>
+                {
+                    connector.Start(found.Item2.Address.ToString(), (m, e) => cb(m));
+                    connector.Send("{\"cmd\":\"ftpConnect\",\"requestId\":42,\"data\":\"\"}", true, 3);
+                });
+                Assert.True(connector.HasConntect());
+                JsonObject data = new JsonObject(answer).GetObject("data");
+                Assert.Equal(ftp, data.GetInt("port"));
+
+                string local = Path.Combine(mTemp, "files.json");
+                Assert.True(new FtpClient("127.0.0.1:" + ftp, "", "").Download(data.Get("path"), local));
+                JsonObject files = new JsonObject(File.ReadAllText(local));
+                Assert.Equal("/VAG/Golf/0003/", files.GetArray("ATMatch").Get(0));
+                Assert.Equal("/isn", files.GetArray("isn").Get(0));
+                Assert.False(new FtpClient("127.0.0.1:" + ftp, "", "").Download("/missing.json", local));
+                Assert.False(File.Exists(local));
+            }
+            finally
+            {
+                detector.Stop();
+                connector.Stop();
+                phone.Kill();
+            }
+        }
+    }
+}
