@@ -139,7 +139,7 @@ namespace PC_CCDP.layer
                 pictureBoxImage.Bounds = new Rectangle(16, bottom + 8, width - 32, image.Height);
                 bottom = pictureBoxImage.Bottom;
             }
-            ClientSize = new Size(width, bottom + 16 + (panelButtons.Visible ? panelButtons.Height : 0));
+            ClientSize = new Size(width, bottom + 16 + (panelButtons.Controls.Count > 0 ? panelButtons.Height : 0));
         }
 
         private void MessageForm_Load(object sender, EventArgs e)

@@ -324,9 +324,10 @@ namespace PC_CCDP.tech.mine.html
             System.Drawing.Drawing2D.GraphicsPath graphicsPath = new System.Drawing.Drawing2D.GraphicsPath();
             graphicsPath.AddEllipse(pictureBoxIcon.ClientRectangle);
             System.Drawing.Region sbmp = new System.Drawing.Region(graphicsPath);
+            // The control keeps using the region it is given (Mono paints through it), so it is not
+            // disposed here.
             pictureBoxIcon.Region = sbmp;
             graphicsPath.Dispose();
-            sbmp.Dispose();
         }
 
         public void SetNickname(string nickname)
