@@ -73,8 +73,8 @@ namespace PC_CCDP.Tests
             // MainFrame.ThreadCheckAppVersion: download, then GetVersion reads the MainVersion line
             string verFile = Path.Combine(Resource.GetTempPath(), "PC.txt");
             Assert.True(DiagnosisClient.DownloadVerFile("CCDP_Web/zh-cn/Version/PC/PC.txt", verFile));
-            string line = File.ReadAllLines(verFile).First(l => l.Contains("MainVersion"));
-            string version = YArray.AtItem(line.Split("=".ToCharArray()), 1, "");
+            var getVersion = typeof(MainFrame).GetMethod("GetVersion", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            string version = (string)getVersion.Invoke(null, new object[] { verFile });
             Assert.Equal("2.1.0", version);
             Assert.True(ResponseHelper.CompareVersion(version, "2.0.9", 3) > 0);
             Assert.False(DiagnosisClient.DownloadVerFile("CCDP_Web/en/Version/PC/PC.txt", verFile + ".en"));
