@@ -82,5 +82,43 @@ namespace PC_CCDP.Tests
                 Assert.True(Field<Control>(frame, "bottomBar").Visible);
             }
         }
+            [Fact]
+        public void ShowPanelOpensEveryPageId()
+        {
+            CefSharp.Cef.Initialize();
+            using (MainFrame frame = new MainFrame())
+            {
+                frame.Show();
+                // Pages that ask or tell something (the licence server refuses) get their box closed
+                var closer = new System.Windows.Forms.Timer { Interval = 300 };
+                closer.Tick += (s, e) =>
+                {
+                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                    {
+                        box.Close();
+                    }
+                };
+                closer.Start();
+                var failed = new System.Collections.Generic.List<string>();
+                // The device function page (41) starts the function, which waits for the licence;
+                // the phone's file page gets the vehicle list its caller always hands it.
+                foreach (FieldInfo page in typeof(MainFrame).GetFields(BindingFlags.Public | BindingFlags.Static)
+                    .Where(f => f.Name.StartsWith("Page") && f.Name != "PageBusinessAntisteel"))
+                {
+                    try
+                    {
+                        frame.ShowPanel((int)page.GetValue(null), page.Name != "PageFtpFile" ? null :
+                            new System.Collections.Generic.Dictionary<string, object> { { "atmatch", new System.Collections.Generic.List<string>() } });
+                        Application.DoEvents();
+                    }
+                    catch (Exception e)
+                    {
+                        failed.Add(page.Name + ": " + e.GetType().Name + " " + e.Message + "\n" + e.StackTrace);
+                    }
+                }
+                closer.Dispose();
+                Assert.Empty(failed);
+            }
+        }
     }
 }
