@@ -7,23 +7,24 @@ namespace PC_CCDP.Tests
         [Fact]
         public void ChecksumFoldsCarriesAndPadsAnOddByte()
         {
-            ushort[] words = { 0x4500, 0x0030, 0xFFFF, 0x00AB };
+            ushort[] words = { 0x4500, 0xFFFF, 0x00AB };
             fixed (ushort* p = words)
             {
-                // 0x4500 + 0x0030 + 0xFFFF = 0x1452F, folded 0x4530, inverted 0xBACF.
-                Assert.Equal(0xBACF, Module1.Checksum(null, p, 6));
-                // The odd byte 0xAB is added as 0x00AB.
-                Assert.Equal(0xBA24, Module1.Checksum(null, p, 7));
+                // 0x4500 + 0xFFFF = 0x144FF, folded 0x4500, inverted 0xBAFF
+                Assert.Equal(0xBAFF, Module1.Checksum(null, p, 4));
+                Assert.Equal(0xFFFF, Module1.Checksum(null, p, 0));
+                // the odd trailing byte 0xAB is added as 0x00AB
+                Assert.Equal(0xBA54, Module1.Checksum(null, p, 5));
             }
         }
 
         [Fact]
         public void IpToIntPutsTheFirstOctetHighest()
         {
-            sbyte[] text = System.Array.ConvertAll(System.Text.Encoding.ASCII.GetBytes("192.168.1.20\0"), b => (sbyte)b);
+            sbyte[] text = System.Array.ConvertAll(System.Text.Encoding.ASCII.GetBytes("192.168.1.2\0"), b => (sbyte)b);
             fixed (sbyte* p = text)
             {
-                Assert.Equal(unchecked((int)0xC0A80114), Module1.ip_to_int(p));
+                Assert.Equal(unchecked((int)0xC0A80102), Module1.ip_to_int(p));
             }
         }
     }

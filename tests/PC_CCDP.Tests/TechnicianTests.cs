@@ -111,12 +111,14 @@ namespace PC_CCDP.Tests
         [Fact]
         public void RongCloudTakesSignedCallsOnly()
         {
-            string server = StartServer("users.txt", "ann,pw,Ann\nbob,pw,Bob\n", "rongcloud-apps.txt", "app1=secret1\n");
-            string form = "userId=1&userId=2&groupId=100000001&groupName=Ann+Sales";
+            // The program's app (settings RongCloud.AppKey/AppSecret) is the one the server knows
+            YCache.Cache.Initialize();
+            string server = StartServer("users.txt", "ann,pw,Ann\nbob,pw,Bob\n", "rongcloud-apps.txt",
+                YCache.Cache.GetSetting("RongCloud.AppKey", "") + "=" + YCache.Cache.GetSetting("RongCloud.AppSecret", "") + "\n");
+            tech.chat.RongCloud.RongCloudUri = server;
 
-            string good = tech.chat.HttpClient.ExecutePost("app1", "secret1", server + "/group/create.json", form, "application/x-www-form-urlencoded");
-            Assert.Equal(200, new JsonObject(good).GetInt("code"));
-            string bad = tech.chat.HttpClient.ExecutePost("app1", "wrong", server + "/group/join.json", "userId=3&groupId=100000001&groupName=X", "application/x-www-form-urlencoded");
+            Assert.True(tech.chat.RongCloud.RongC.MGroup.Create(new[] { "1", "2" }, "100000001", "Ann Sales"));
+            string bad = tech.chat.HttpClient.ExecutePost(YCache.Cache.GetSetting("RongCloud.AppKey", ""), "wrong", server + "/group/join.json", "userId=3&groupId=100000001&groupName=X", "application/x-www-form-urlencoded");
             Assert.Equal(1004, new JsonObject(bad).GetInt("code"));
 
             // The group holds the members of the signed call only
