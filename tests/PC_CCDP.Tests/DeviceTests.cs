@@ -129,6 +129,14 @@ namespace PC_CCDP.Tests
             Assert.True(DeviceManager.Manager.IsBindStatusNone);
             DeviceManager.Manager.Device.broadcast_unbind();
             Assert.Equal("T0001", mRecorder.Next("Unbind"));
+
+            // A listener taken off again hears nothing more
+            Recorder removed = new Recorder();
+            DeviceManager.Manager.AddListener(removed);
+            DeviceManager.Manager.RemoveListener(removed);
+            Device.broadcast_bind("T0001", "127.0.0.1", YCache.DefaultBroadcastPort);
+            Assert.NotNull(mRecorder.Next("Bind", "BindBios"));
+            Assert.Null(removed.Within(500, "Bind", "BindBios"));
         }
 
         [Fact]

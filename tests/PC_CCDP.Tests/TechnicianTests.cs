@@ -92,6 +92,8 @@ namespace PC_CCDP.Tests
             Assert.Equal("Ann", self.GetObject("content").Get("nickName"));
             Assert.Equal(1, self.GetObject("content").GetArray("roleIds").GetInt(0));
             Assert.Equal(token, SqLiteDatabase.TechnicianDatabase.QueryLoginToken());
+            YCacheFunction.Database.RefreshSelf(self.GetObject("content"));
+            Assert.Equal("Ann", YCache.Cache.Self.NickName);
 
             // Pages and calls go as the technician whose token is kept
             string friends = new WebClient().DownloadString(TechnicianClient.Web.GetFriendListUrl());
