@@ -36,6 +36,7 @@ namespace PC_CCDP.Tests
         {
             mServer?.Stop();
             YCache.Cache.Initialize();
+            YCache.Cache.Self = null;
             Directory.Delete(mTemp, true);
         }
 
