@@ -100,6 +100,8 @@ namespace PC_CCDP.Tests
                 };
                 closer.Start();
                 var failed = new System.Collections.Generic.List<string>();
+                var pages = new System.Collections.Generic.List<Form>();
+                Panel main = Field<Panel>(frame, "panelMain");
                 // The device function page (41) starts the function, which waits for the licence;
                 // the phone's file page gets the vehicle list its caller always hands it.
                 foreach (FieldInfo page in typeof(MainFrame).GetFields(BindingFlags.Public | BindingFlags.Static)
@@ -110,6 +112,7 @@ namespace PC_CCDP.Tests
                         frame.ShowPanel((int)page.GetValue(null), page.Name != "PageFtpFile" ? null :
                             new System.Collections.Generic.Dictionary<string, object> { { "atmatch", new System.Collections.Generic.List<string>() } });
                         Application.DoEvents();
+                        pages.AddRange(main.Controls.OfType<Form>());
                     }
                     catch (Exception e)
                     {
@@ -117,6 +120,12 @@ namespace PC_CCDP.Tests
                     }
                 }
                 closer.Dispose();
+                // Left as the user leaves them, so that their device listeners go too
+                foreach (Form page in pages.Distinct())
+                {
+                    page.Close();
+                    page.Dispose();
+                }
                 Assert.Empty(failed);
             }
         }
