@@ -240,5 +240,18 @@ namespace PC_CCDP.Tests
                 phone.Kill();
             }
         }
+
+        [Fact]
+        public void APhoneUnheardForOverTenSecondsExpires()
+        {
+            // PageRemote drops a phone that has not answered its search for 10 s, also after a minute
+            Type phone = typeof(ccdp.PageRemote).GetNestedType("Phone", System.Reflection.BindingFlags.NonPublic);
+            object item = Activator.CreateInstance(phone, true);
+            System.Reflection.PropertyInfo time = phone.GetProperty("Time");
+            time.SetValue(item, DateTime.Now.AddSeconds(-5));
+            Assert.False((bool)phone.GetMethod("Expire").Invoke(item, null));
+            time.SetValue(item, DateTime.Now.AddSeconds(-65));
+            Assert.True((bool)phone.GetMethod("Expire").Invoke(item, null));
+        }
     }
 }

@@ -75,7 +75,7 @@ namespace PC_CCDP.ccdp
                 var time2 = new TimeSpan(DateTime.Now.Ticks);
                 var time3 = new TimeSpan(this.Time.Ticks);
                 var result = time2.Subtract(time3);
-                if (result.Seconds> 10)
+                if (result.TotalSeconds > 10)
                 {
                     return true;
                 }
