@@ -48,7 +48,10 @@ namespace ValtaNo
             if (mLeftText.Length == 0)
                 return 1;
             Size size = TextRenderer.MeasureText(mLeftText, Font, new Size(TextWidth, int.MaxValue), LeftFlags);
-            return Math.Max(1, (size.Height + Font.Height - 1) / Font.Height);
+            // A line is as high as the fonts its characters are drawn in, so the unit is the same text
+            // on one line.
+            int line = TextRenderer.MeasureText(mLeftText, Font, Size.Empty, TextFormatFlags.SingleLine | TextFormatFlags.NoPadding).Height;
+            return Math.Max(1, (size.Height + line - 1) / line);
         }
 
         protected override void OnPaint(PaintEventArgs e)

@@ -8,7 +8,8 @@ namespace ValtaNo
 {
     /// <summary>
     /// List entry with a left and a right text, optional top, bottom and separating lines, and a
-    /// hover colour. A click on it is reported with the button used.
+    /// hover colour. A click on it is reported with whether it fell outside the right text (false:
+    /// the right text was clicked).
     /// </summary>
     public class CLabelTextText : UserControl
     {
@@ -186,7 +187,7 @@ namespace ValtaNo
 
         private void OnTextMouseClick(object sender, MouseEventArgs e)
         {
-            OnItemClick?.Invoke(this, e.Button == MouseButtons.Left);
+            OnItemClick?.Invoke(this, sender != labelRightText || labelRightText.Text.Length == 0);
         }
 
         protected override void Dispose(bool disposing)

@@ -84,8 +84,8 @@ namespace ValtaNo
         /// </summary>
         private void LayoutSides()
         {
-            int left = panelLeft.Controls.OfType<Item>().Where(it => it.Visible).Sum(it => it.Width);
-            int right = panelRight.Controls.OfType<Item>().Where(it => it.Visible).Sum(it => it.Width);
+            int left = panelLeft.Controls.OfType<Item>().Where(it => it.Shown).Sum(it => it.Width);
+            int right = panelRight.Controls.OfType<Item>().Where(it => it.Shown).Sum(it => it.Width);
             int side = Math.Max(left, right);
             panelLeft.Width = Math.Max(mLeftWidth > 0 ? mLeftWidth : side, left);
             panelRight.Width = Math.Max(mRightWidth > 0 ? mRightWidth : side, right);

@@ -40,6 +40,18 @@ namespace CCDPBaseControl
         /// </summary>
         internal Func<Item, bool, bool> ClickHandler { get; set; }
 
+        /// <summary>
+        /// Whether the item itself is shown, whatever its parents (Visible reads false until the
+        /// form is shown).
+        /// </summary>
+        internal bool Shown { get; private set; } = true;
+
+        protected override void SetVisibleCore(bool value)
+        {
+            Shown = value;
+            base.SetVisibleCore(value);
+        }
+
         internal bool PerformClick(bool left)
         {
             return ClickHandler != null && ClickHandler(this, left);

@@ -112,6 +112,15 @@ namespace PC_CCDP.Tests
         }
 
         [Fact]
+        public void ArtShowsWhereToClick()
+        {
+            // The gear, the arrows, the search and the row icons are drawn, not transparent.
+            foreach (PropertyInfo art in typeof(PC_CCDP.Properties.Resources).GetProperties(BindingFlags.Static | BindingFlags.NonPublic)
+                .Where(p => p.PropertyType == typeof(Bitmap)))
+                Assert.True(((Bitmap)art.GetValue(null)).GetPixel(8, 8).A > 0, art.Name);
+        }
+
+        [Fact]
         public void ListEntriesReportClicksKeepTheirRightTextAndFitTheirHeight()
         {
             using (var entry = new CLabelTextText { Size = new Size(400, 64) })
@@ -120,10 +129,15 @@ namespace PC_CCDP.Tests
                 int entered = 0;
                 entry.OnItemClick += (item, left) => { Assert.Same(entry, item); clicks.Add(left); };
                 entry.MouseEnter += (s, e) => entered++;
-                // PageBusiness: a right click on the help text opens the help.
+                // PageBusiness: a click on the help text opens the help; without help the whole
+                // entry opens the item.
+                Label help = Field<Label>(entry, "labelRightText");
+                entry.RightText = "Help";
                 Click(entry.labelLeftText, MouseButtons.Left);
-                Click(Field<Label>(entry, "labelRightText"), MouseButtons.Right);
-                Assert.Equal(new[] { true, false }, clicks);
+                Click(help, MouseButtons.Left);
+                entry.RightText = "";
+                Click(help, MouseButtons.Left);
+                Assert.Equal(new[] { true, false, true }, clicks);
 
                 // PageLang: a share above 1 still leaves the tick its room.
                 entry.LeftWidthPercent = 1.014052F;

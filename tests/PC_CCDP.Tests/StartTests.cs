@@ -113,6 +113,10 @@ namespace PC_CCDP.Tests
                             new System.Collections.Generic.Dictionary<string, object> { { "atmatch", new System.Collections.Generic.List<string>() } });
                         Application.DoEvents();
                         pages.AddRange(main.Controls.OfType<Form>());
+                        // The back arrow lies within the title's left side, where a click reaches it
+                        foreach (Panel left in main.Controls.OfType<Form>().SelectMany(f => f.Controls.OfType<ValtaNo.CTitle>())
+                            .Select(t => Field<Panel>(t, "panelLeft")).Where(l => l.Controls.Cast<Control>().Any(c => c.Right > l.Width)))
+                            failed.Add(page.Name + ": back arrow outside the title's left side");
                     }
                     catch (Exception e)
                     {

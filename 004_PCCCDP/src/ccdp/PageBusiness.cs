@@ -494,7 +494,7 @@ namespace PC_CCDP.ccdp
                 return;
             }
             XMLNode item = (XMLNode)cLabel.Tag;
-            // A right click opens help only when the item shows help text. Every other click
+            // A click on the help text opens help. Every other click
             // continues as a normal selection.
             if (!left && !string.IsNullOrEmpty(cLabel.RightText))
             {
