@@ -40,16 +40,11 @@ namespace CCDPBaseControl
         /// </summary>
         internal Func<Item, bool, bool> ClickHandler { get; set; }
 
-        internal bool PerformClick(bool left)
-        {
-            return ClickHandler != null && ClickHandler(this, left);
-        }
-
         protected override void OnMouseClick(MouseEventArgs e)
         {
             base.OnMouseClick(e);
             // The callback may dispose the item (a page closing itself), so nothing follows it.
-            PerformClick(e.Button == MouseButtons.Left);
+            ClickHandler?.Invoke(this, e.Button == MouseButtons.Left);
         }
 
         protected override void OnTextChanged(EventArgs e)

@@ -12,11 +12,9 @@
 //   Box.Wifi        raw Wi-Fi strength, dBm + 255                (default 200)
 //   Box.Voltage     supply voltage in mV                         (default 12600)
 //   Box.Bios        1: a bind is answered with BindBios and the box starts in its loader (default 0)
-//   Box.DetectPort  UDP port it hears detect broadcasts on       (default 6001)
-//   Box.Ssid        Wi-Fi network named in its status report     (default its name)
-//   Box.Announce    ms between its announcements: Step1 while unbound, BS_STATUS while bound and
-//                   idle (default 2000; 0 = never)
 //   Box.Scenario    path of the scenario file (relative to the program's folder)
+// It hears detect broadcasts on UDP port 6001, names its own name as its Wi-Fi network, and every
+// 2 s announces itself: Step1 while unbound, BS_STATUS while bound and idle.
 //
 // Messages (process_important's msg):
 //   Detect, Step1              {"deviceNameAscii":"..","deviceId":"..","ip":"..","port":"..","fpga":".."}
@@ -45,7 +43,7 @@ namespace CCDPDeviceRefDll
     public class DeviceInterface
     {
         // process_notify command that carries the answer of business_encrypt
-        public const int EncryptNotify = 65535;
+        private const int EncryptNotify = 65535;
 
         private readonly object mLock = new object();
         private readonly List<string> mCommands = new List<string>();
@@ -59,11 +57,7 @@ namespace CCDPDeviceRefDll
         public DeviceInterface()
         {
             mBios = Setting("Box.Bios", "0") == "1";
-            int period = int.Parse(Setting("Box.Announce", "2000"));
-            if (period > 0)
-            {
-                mAnnouncer = new Timer(Announce, null, period, period);
-            }
+            mAnnouncer = new Timer(Announce, null, 2000, 2000);
         }
 
         // Every command the program sent to the box, in order.
@@ -82,7 +76,7 @@ namespace CCDPDeviceRefDll
         {
             Log("> detect " + port);
             mDetectPort = port;
-            if (port.ToString() == Setting("Box.DetectPort", "6001"))
+            if (port == 6001)
             {
                 Send(EBusinessStep.Detect, DeviceJson());
             }
@@ -162,10 +156,7 @@ namespace CCDPDeviceRefDll
         public void ExitProcess()
         {
             shutdown();
-            if (mAnnouncer != null)
-            {
-                mAnnouncer.Dispose();
-            }
+            mAnnouncer.Dispose();
         }
 
         // Hands the link's log over: appended to device.log in the program's folder.
@@ -385,7 +376,7 @@ namespace CCDPDeviceRefDll
         private string StatusCsv()
         {
             string name = Setting("Box.Name", "CCDP-Box");
-            return string.Join(",", Setting("Box.Ssid", name), "1", "1", Setting("Box.Ip", "127.0.0.1"),
+            return string.Join(",", name, "1", "1", Setting("Box.Ip", "127.0.0.1"),
                                Setting("Box.Wifi", "200"), BitConverter.ToString(Encoding.ASCII.GetBytes(name)).Replace("-", ""));
         }
 

@@ -7,24 +7,15 @@ namespace CefSharp
 {
     public static class Cef
     {
-        public static bool IsInitialized { get; private set; }
-
         /// <summary>
-        /// Like the real one, only the first call in a process initialises.
+        /// The stand-in renders nothing, so there is no renderer to start or stop.
         /// </summary>
-        public static bool Initialize()
+        public static void Initialize()
         {
-            if (IsInitialized)
-            {
-                return false;
-            }
-            IsInitialized = true;
-            return true;
         }
 
         public static void Shutdown()
         {
-            IsInitialized = false;
         }
     }
 
@@ -33,17 +24,6 @@ namespace CefSharp
     /// </summary>
     public interface IRequestContext
     {
-    }
-
-    public interface IWebBrowser
-    {
-        string Address { get; }
-
-        void Load(string url);
-
-        void RegisterAsyncJsObject(string name, object objectToBind, BindingOptions options = null);
-
-        void ExecuteScriptAsync(string script);
     }
 
     public class BindingOptions

@@ -10,7 +10,7 @@ using System.Windows.Forms;
 
 namespace CefSharp.WinForms
 {
-    public class ChromiumWebBrowser : Control, IWebBrowser
+    public class ChromiumWebBrowser : Control
     {
         private readonly Dictionary<string, KeyValuePair<object, BindingOptions>> mBound = new Dictionary<string, KeyValuePair<object, BindingOptions>>();
         private readonly List<string> mScripts = new List<string>();

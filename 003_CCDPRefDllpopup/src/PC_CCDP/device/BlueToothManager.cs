@@ -60,13 +60,13 @@ namespace CCDPRefDll.PC_CCDP.device
         }
 
         /// <summary>
-        /// Opens the module's port (speed from the setting Bluetooth.Baud); false when it is taken
+        /// Opens the module's port at 115200 baud; false when it is taken
         /// or missing. What the module answers goes to receiver, from a reading thread.
         /// </summary>
         public bool StartSerialPort(string port, DelegateReceiver receiver)
         {
             StopSerialPort();
-            var serial = new SerialPort(port, int.Parse(YCache.Cache.GetSetting("Bluetooth.Baud", "115200")))
+            var serial = new SerialPort(port, 115200)
             {
                 ReadTimeout = 200,
                 Encoding = Encoding.ASCII

@@ -56,6 +56,24 @@ namespace PC_CCDP.function.popup
             }
         }
 
+        /// <summary>
+        /// The click handler of the buttons: a button named FFFFFFFF opens its tag as a web page
+        /// and leaves the popup open; any other button is handed to reply.
+        /// </summary>
+        public static EventHandler OnClick(Action<Button> reply)
+        {
+            return delegate (object sender, EventArgs e)
+            {
+                Button button = (Button)sender;
+                if (string.Equals(button.Name, LinkId, StringComparison.OrdinalIgnoreCase))
+                {
+                    WebHelper.ShowWeb(button.Tag.ToString());
+                    return;
+                }
+                reply(button);
+            };
+        }
+
         private static string ButtonTag(string id, string text)
         {
             if (string.Equals(id, LinkId, StringComparison.OrdinalIgnoreCase))

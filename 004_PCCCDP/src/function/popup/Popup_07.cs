@@ -37,7 +37,7 @@ namespace PC_CCDP.function.popup
             pop.ReadHexContent(data);
             labelTitle.Text = pop.GetTitle();
             ShowRows(pop.GetRowItems() ?? new List<RowItem>(), pop.GetColItems(), pop.GetStringItems());
-            PopupHelper.ShowButtons(panelButtons, pop.GetButtonTxts(), pop.GetButtonIds(), OnButtonClicked);
+            PopupHelper.ShowButtons(panelButtons, pop.GetButtonTxts(), pop.GetButtonIds(), PopupHelper.OnClick(Reply));
             ShowDialog(parent);
         }
 
@@ -94,17 +94,8 @@ namespace PC_CCDP.function.popup
             }
         }
 
-        /// <summary>
-        /// A button named FFFFFFFF opens its tag as a web page and leaves the popup open.
-        /// </summary>
-        private void OnButtonClicked(object sender, EventArgs e)
+        private void Reply(Button button)
         {
-            Button button = (Button)sender;
-            if (YString.Compare(button.Name, "FFFFFFFF", true))
-            {
-                WebHelper.ShowWeb(button.Tag.ToString());
-                return;
-            }
             _mReply = button.Tag.ToString();
             Close();
         }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using CCDPRefDll.PC_CCDP.tools.YTool;
 
 namespace PC_CCDP.function.popup
 {
@@ -39,7 +38,7 @@ namespace PC_CCDP.function.popup
             string textId = PopupFrame.ReadId(data, ref offset);
             List<string> buttons = PopupFrame.ReadIds(data, ref offset);
             labelText.Text = CCDPRefDll.popup.PopupHelper.GetTip_(textId, _mAsIc);
-            PopupHelper.ShowButtons(panelButtons, buttons, CCDPRefDll.popup.PopupHelper.GetTips(buttons, _mAsIc), OnButtonClicked);
+            PopupHelper.ShowButtons(panelButtons, buttons, CCDPRefDll.popup.PopupHelper.GetTips(buttons, _mAsIc), PopupHelper.OnClick(Reply));
 
             // The window grows with the text, up to 420 pixels of it.
             int height = TextRenderer.MeasureText(labelText.Text, labelText.Font, new Size(labelText.Width, 0), TextFormatFlags.WordBreak).Height + 24;
@@ -52,18 +51,8 @@ namespace PC_CCDP.function.popup
             return _mReply;
         }
 
-        /// <summary>
-        /// A button named FFFFFFFF opens its tag as a web page and leaves the popup open; any
-        /// other button replies with its tag and closes it.
-        /// </summary>
-        private void OnButtonClicked(object sender, EventArgs e)
+        private void Reply(Button button)
         {
-            Button button = (Button)sender;
-            if (YString.Compare(button.Name, "FFFFFFFF", true))
-            {
-                WebHelper.ShowWeb(button.Tag.ToString());
-                return;
-            }
             _mReply = button.Tag.ToString();
             Close();
         }

@@ -65,7 +65,7 @@ namespace PC_CCDP.function.popup
                 listView.Items.Add(item);
             }
             listView.EndUpdate();
-            PopupHelper.ShowButtons(panelButtons, buttons, CCDPRefDll.popup.PopupHelper.GetTips(buttons, _mAsIc), OnButtonClicked);
+            PopupHelper.ShowButtons(panelButtons, buttons, CCDPRefDll.popup.PopupHelper.GetTips(buttons, _mAsIc), PopupHelper.OnClick(b => _mReply = b.Tag.ToString()));
         }
 
         /// <summary>
@@ -76,21 +76,6 @@ namespace PC_CCDP.function.popup
             string reply = _mReply;
             _mReply = null;
             return reply;
-        }
-
-        /// <summary>
-        /// A button named FFFFFFFF opens its tag as a web page; any other button's tag becomes
-        /// the pending answer. The window stays open.
-        /// </summary>
-        private void OnButtonClicked(object sender, EventArgs e)
-        {
-            Button button = (Button)sender;
-            if (YString.Compare(button.Name, "FFFFFFFF", true))
-            {
-                WebHelper.ShowWeb(button.Tag.ToString());
-                return;
-            }
-            _mReply = button.Tag.ToString();
         }
 
         private void InitializeComponent()

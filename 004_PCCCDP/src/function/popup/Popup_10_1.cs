@@ -45,7 +45,7 @@ namespace PC_CCDP.function.popup
             {
                 listBox.Items.Add(CCDPRefDll.popup.PopupHelper.GetTip_(id, _mAsIc));
             }
-            PopupHelper.ShowButtons(panelButtons, buttons, CCDPRefDll.popup.PopupHelper.GetTips(buttons, _mAsIc), OnButtonClicked);
+            PopupHelper.ShowButtons(panelButtons, buttons, CCDPRefDll.popup.PopupHelper.GetTips(buttons, _mAsIc), PopupHelper.OnClick(Reply));
             ShowDialog(parent);
         }
 
@@ -60,17 +60,8 @@ namespace PC_CCDP.function.popup
             Dispose();
         }
 
-        /// <summary>
-        /// A button named FFFFFFFF opens its tag as a web page and leaves the popup open.
-        /// </summary>
-        private void OnButtonClicked(object sender, EventArgs e)
+        private void Reply(Button button)
         {
-            Button button = (Button)sender;
-            if (YString.Compare(button.Name, "FFFFFFFF", true))
-            {
-                WebHelper.ShowWeb(button.Tag.ToString());
-                return;
-            }
             // No choice is index -1, which as a byte is FF.
             _mReply = button.Tag + YHex.ByteToHex((byte)listBox.SelectedIndex);
             Close();
