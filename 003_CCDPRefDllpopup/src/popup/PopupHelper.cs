@@ -5,8 +5,9 @@ using CCDPRefDll.PC_CCDP.tools.YTool;
 namespace CCDPRefDll.popup
 {
     /// <summary>
-    /// Resolves the box's 4-byte text ids (8 hex digits) through the text tables of the module in
-    /// use (DiagnosisResource), and the OBD link of a function.
+    /// Reads the box's 4-byte text ids (8 hex digits) from the popup frames and resolves them
+    /// through the text tables of the module in use (DiagnosisResource), and the OBD link of a
+    /// function.
     /// </summary>
     public static class PopupHelper
     {
@@ -15,6 +16,31 @@ namespace CCDPRefDll.popup
         /// with a 71 09 01 frame.
         /// </summary>
         private const string CommandConnectObd = "01";
+
+        /// <summary>
+        /// The text id at offset, which moves past it. A short frame reads as zeros.
+        /// </summary>
+        public static string ReadId(byte[] data, ref int offset)
+        {
+            string id = YHex.BytesToHex(YArray.AtItem(data, offset, 4));
+            offset += 4;
+            return id;
+        }
+
+        /// <summary>
+        /// A list of text ids led by their count byte, at offset, which moves past it.
+        /// </summary>
+        public static List<string> ReadIds(byte[] data, ref int offset)
+        {
+            int count = YArray.AtItem(data, offset);
+            offset++;
+            List<string> ids = new List<string>();
+            for (int i = 0; i < count; i++)
+            {
+                ids.Add(ReadId(data, ref offset));
+            }
+            return ids;
+        }
 
         /// <summary>
         /// The text of the id, "" when no table holds it.

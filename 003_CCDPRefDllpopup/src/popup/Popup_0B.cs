@@ -48,8 +48,8 @@ namespace CCDPRefDll.popup
             mProgressInfo.parent = parent;
             if (type == 0x00)
             {
-                mProgressInfo.sTitle = PopupHelper.GetTip_(YHex.BytesToHex(YArray.AtItem(data, offset, 4)), asIc);
-                mProgressInfo.max = YParser.ByteToInt32(YArray.AtItem(data, offset + 4, 4));
+                mProgressInfo.sTitle = PopupHelper.GetTip_(PopupHelper.ReadId(data, ref offset), asIc);
+                mProgressInfo.max = YParser.ByteToInt32(YArray.AtItem(data, offset, 4));
                 mProgressInfo.current = 0;
                 mReadStream.SetLength(0);
                 Notify(NotifyCmd.POP0BNotify);

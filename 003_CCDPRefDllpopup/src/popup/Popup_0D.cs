@@ -30,22 +30,11 @@ namespace CCDPRefDll.popup
         public void ReadHexContent(byte[] data)
         {
             int offset = 2;
-            List<string> tipids = new List<string>();
-            string titleId = YHex.BytesToHex(YArray.AtItem(data, offset, 4));
-            offset += 4;
-            tipids.Add(titleId);
+            string titleId = PopupHelper.ReadId(data, ref offset);
             mTitle = PopupHelper.GetTip_(titleId, false);
-
-            List<string> buttons = new List<string>();
-            byte no = YArray.AtItem(data, offset);
-            offset++;
-            for (int i = 0; i < no; i++)
-            {
-                string id = YHex.BytesToHex(YArray.AtItem(data, offset, 4));
-                offset += 4;
-                buttons.Add(id);
-                tipids.Add(id);
-            }
+            List<string> buttons = PopupHelper.ReadIds(data, ref offset);
+            List<string> tipids = new List<string> { titleId };
+            tipids.AddRange(buttons);
 
             mContentType = YArray.AtItem(data, offset);
             offset++;
@@ -57,8 +46,7 @@ namespace CCDPRefDll.popup
             {
                 string rowId = YHex.ByteToHex(YArray.AtItem(data, offset));
                 offset++;
-                string textId = YHex.BytesToHex(YArray.AtItem(data, offset, 4));
-                offset += 4;
+                string textId = PopupHelper.ReadId(data, ref offset);
                 tipids.Add(textId);
                 items.Add(new GroupItem { GroupId = rowId, GroupText = PopupHelper.GetTip_(textId, false), GroupValue = "" });
             }

@@ -35,8 +35,8 @@ namespace PC_CCDP.function.popup
         public void ShowThisBinary(byte[] data, Control parent)
         {
             int offset = 2;
-            string textId = PopupFrame.ReadId(data, ref offset);
-            List<string> buttons = PopupFrame.ReadIds(data, ref offset);
+            string textId = CCDPRefDll.popup.PopupHelper.ReadId(data, ref offset);
+            List<string> buttons = CCDPRefDll.popup.PopupHelper.ReadIds(data, ref offset);
             labelText.Text = CCDPRefDll.popup.PopupHelper.GetTip_(textId, _mAsIc);
             PopupHelper.ShowButtons(panelButtons, buttons, CCDPRefDll.popup.PopupHelper.GetTips(buttons, _mAsIc), PopupHelper.OnClick(Reply));
 

@@ -50,9 +50,9 @@ namespace PC_CCDP.function.popup
         public void Refresh(byte[] data)
         {
             int offset = 2;
-            string titleId = PopupFrame.ReadId(data, ref offset);
-            List<string> buttons = PopupFrame.ReadIds(data, ref offset);
-            List<string> rows = PopupFrame.ReadIds(data, ref offset);
+            string titleId = CCDPRefDll.popup.PopupHelper.ReadId(data, ref offset);
+            List<string> buttons = CCDPRefDll.popup.PopupHelper.ReadIds(data, ref offset);
+            List<string> rows = CCDPRefDll.popup.PopupHelper.ReadIds(data, ref offset);
             string[] values = Encoding.ASCII.GetString(YArray.AtItem(data, offset, data.Length - offset)).Split('\0');
 
             labelTitle.Text = CCDPRefDll.popup.PopupHelper.GetTip_(titleId, _mAsIc);

@@ -36,9 +36,9 @@ namespace PC_CCDP.function.popup
         public void ShowThisBinary(byte[] data, Control parent)
         {
             int offset = 2;
-            string titleId = PopupFrame.ReadId(data, ref offset);
-            List<string> buttons = PopupFrame.ReadIds(data, ref offset);
-            List<string> items = PopupFrame.ReadIds(data, ref offset);
+            string titleId = CCDPRefDll.popup.PopupHelper.ReadId(data, ref offset);
+            List<string> buttons = CCDPRefDll.popup.PopupHelper.ReadIds(data, ref offset);
+            List<string> items = CCDPRefDll.popup.PopupHelper.ReadIds(data, ref offset);
             labelTitle.Text = CCDPRefDll.popup.PopupHelper.GetTip_(titleId, _mAsIc);
             listBox.Items.Clear();
             foreach (string id in items)
