@@ -407,7 +407,7 @@ namespace CCDPRefDll.popup
         /// True only when path resolves inside baseDir; an empty baseDir means the current
         /// directory, and any path error counts as outside.
         /// </summary>
-        private static bool IsInsideFolder(string baseDir, string path)
+        internal static bool IsInsideFolder(string baseDir, string path)
         {
             try
             {

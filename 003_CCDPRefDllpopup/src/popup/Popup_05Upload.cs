@@ -164,7 +164,7 @@ namespace CCDPRefDll.popup
                 }
                 localFile = m_diagFile;
             }
-            else if (!IsInsideFolder(devRoot, localFile))
+            else if (!Popup_05Download.IsInsideFolder(devRoot, localFile))
             {
                 _mReply = "FF";
                 return;
@@ -198,22 +198,6 @@ namespace CCDPRefDll.popup
             m_progressInfo.fileIndex = _mFileIndex;
             m_progressInfo.fileCount = _mFileCount;
             Notify(NotifyCmd.POP05Notify);
-        }
-
-        /// <summary>
-        /// True only when path resolves inside baseDir, as in Popup_05Download.
-        /// </summary>
-        private static bool IsInsideFolder(string baseDir, string path)
-        {
-            try
-            {
-                string root = Path.GetFullPath(String.IsNullOrEmpty(baseDir) ? "." : baseDir).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
-                return Path.GetFullPath(path).StartsWith(root, StringComparison.OrdinalIgnoreCase);
-            }
-            catch (Exception)
-            {
-                return false;
-            }
         }
 
         private void CloseStream()

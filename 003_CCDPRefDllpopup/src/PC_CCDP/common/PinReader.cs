@@ -1,6 +1,6 @@
 using System.Xml;
-using CCDPRefDll.PC_CCDP.log;
 using CCDPRefDll.PC_CCDP.tools.YTool;
+using CCDPRefDll.tools.xml;
 using PC_CCDP.function.hex;
 
 namespace CCDPRefDll.PC_CCDP.common
@@ -14,21 +14,12 @@ namespace CCDPRefDll.PC_CCDP.common
     public static class PinReader
     {
         /// <summary>
-        /// The description, or null when the file is missing or has no PinInformation.
+        /// The description, or null when the file is not XML or has no PinInformation.
         /// </summary>
         public static PinInformation Read(string path)
         {
-            XmlDocument doc = new XmlDocument();
-            try
-            {
-                doc.Load(path);
-            }
-            catch (System.Exception e)
-            {
-                PCLogger.warn("pin file " + path + ": " + e.Message);
-                return null;
-            }
-            XmlElement info = doc.GetElementsByTagName("PinInformation")[0] as XmlElement;
+            XmlDocument doc = XmlUtils.Load(path, "pin file");
+            XmlElement info = doc == null ? null : doc.GetElementsByTagName("PinInformation")[0] as XmlElement;
             if (info == null)
             {
                 return null;

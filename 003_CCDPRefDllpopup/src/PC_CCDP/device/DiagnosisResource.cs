@@ -4,8 +4,8 @@ using System.Xml;
 using CCDPRefDll.CCDPFileReader.ECU;
 using CCDPRefDll.CCDPFileReader.XML;
 using CCDPRefDll.PC_CCDP.common;
-using CCDPRefDll.PC_CCDP.log;
 using CCDPRefDll.PC_CCDP.net.http;
+using CCDPRefDll.tools.xml;
 
 namespace CCDPRefDll.PC_CCDP.device
 {
@@ -38,15 +38,10 @@ namespace CCDPRefDll.PC_CCDP.device
                 {
                     return;
                 }
-                XmlDocument doc = new XmlDocument();
-                try
+                XmlDocument doc = XmlUtils.Load(file, "car type menu");
+                if (doc != null)
                 {
-                    doc.Load(file);
                     mCarType = XMLNode.FromElement(doc.DocumentElement, null);
-                }
-                catch (XmlException e)
-                {
-                    PCLogger.warn("car type menu " + file + ": " + e.Message);
                 }
             }
 

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Xml;
 using CCDPRefDll.PC_CCDP.common;
-using CCDPRefDll.PC_CCDP.log;
+using CCDPRefDll.tools.xml;
 
 namespace CCDPRefDll.PC_CCDP.parser
 {
@@ -26,14 +26,9 @@ namespace CCDPRefDll.PC_CCDP.parser
             {
                 return servers;
             }
-            XmlDocument doc = new XmlDocument();
-            try
+            XmlDocument doc = XmlUtils.Load(file, "server list");
+            if (doc == null)
             {
-                doc.Load(file);
-            }
-            catch (XmlException e)
-            {
-                PCLogger.warn("server list " + file + ": " + e.Message);
                 return servers;
             }
             foreach (XmlElement e in doc.GetElementsByTagName("server"))

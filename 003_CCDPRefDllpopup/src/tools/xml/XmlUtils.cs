@@ -2,14 +2,17 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Text.RegularExpressions;
+using System.Xml;
 using CCDPRefDll.PC_CCDP.common;
+using CCDPRefDll.PC_CCDP.log;
 using CCDPRefDll.PC_CCDP.net.http;
 using CCDPRefDll.PC_CCDP.tools.YTool;
 
 namespace CCDPRefDll.tools.xml
 {
     /// <summary>
-    /// Reads the tiles of the home page from index.html. Each tile is one link:
+    /// Loads the XML files the readers parse, and reads the tiles of the home page from
+    /// index.html. Each tile is one link:
     /// &lt;a href="Business/ATmatch/1.html"&gt;&lt;img src="./images/index/atmatch.png"&gt;&lt;span&gt;Anti-theft&lt;/span&gt;&lt;/a&gt;
     /// A link to null.html is the IC editor, a module path holding "userguide" a user guide, and an
     /// http(s) address a web tile.
@@ -25,6 +28,25 @@ namespace CCDPRefDll.tools.xml
         private static readonly Regex RegHref = new Regex(@"\bhref\s*=\s*[""']([^""']*)[""']", RegexOptions.IgnoreCase);
         private static readonly Regex RegImage = new Regex(@"<img\b[^>]*?\bsrc\s*=\s*[""']?([^""'\s>]*)", RegexOptions.IgnoreCase);
         private static readonly Regex RegSpan = new Regex(@"<span[^>]*>(.*?)</span>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+
+        /// <summary>
+        /// The document of the file, or null, with a warning that names what it is, when the file
+        /// is not well-formed XML.
+        /// </summary>
+        public static XmlDocument Load(string path, string what)
+        {
+            XmlDocument doc = new XmlDocument();
+            try
+            {
+                doc.Load(path);
+            }
+            catch (XmlException e)
+            {
+                PCLogger.warn(what + " " + path + ": " + e.Message);
+                return null;
+            }
+            return doc;
+        }
 
         /// <summary>
         /// Appends the tiles of the local index.html, in page order. A missing file is fetched

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Xml;
-using CCDPRefDll.PC_CCDP.log;
+using CCDPRefDll.tools.xml;
 
 namespace CCDPRefDll.CCDPFileReader.cfg.staticpage
 {
@@ -43,17 +43,8 @@ namespace CCDPRefDll.CCDPFileReader.cfg.staticpage
             {
                 return null;
             }
-            XmlDocument doc = new XmlDocument();
-            try
-            {
-                doc.Load(path);
-            }
-            catch (XmlException e)
-            {
-                PCLogger.warn("menu " + path + ": " + e.Message);
-                return null;
-            }
-            return ReadItems(doc.DocumentElement, parent, path);
+            XmlDocument doc = XmlUtils.Load(path, "menu");
+            return doc == null ? null : ReadItems(doc.DocumentElement, parent, path);
         }
 
         private static List<FileItems> ReadItems(XmlElement element, FileItems parent, string path)
