@@ -1,3 +1,6 @@
+using System;
+using System.Runtime.InteropServices;
+
 namespace CCDPRefDll.popup
 {
     /// <summary>
@@ -34,5 +37,21 @@ namespace CCDPRefDll.popup
         public const int POP0BNotify3 = 0x0B03;
         /// <summary>Pin check: show the pins and set the answer.</summary>
         public const int POP0BNotify4 = 0x0B04;
+
+        /// <summary>
+        /// Raises the notice with an empty message.
+        /// </summary>
+        public static unsafe void Raise(int cmd)
+        {
+            IntPtr msgPtr = Marshal.StringToHGlobalAnsi("");
+            try
+            {
+                CCDPDeviceRefDll.ListenerManager.manager().NoticeNotify(cmd, true, (sbyte*)msgPtr);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(msgPtr);
+            }
+        }
     }
 }

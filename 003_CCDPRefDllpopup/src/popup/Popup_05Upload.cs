@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
 using CCDPRefDll.PC_CCDP.common;
@@ -96,7 +95,7 @@ namespace CCDPRefDll.popup
             {
                 string file = _mLocalFile;
                 CloseStream();
-                Notify(NotifyCmd.POP05Notify2);
+                NotifyCmd.Raise(NotifyCmd.POP05Notify2);
                 if (file == null || _mReceived != _mFileSize || !YString.Compare(YEncryptor.FileMd5(file), _mMd5, true))
                 {
                     // Wrong data are not kept among the device files.
@@ -104,14 +103,14 @@ namespace CCDPRefDll.popup
                     {
                         File.Delete(file);
                     }
-                    Notify(NotifyCmd.POP05Notify3);
+                    NotifyCmd.Raise(NotifyCmd.POP05Notify3);
                     _mReply = "FF";
                     return;
                 }
                 if (_mFileIndex >= _mFileCount)
                 {
                     mShowInfo = Path.GetDirectoryName(file);
-                    Notify(NotifyCmd.POP05Notify5);
+                    NotifyCmd.Raise(NotifyCmd.POP05Notify5);
                 }
                 _mReply = "00";
             }
@@ -123,7 +122,7 @@ namespace CCDPRefDll.popup
                 {
                     File.Delete(file);
                 }
-                Notify(NotifyCmd.POP05Notify2);
+                NotifyCmd.Raise(NotifyCmd.POP05Notify2);
                 _mReply = "00";
             }
         }
@@ -156,7 +155,7 @@ namespace CCDPRefDll.popup
                 m_DialogInfo.parent = parent;
                 m_diagSel = 0;
                 m_diagFile = "";
-                Notify(NotifyCmd.POP05Notify6);
+                NotifyCmd.Raise(NotifyCmd.POP05Notify6);
                 if ((m_diagSel != 1 && m_diagSel != 6) || string.IsNullOrEmpty(m_diagFile))
                 {
                     _mReply = "FE";
@@ -179,7 +178,7 @@ namespace CCDPRefDll.popup
             catch (Exception e)
             {
                 m_eMsg = e.Message;
-                Notify(NotifyCmd.POP05Notify4);
+                NotifyCmd.Raise(NotifyCmd.POP05Notify4);
                 _mReply = "FF";
                 return;
             }
@@ -197,7 +196,7 @@ namespace CCDPRefDll.popup
             m_progressInfo.sTitle = _mTitle;
             m_progressInfo.fileIndex = _mFileIndex;
             m_progressInfo.fileCount = _mFileCount;
-            Notify(NotifyCmd.POP05Notify);
+            NotifyCmd.Raise(NotifyCmd.POP05Notify);
         }
 
         private void CloseStream()
@@ -208,19 +207,6 @@ namespace CCDPRefDll.popup
                 _mFileStream = null;
             }
             _mLocalFile = null;
-        }
-
-        private static unsafe void Notify(int cmd)
-        {
-            IntPtr msgPtr = Marshal.StringToHGlobalAnsi("");
-            try
-            {
-                CCDPDeviceRefDll.ListenerManager.manager().NoticeNotify(cmd, true, (sbyte*)msgPtr);
-            }
-            finally
-            {
-                Marshal.FreeHGlobal(msgPtr);
-            }
         }
 
         public String GetReply()

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using CCDPRefDll.PC_CCDP.tools.YTool;
 
@@ -52,7 +51,7 @@ namespace CCDPRefDll.popup
                 mProgressInfo.max = YParser.ByteToInt32(YArray.AtItem(data, offset, 4));
                 mProgressInfo.current = 0;
                 mReadStream.SetLength(0);
-                Notify(NotifyCmd.POP0BNotify);
+                NotifyCmd.Raise(NotifyCmd.POP0BNotify);
                 mReply = "00";
             }
             else if (type == 0x01)
@@ -81,9 +80,9 @@ namespace CCDPRefDll.popup
             else if (type == 0x03)
             {
                 mReply = null;
-                Notify(NotifyCmd.POP0BNotify3);
+                NotifyCmd.Raise(NotifyCmd.POP0BNotify3);
                 mStatus = YArray.AtItem(data, offset, mPinTotal);
-                Notify(NotifyCmd.POP0BNotify4);
+                NotifyCmd.Raise(NotifyCmd.POP0BNotify4);
             }
         }
 
@@ -129,23 +128,10 @@ namespace CCDPRefDll.popup
         private void Progress(int current)
         {
             mProgressInfo.current = current;
-            Notify(NotifyCmd.POP0BNotify);
+            NotifyCmd.Raise(NotifyCmd.POP0BNotify);
             if (current >= mProgressInfo.max)
             {
-                Notify(NotifyCmd.POP0BNotify2);
-            }
-        }
-
-        private static unsafe void Notify(int cmd)
-        {
-            IntPtr msgPtr = Marshal.StringToHGlobalAnsi("");
-            try
-            {
-                CCDPDeviceRefDll.ListenerManager.manager().NoticeNotify(cmd, true, (sbyte*)msgPtr);
-            }
-            finally
-            {
-                Marshal.FreeHGlobal(msgPtr);
+                NotifyCmd.Raise(NotifyCmd.POP0BNotify2);
             }
         }
     }
