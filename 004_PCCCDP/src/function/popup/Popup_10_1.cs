@@ -36,16 +36,16 @@ namespace PC_CCDP.function.popup
         public void ShowThisBinary(byte[] data, Control parent)
         {
             int offset = 2;
-            string titleId = PopupFrame.ReadId(data, ref offset);
-            List<string> buttons = PopupFrame.ReadIds(data, ref offset);
-            List<string> items = PopupFrame.ReadIds(data, ref offset);
+            string titleId = CCDPRefDll.popup.PopupHelper.ReadId(data, ref offset);
+            List<string> buttons = CCDPRefDll.popup.PopupHelper.ReadIds(data, ref offset);
+            List<string> items = CCDPRefDll.popup.PopupHelper.ReadIds(data, ref offset);
             labelTitle.Text = CCDPRefDll.popup.PopupHelper.GetTip_(titleId, _mAsIc);
             listBox.Items.Clear();
             foreach (string id in items)
             {
                 listBox.Items.Add(CCDPRefDll.popup.PopupHelper.GetTip_(id, _mAsIc));
             }
-            PopupHelper.ShowButtons(panelButtons, buttons, CCDPRefDll.popup.PopupHelper.GetTips(buttons, _mAsIc), OnButtonClicked);
+            PopupHelper.ShowButtons(panelButtons, buttons, CCDPRefDll.popup.PopupHelper.GetTips(buttons, _mAsIc), PopupHelper.OnClick(Reply));
             ShowDialog(parent);
         }
 
@@ -60,17 +60,8 @@ namespace PC_CCDP.function.popup
             Dispose();
         }
 
-        /// <summary>
-        /// A button named FFFFFFFF opens its tag as a web page and leaves the popup open.
-        /// </summary>
-        private void OnButtonClicked(object sender, EventArgs e)
+        private void Reply(Button button)
         {
-            Button button = (Button)sender;
-            if (YString.Compare(button.Name, "FFFFFFFF", true))
-            {
-                WebHelper.ShowWeb(button.Tag.ToString());
-                return;
-            }
             // No choice is index -1, which as a byte is FF.
             _mReply = button.Tag + YHex.ByteToHex((byte)listBox.SelectedIndex);
             Close();
