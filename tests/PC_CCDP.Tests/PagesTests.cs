@@ -53,7 +53,7 @@ namespace PC_CCDP.Tests
         }
 
         // Runs the UI's messages until done holds
-        private static void PumpUntil(Func<bool> done)
+        internal static void PumpUntil(Func<bool> done)
         {
             Stopwatch watch = Stopwatch.StartNew();
             while (!done())
@@ -69,7 +69,7 @@ namespace PC_CCDP.Tests
             return Descendants(parent).OfType<T>().First(c => name == null || c.Name == name);
         }
 
-        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control parent)
+        internal static System.Collections.Generic.IEnumerable<Control> Descendants(Control parent)
         {
             return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
         }

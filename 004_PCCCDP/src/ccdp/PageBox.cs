@@ -399,6 +399,7 @@ namespace PC_CCDP.ccdp
             //create lable
             var lableTop = new Panel { Dock = System.Windows.Forms.DockStyle.Fill };
 
+            panel.Controls.Add(newLable);
             panel.Controls.Add(picturebox);
             return panel;
         }
@@ -490,8 +491,7 @@ namespace PC_CCDP.ccdp
         {
             object tmp = null;
 
-            // Only PictureBox and Label senders are read. Any other sender, or a null Tag, is
-            // ignored.
+            // The picture and the caption carry the tile's item as Tag. A null Tag is ignored.
             PictureBox pictureBox = sender as PictureBox;
             if (pictureBox != null)
             {
@@ -499,7 +499,7 @@ namespace PC_CCDP.ccdp
             }
             else
             {
-                Label lable = sender as Label;
+                Control lable = sender as Control;
                 if (lable != null)
                 {
                     tmp = lable.Tag;

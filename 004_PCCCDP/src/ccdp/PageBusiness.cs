@@ -155,8 +155,7 @@ namespace PC_CCDP.ccdp
             // already empty does the page close.
             if (_mParents.Count > 0)
             {
-                string current = _mParents[_mParents.Count - 1];
-                _mParents.Remove(current);
+                _mParents.RemoveAt(_mParents.Count - 1);
                 if (_mParents.Count > 0)
                 {
                     string titText = _mParents[_mParents.Count - 1];

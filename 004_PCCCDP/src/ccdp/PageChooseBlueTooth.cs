@@ -174,7 +174,7 @@ namespace PC_CCDP.ccdp
             buttonScan.Enabled = false;
             buttonConfigure.Enabled = false;
             // Cleared on entry; GotoConnectToDev sets it again only after a device is found.
-            YCache.Cache.AutoConnectDevId = YCache.Cache.AutoConnectDevName = "";
+            YCache.Cache.AutoConnectDevId = YCache.Cache.AutoConnectDevName = null;
         }
 
         private void InitializeSerialPort()
@@ -478,7 +478,7 @@ namespace PC_CCDP.ccdp
 
         /// <summary>
         /// Tag null means idle, and a second click while configuring cancels. A password is
-        /// required even when OPEN is chosen. The device MAC comes from the name lookup, falling
+        /// required unless OPEN is chosen. The device MAC comes from the name lookup, falling
         /// back to the MAC recorded when the row was clicked.
         /// </summary>
         private void buttonConfigure_Click(object sender, EventArgs e)
@@ -516,7 +516,7 @@ namespace PC_CCDP.ccdp
                     return;
                 }
                 var wifiPassword = textBoxPassword.Text;
-                if (string.IsNullOrEmpty(wifiPassword))
+                if (string.IsNullOrEmpty(wifiPassword) && GetWifiEncryptType() != 0)
                 {
                     YMessageBox.ShowWarn(YTextMap.Get(YStrings.Bluetooth.NoPassword));
                     return;

@@ -145,6 +145,7 @@ namespace PC_CCDP.ccdp
                     }, DockStyle.Top);
             }
 
+            panelContainer.Controls.Add(fn_hst);
             panelContainer.Controls.Add(fn_net);
             if (YCache.Cache.Online && _fnClear != null)
                 panelContainer.Controls.Add(_fnClear);

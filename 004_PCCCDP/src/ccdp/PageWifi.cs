@@ -70,8 +70,9 @@ namespace PC_CCDP.ccdp
 
         private void OnTitleLeftClick()
         {
-            // The chosen name goes back under key "wifi"; it is null if no row was clicked.
-            _mMainFrame.ShowPanel(MainFrame.PageChooseBlueTooth, new Dictionary<string, object> { { "wifi", _mWifiName } });
+            // Back to the parent page, with the chosen name under key "wifi"; it is null if no row
+            // was clicked.
+            _mMainFrame.ShowPanel(MainFrame.PageChooseBlueTooth, new Dictionary<string, object> { { "parent", _mParent }, { "wifi", _mWifiName } });
             Close();
             Dispose(true);
         }

@@ -94,8 +94,10 @@ namespace PC_CCDP.web
             return sb.ToString();
         }
 
+        // Once: Mono raises Load again each time MainFrame adds a kept page back
         private void HtmlPage_Load(object sender, EventArgs e)
         {
+            Load -= HtmlPage_Load;
             mLayer.ShowOpaqueLayer(panelContainer, 125, true);
             mBrowser = new ChromiumWebBrowser(PageUrl());
             // Registered before the browser is added, as CefSharp binds when the browser is made;

@@ -15,9 +15,10 @@ namespace PC_CCDP.tech.chat.html
     /// background after a login, so that its script stays logged in to the chat service and
     /// reports the unread count.
     /// Script to program (Fn.FromJs): logined, unread (count), newMessage, showFriend (user id),
-    /// shareFile. Program to script: FnFromApp(mark, content), content mostly
-    /// ChatCommand.H5Command.JavascriptParameter(...): openChat (a conversation, see OnEnter),
-    /// shareStep (RongShareFile's step), quit, and the ChatCommand.H5Command.ToJs commands.
+    /// shareFile, and the friend list page's executeFunc. Program to script: FnFromApp(mark,
+    /// content), content mostly ChatCommand.H5Command.JavascriptParameter(...): openChat (a
+    /// conversation, see OnEnter), shareStep (RongShareFile's step), quit, and the
+    /// ChatCommand.H5Command.ToJs commands.
     /// </summary>
     public class PageChatHtml : HtmlPage
     {
@@ -129,6 +130,11 @@ namespace PC_CCDP.tech.chat.html
             else if (YString.Compare(mark, "shareFile", true))
             {
                 ShareFile();
+            }
+            else
+            {
+                // The friend list's commands (executeFunc: search, new friends, groups, FAQ groups)
+                mMainFrame.SendToTechnician(mark, content);
             }
         }
 

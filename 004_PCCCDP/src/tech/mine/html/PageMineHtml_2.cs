@@ -45,6 +45,8 @@ namespace PC_CCDP.tech.mine.html
         /// </summary>
         private void PageMine_Load(object sender, EventArgs e)
         {
+            // Mono raises Load again each time MainFrame adds the kept page back
+            Load -= PageMine_Load;
             if (Cache.Self == null)
             {
                 var image = Resources.avatar;
@@ -164,9 +166,8 @@ namespace PC_CCDP.tech.mine.html
                 .SetRightText(">", 12)
                 .Build(100, Width, 54, delegate (object it, bool lf)
                 {
-                    // Root is joined to UserData without a separator, so Root must already end
-                    // with one.
-                    System.Diagnostics.Process.Start("explorer.exe", Resource.Root + "UserData");
+                    // The phone's vehicle files; its pages come back here.
+                    _mMainFrame.ShowPanel(MainFrame.PageRemotePhone, new Dictionary<string, object>() {{"from", MainFrame.PageMine}});
                 }, DockStyle.Top);
 
             var moduleMyDevice = builder.SetLeftImage(Resources.mydevice, 36, false)
@@ -299,6 +300,8 @@ namespace PC_CCDP.tech.mine.html
             // Top-docked controls stack with the last one added at the top. The menu therefore
             // reads from moduleSetup down to moduleResource; change the add order to reorder it.
             panelFunc.Controls.Add(moduleResource);
+            panelFunc.Controls.Add(moduleSilence);
+            panelFunc.Controls.Add(moduleVin);
             panelFunc.Controls.Add(modulePassword);
             panelFunc.Controls.Add(moduleMoveLicense);
             panelFunc.Controls.Add(moduleAuthor);

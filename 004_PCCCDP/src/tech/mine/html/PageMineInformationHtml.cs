@@ -94,6 +94,7 @@ namespace PC_CCDP.tech.mine.html {
             string js = $"setImage('{EscapeJs(imageName)}', '{EscapeJs(imageUrl)}');";
             RunJs(js);
 
+            Cache.Self.Icon = imageName;
             Cache.RefreshMine = true;
         }
 

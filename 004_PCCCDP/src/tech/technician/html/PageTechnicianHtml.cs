@@ -173,7 +173,7 @@ namespace PC_CCDP.tech.technician.html {
             YWinApi.SimulationClick(Width, cTitle.Height);
         }
 
-        private void HandleJavascriptCommand(string mark, string content) {
+        internal void HandleJavascriptCommand(string mark, string content) {
             if (YString.Compare(mark, "showFriend", true)) {
                 int technicianId = YParser.ParseToInt(content);
                 _mMainFrame.ShowPanel(MainFrame.PageTechnicianDetail, new Dictionary<string, object> {
