@@ -203,8 +203,12 @@ namespace PC_CCDP.Tests
         {
             using (MainFrame frame = Start())
             {
-                Click(Find<TextBox>(Shown(frame), t => t.Text == "防盗匹配"));
+                TextBox caption = Find<TextBox>(Shown(frame), t => t.Text == "防盗匹配");
+                Click(caption);
                 Assert.IsType<PageStaticPages>(Shown(frame));
+                // Back home the caption still shows over its picture
+                frame.ShowPanel(MainFrame.PageBox);
+                PagesTests.PumpUntil(() => ScreenColour(caption, new Point(1, 1)) == caption.BackColor.ToArgb());
             }
         }
 
@@ -226,8 +230,13 @@ namespace PC_CCDP.Tests
             {
                 frame.ShowPanel(MainFrame.PageMine);
                 Control mine = Shown(frame);
+                // The mute row's status (ON: muted) shows the state, also after a click
+                CImageText mute = Row(mine, YStrings.Me.ItemSlience);
+                TextItem status = Field<Dictionary<int, TextItem>>(mute, "mItems").Values.Single();
                 bool silence = YCache.Cache.Silence;
-                Click(Row(mine, YStrings.Me.ItemSlience));
+                Assert.Equal(silence ? "ON" : "OFF", status.Text);
+                Click(mute);
+                Assert.Equal(silence ? "OFF" : "ON", status.Text);
                 Assert.NotEqual(silence, YCache.Cache.Silence);
                 Click(Row(mine, YStrings.Me.ItemVin));
                 Assert.IsType<PageVIN>(Shown(frame));
@@ -278,20 +287,40 @@ namespace PC_CCDP.Tests
             }
         }
 
+        // The colour the screen shows at a point of the control
+        private static int ScreenColour(Control control, Point at)
+        {
+            using (Bitmap shot = new Bitmap(1, 1))
+            using (Graphics graphics = Graphics.FromImage(shot))
+            {
+                graphics.CopyFromScreen(control.PointToScreen(at), Point.Empty, shot.Size);
+                return shot.GetPixel(0, 0).ToArgb();
+            }
+        }
+
         [Fact]
-        public void KeptPagesAreFilledOnceWhateverTheVisits()
+        public void KeptPagesAreFilledOnceAndKeepTheirAvatarWhateverTheVisits()
         {
             using (MainFrame frame = Start())
             {
                 frame.ShowPanel(MainFrame.PageMine);
-                int rows = PagesTests.Descendants(Shown(frame)).OfType<CImageText>().Count();
+                PageMineHtml_2 mine = (PageMineHtml_2)Shown(frame);
+                int rows = PagesTests.Descendants(mine).OfType<CImageText>().Count();
+                Bitmap red = new Bitmap(150, 150);
+                using (Graphics graphics = Graphics.FromImage(red))
+                {
+                    graphics.Clear(Color.Red);
+                }
+                mine.SetIcon(red);
                 foreach (int page in new[] { MainFrame.PageLogin, MainFrame.PageMine, MainFrame.PageLogin })
                 {
                     frame.ShowPanel(page);
                 }
                 Find<CefSharp.WinForms.ChromiumWebBrowser>(Shown(frame));
                 frame.ShowPanel(MainFrame.PageMine);
-                Assert.Equal(rows, PagesTests.Descendants(Shown(frame)).OfType<CImageText>().Count());
+                Assert.Equal(rows, PagesTests.Descendants(mine).OfType<CImageText>().Count());
+                PictureBox icon = Field<PictureBox>(mine, "pictureBoxIcon");
+                PagesTests.PumpUntil(() => ScreenColour(icon, new Point(75, 75)) == Color.Red.ToArgb());
             }
         }
 

@@ -399,7 +399,7 @@ namespace PC_CCDP.ccdp
             //create lable
             var lableTop = new Panel { Dock = System.Windows.Forms.DockStyle.Fill };
 
-            panel.Controls.Add(newLable);
+            picturebox.Controls.Add(newLable);
             panel.Controls.Add(picturebox);
             return panel;
         }

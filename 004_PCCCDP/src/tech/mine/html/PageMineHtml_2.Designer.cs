@@ -46,7 +46,7 @@ namespace PC_CCDP.tech.mine.html
             // panelContainer
             // 
             this.panelContainer.AutoScroll = true;
-            this.panelContainer.Controls.Add(this.pictureBoxIcon);
+            this.pictureBoxBk.Controls.Add(this.pictureBoxIcon);
             this.panelContainer.Controls.Add(this.pictureBoxBk);
             this.panelContainer.Dock = System.Windows.Forms.DockStyle.Top;
             this.panelContainer.Location = new System.Drawing.Point(0, 0);

@@ -243,7 +243,7 @@ namespace PC_CCDP.tech.mine.html
                     _mMainFrame.ShowPanel(MainFrame.PageMineVIN, null);
                 }, DockStyle.Top);
 
-            var status = Cache.Silence ? "OFF" : "ON";
+            var status = Cache.Silence ? "ON" : "OFF";
             var moduleSilence = builder.SetLeftImage(Resources.slience, 36, false)
                 .SetLeftText(YStrings.Me.ItemSlience, 60)
                 .Build(100, Width, 54, delegate (object it, bool lf)
