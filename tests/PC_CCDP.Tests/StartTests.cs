@@ -411,6 +411,12 @@ namespace PC_CCDP.Tests
                 Assert.NotNull(Find<PictureBox>(tiles, p => p.Tag != null).Image);
                 Click(Find<Label>(tiles, l => l.Text == "防盗匹配"));
                 Find<Control>(Assert.IsType<PageFtpFile>(Shown(frame)), c => c.Text == "大众");
+                // Back through the phone's pages leads to where they were opened from
+                foreach (Type page in new[] { typeof(PageFtp), typeof(PageRemote), typeof(PageMineHtml_2) })
+                {
+                    Back(Shown(frame));
+                    Assert.IsType(page, Shown(frame));
+                }
             }
         }
     }

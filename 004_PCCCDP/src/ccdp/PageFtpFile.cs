@@ -97,6 +97,7 @@ namespace PC_CCDP.ccdp
                     {"path", mPath },
                     {"host", mHost },
                     {"port", mPort },
+                    {"from", mFrom },
                 });
                 return;
             }
