@@ -399,6 +399,7 @@ namespace PC_CCDP.ccdp
             //create lable
             var lableTop = new Panel { Dock = System.Windows.Forms.DockStyle.Fill };
 
+            // Inside the picture, so it stays above it when Mono rebuilds the page on re-entry
             picturebox.Controls.Add(newLable);
             panel.Controls.Add(picturebox);
             return panel;

@@ -229,10 +229,10 @@ namespace PC_CCDP.ccdp
                     {
                         foreach (var strATmatch in mATmatch)
                         {
-                            // Only the first two path segments are compared, so "ATmatch/volkswagen/VW_EGS"
-                            // matches any tile whose xmlPath (its module) is in "ATmatch/volkswagen".
-                            // One entry can attach to several tiles, and a tile collects every entry
-                            // that matches it.
+                            // Only the first two path segments are compared, so an entry
+                            // "ATmatch/volkswagen/VW_EGS" matches any tile whose xmlPath (its module)
+                            // is in "ATmatch/volkswagen". One entry can attach to several tiles, and a
+                            // tile collects every entry that matches it.
                             var tempRelative = strATmatch.Separate[0] + "/" + strATmatch.Separate[1];
                             //相对路径中包含此xmlPath
                             if (YString.Contain(tempRelative, tItem.XmlPath))
