@@ -9,6 +9,7 @@ using CCDPRefDll.PC_CCDP.common;
 using CCDPRefDll.PC_CCDP.tech.database;
 using CefSharp.WinForms;
 using PC_CCDP.ccdp;
+using PC_CCDP.function.popup.helper;
 using PC_CCDP.layer;
 using PC_CCDP.learn;
 using PC_CCDP.tech.chat.html;
@@ -107,8 +108,9 @@ namespace PC_CCDP.Tests
         // Fills in code and SN, commits, and answers the text the form shows
         private static string Copy(FromCopyLicense2 form)
         {
+            var shown = new System.Collections.Generic.List<string>();
             using (form)
-            using (Timer timer = new Timer { Interval = 100 })
+            using (AnswerBoxes(shown))
             {
                 form.Show();
                 Button commit = Find<Button>(form, "buttonCommit");
@@ -117,25 +119,64 @@ namespace PC_CCDP.Tests
                 Find<TextBox>(form, "textBoxOther").Text = "OLD-7";
                 Assert.True(commit.Enabled);
 
-                // The answer comes in a modal box with OK; the waiting notice has no buttons
-                string shown = null;
-                timer.Tick += (sender, e) =>
-                {
-                    MessageForm box = Application.OpenForms.OfType<MessageForm>().FirstOrDefault(f => f.Controls.Find("OK", true).Length > 0);
-                    if (box != null)
-                    {
-                        timer.Stop();
-                        shown = box.Controls.Find("labelText", true)[0].Text;
-                        ((Button) box.Controls.Find("OK", true)[0]).PerformClick();
-                    }
-                };
-                timer.Start();
                 commit.PerformClick();
                 Assert.False(commit.Enabled);
-                PumpUntil(() => shown != null && commit.Enabled);
+                PumpUntil(() => shown.Count > 0 && commit.Enabled);
                 Assert.Empty(Application.OpenForms.OfType<MessageForm>());
-                return shown;
+                return shown[0];
             }
+        }
+
+        // Answers each box that shows an answer with OK (the waiting notice has no buttons), keeping its text
+        private static Timer AnswerBoxes(System.Collections.Generic.List<string> shown)
+        {
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (sender, e) =>
+            {
+                MessageForm box = Application.OpenForms.OfType<MessageForm>().FirstOrDefault(f => f.Controls.Find("OK", true).Length > 0);
+                if (box != null)
+                {
+                    shown.Add(box.Controls.Find("labelText", true)[0].Text);
+                    ((Button) box.Controls.Find("OK", true)[0]).PerformClick();
+                }
+            };
+            timer.Start();
+            return timer;
+        }
+
+        [Fact]
+        public void LicenceTransfersOneAfterAnotherEachGetTheServersAnswer()
+        {
+            StartServer();
+            var shown = new System.Collections.Generic.List<string>();
+            using (FromMoveLicense form = new FromMoveLicense(null))
+            using (AnswerBoxes(shown))
+            {
+                form.Show();
+                // The bound box's status enables the transfer
+                form.ResponseImportant(CCDPDeviceRefDll.EBusinessLevel.Normal, CCDPDeviceRefDll.EBusinessStep.BS_STATUS, "CCDP-Box,1,1,127.0.0.1,200,");
+                Find<TextBox>(form, "textBox3").Text = "T-1";
+                for (int i = 0; i < 3; i++)
+                {
+                    Find<Button>(form, "button1").PerformClick();
+                }
+            }
+            Assert.Equal(3, shown.Count(s => s.StartsWith("authoCodeCheckAuthoTrans refused")));
+        }
+
+        [Fact]
+        public void AnExportedIsnIsSavedInUserDataIsn()
+        {
+            Resource.CreatePath();
+            using (Timer timer = new Timer { Interval = 200 })
+            {
+                // The save dialog is answered with its Save button
+                timer.Tick += (sender, e) => Application.OpenForms.Cast<Form>().Where(f => f.Modal).SelectMany(Descendants)
+                    .OfType<Button>().FirstOrDefault(b => b.Text == "Save")?.PerformClick();
+                timer.Start();
+                IsnStore.StoreIsn("VIN1", "ISN-1");
+            }
+            Assert.Equal("ISN-1", File.ReadAllText(Path.Combine(Resource.Root, "UserData", "ISN", "VIN1")).Trim());
         }
 
         [Fact]

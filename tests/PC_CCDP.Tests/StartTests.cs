@@ -57,6 +57,10 @@ namespace PC_CCDP.Tests
         public void StartSyncsTheHomeTilesBindsTheSavedBoxAndTheBottomBarSwitchesPages()
         {
             CefSharp.Cef.Initialize();
+            // a file the box wrote earlier
+            string name = Guid.NewGuid().ToString("N") + ".log";
+            Directory.CreateDirectory(Path.Combine(Resource.GetDevFromDevPath(), "ATmatch"));
+            File.WriteAllText(Path.Combine(Resource.GetDevFromDevPath(), "ATmatch", name), "box");
             using (MainFrame frame = new MainFrame())
             {
                 frame.Show();
@@ -66,11 +70,14 @@ namespace PC_CCDP.Tests
                     Thread.Sleep(100);
                 }
 
-                // resources from the diagnosis server, the tiles of its index.html, the saved box bound
+                // resources from the diagnosis server, the tiles of its index.html, the saved box bound, the box's file in UserData
                 Assert.True(File.Exists(Resource.Get0TxtFile()));
                 Assert.Equal(4, Field<IList>(Field<object>(frame, "_mPageBox"), "_mItems").Count);
                 Assert.True(YCacheFunction.Device.IsConnected());
                 Assert.Equal("CCDP000001", YCacheFunction.Device.GetDeviceId());
+                string moved = Path.Combine(AppDomain.CurrentDomain.BaseDirectory + "UserData", name); // joined as MainFrame joins it
+                Assert.True(File.Exists(moved));
+                File.Delete(moved);
 
                 // Mine opens without a login; Tech asks for one first
                 Panel main = Field<Panel>(frame, "panelMain");

@@ -200,6 +200,7 @@ namespace PC_CCDP.ccdp
                     HttpWebResponse response = (HttpWebResponse)request.GetResponse();
                     StreamReader reader = new StreamReader(response.GetResponseStream(), System.Text.Encoding.UTF8);//读取数据
                     string spiderText = reader.ReadToEnd();//字符串获取的网页数据
+                    response.Close();
                     PC_CCDP.layer.YMessageBox.ShowInformation(spiderText);
 
                 }

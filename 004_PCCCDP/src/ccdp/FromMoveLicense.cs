@@ -179,6 +179,7 @@ namespace PC_CCDP.ccdp
                     Stream getStream = httpResponse.GetResponseStream();
                     StreamReader reader = new StreamReader(getStream, Encoding.UTF8);
                     string content = reader.ReadToEnd();
+                    httpResponse.Close();
                     CCDPRefDll.PC_CCDP.json.JsonObject json2 = new CCDPRefDll.PC_CCDP.json.JsonObject(content);
                     string msg2 = json2.Get("massage");
 

@@ -53,7 +53,7 @@ namespace CCDPRefDll.PC_CCDP.common
         // Makes the folders the program writes into without creating them itself
         public static void CreatePath()
         {
-            foreach (string path in new[] { LogPath, TechnicianPath, FtpPath, GetTempPath(), GetLicensePath(), GetWebPath() })
+            foreach (string path in new[] { LogPath, TechnicianPath, FtpPath, GetTempPath(), GetLicensePath(), GetWebPath(), Path.Combine(Root, "UserData", "ISN") })
             {
                 Directory.CreateDirectory(path);
             }

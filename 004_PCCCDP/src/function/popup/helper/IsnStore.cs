@@ -21,10 +21,7 @@ namespace PC_CCDP.function.popup.helper
             // A null or empty name shows no dialog and writes nothing.
             if (string.IsNullOrEmpty(fileName)) return;
 
-            string path = Resource.GetDevIsnPath();
-            // Slashes are normalised first so the backslash pattern below can match.
-            path = path.Replace("/", @"\");
-            path = path.Replace(@"\WebResource\aliyun\devfile\isn", @"\UserData\ISN");
+            string path = Path.Combine(Resource.Root, "UserData", "ISN");
 
             SaveFileDialog sfd = new SaveFileDialog();
             sfd.InitialDirectory = path;
@@ -51,8 +48,7 @@ namespace PC_CCDP.function.popup.helper
         {
             // Stays empty if the dialog is cancelled. An empty file gives null from ReadLine.
             string isn = "";
-            string path = Resource.GetDevIsnPath();
-            path = path.Replace(@"\WebResource\aliyun\devfile\isn", @"\UserData\ISN");
+            string path = Path.Combine(Resource.Root, "UserData", "ISN");
 
             OpenFileDialog ofd = new OpenFileDialog();
             ofd.InitialDirectory = path;
