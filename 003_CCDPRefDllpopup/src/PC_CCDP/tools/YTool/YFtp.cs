@@ -23,7 +23,9 @@ namespace CCDPRefDll.PC_CCDP.tools.YTool
                     FtpWebRequest request = (FtpWebRequest)WebRequest.Create(url);
                     request.Method = WebRequestMethods.Ftp.ListDirectory;
                     request.GetResponse().Close();
-                    Process.Start(new ProcessStartInfo(url) { UseShellExecute = true });
+                    // Off Windows the desktop's opener is run by name: Mono's shell execute runs none
+                    Process.Start(Environment.OSVersion.Platform == PlatformID.Win32NT ? new ProcessStartInfo(url) { UseShellExecute = true }
+                        : new ProcessStartInfo("xdg-open", "\"" + url + "\"") { UseShellExecute = false });
                     opened = true;
                 }
                 catch (Exception e) when (e is WebException || e is Win32Exception || e is InvalidOperationException)
