@@ -1,12 +1,14 @@
 #!/bin/bash
 # Starts the stand-in server on 127.0.0.1:8090 and the program, which the shipped settings.txt
-# points at it (under xvfb-run where there is no display). Run after `dotnet build PC_CCDP.sln`.
+# points at it (under xvfb-run where there is no display), with the stand-in desktop opener
+# (stubs/desktop) first on the PATH. Run after `dotnet build PC_CCDP.sln`.
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+export PATH="$PWD/stubs/desktop:$PATH"
 
 data=$(mktemp -d)
-cp stubs/server/data/* "$data"
+cp -r stubs/server/data/* "$data"
 mono stubs/server/bin/Debug/net48/StandInServer.exe 8090 stubs/server/resources "$data" &
 server=$!
 trap 'kill $server' EXIT

@@ -2,7 +2,8 @@
 // Technician server, under /technician/: accounts (user/register, user/login, user/loginToken,
 // user/recordDevice), the sales and support staff (support/sales, support/tech), the upload lists
 // of the box's files (oss/*), pictures and chat files (file/picture, file/chat, file/<name>), VIN
-// look-up (vin/find) and plain pages (page/<name>) listing what the caller may see. Answers are
+// look-up by characters 4-7 of the VIN (vin/find) and plain pages (page/<name>) listing what the
+// caller may see; the forgotten-password page also at /server_manager/user/forget-password. Answers are
 // JSON {"status":"ok","content":...} or {"status":"error","message":...}; the caller is named by
 // the "token" field its login gave. RongCloud (/user/*.json, /group/*.json) takes only calls signed
 // by an app it knows: SHA1 hex of secret + Nonce + Timestamp in the Signature header.
@@ -26,6 +27,7 @@ namespace StandInServer
     public partial class Server
     {
         private const string TechnicianPrefix = "/technician/";
+        private const string ResetPasswordPath = "/server_manager/user/forget-password";
 
         private readonly object mTechLock = new object();
         private List<User> mUsers;
@@ -54,7 +56,8 @@ namespace StandInServer
         {
             bool technician = path.StartsWith(TechnicianPrefix);
             bool rongCloud = (path.StartsWith("/user/") || path.StartsWith("/group/")) && path.EndsWith(".json");
-            if (!technician && !rongCloud)
+            bool resetPassword = path == ResetPasswordPath;
+            if (!technician && !rongCloud && !resetPassword)
             {
                 return;
             }
@@ -66,7 +69,11 @@ namespace StandInServer
                 {
                     mUsers = LoadUsers();
                 }
-                if (technician)
+                if (resetPassword)
+                {
+                    Page(context, "forgetPassword", fields, null);
+                }
+                else if (technician)
                 {
                     Technician(context, path.Substring(TechnicianPrefix.Length), fields);
                 }
@@ -284,12 +291,16 @@ namespace StandInServer
             context.Response.OutputStream.Write(body, 0, body.Length);
         }
 
-        // ok for a car held in vin/<VIN>.json, nothing for another VIN, error for no VIN
-        private void FindVin(HttpListenerContext context, string vin)
+        // ok for the first car held in vin/<VIN>.json whose VIN has the given characters 4-7, nothing
+        // for none, error when no four VIN characters are given
+        private void FindVin(HttpListenerContext context, string part)
         {
-            vin = vin.Trim().ToUpperInvariant();
-            string file = Path.Combine(mDataFolder, "vin", vin + ".json");
-            string status = !Regex.IsMatch(vin, "^[A-HJ-NPR-Z0-9]{17}$") ? "error" : File.Exists(file) ? "ok" : "nothing";
+            part = part.Trim().ToUpperInvariant();
+            string folder = Path.Combine(mDataFolder, "vin");
+            bool given = Regex.IsMatch(part, "^[A-HJ-NPR-Z0-9]{4}$");
+            string file = !given || !Directory.Exists(folder) ? null : Directory.GetFiles(folder, "*.json")
+                .FirstOrDefault(f => Regex.IsMatch(Path.GetFileName(f), "^.{3}" + part + ".{10}\\.json$", RegexOptions.IgnoreCase));
+            string status = !given ? "error" : file != null ? "ok" : "nothing";
             string content = status == "ok" ? File.ReadAllText(file, Encoding.UTF8) : "null";
             Send(context, 200, "application/json", "{\"status\":\"" + status + "\",\"content\":" + content + "}");
         }
