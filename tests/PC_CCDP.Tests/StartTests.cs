@@ -77,7 +77,7 @@ namespace PC_CCDP.Tests
                 Assert.Equal("CCDP000001", YCacheFunction.Device.GetDeviceId());
                 string moved = Path.Combine(AppDomain.CurrentDomain.BaseDirectory + "UserData", name); // joined as MainFrame joins it
                 Assert.True(File.Exists(moved));
-                File.Delete(moved);
+                Directory.Delete(Path.GetDirectoryName(moved), true);
 
                 // Mine opens without a login; Tech asks for one first
                 Panel main = Field<Panel>(frame, "panelMain");
