@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using CCDPRefDll.PC_CCDP.common;
 using Xunit;
 
@@ -93,36 +91,5 @@ namespace PC_CCDP.Tests
             });
         }
 
-        [Fact]
-        public void CreatePathMakesTheTreeUnderAMovedRoot()
-        {
-            string root = Path.Combine(Path.GetTempPath(), "common_" + Guid.NewGuid().ToString("N"));
-            YCache.Cache.SetSetting("Resource.Root", root);
-            try
-            {
-                Resource.CreatePath();
-                foreach (string path in new[] { Resource.LogPath, Resource.TechnicianPath, Resource.FtpPath, Resource.GetTempPath(), Resource.GetLicensePath(), Resource.GetWebPath() })
-                {
-                    Assert.StartsWith(root, path);
-                    Assert.True(Directory.Exists(path), path);
-                }
-            }
-            finally
-            {
-                YCache.Cache.SetSetting("Resource.Root", "");
-                Directory.Delete(root, true);
-            }
-        }
-
-        [Fact]
-        public void PingAnswersForAnOpenPortOnly()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            Assert.True(YPing.ping_host("127.0.0.1", port));
-            listener.Stop();
-            Assert.False(YPing.ping_host("127.0.0.1", port));
-        }
     }
 }

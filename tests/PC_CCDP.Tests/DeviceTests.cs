@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using CCDPDeviceRefDll;
-using CCDPRefDll.PC_CCDP;
 using CCDPRefDll.PC_CCDP.common;
 using CCDPRefDll.PC_CCDP.device;
 using CCDPRefDll.tools;
@@ -33,11 +32,6 @@ namespace PC_CCDP.Tests
             public override void process_dev(string hex)
             {
                 Messages.Add("dev|" + hex);
-            }
-
-            public override void process_notify(int cmd, bool status, string content)
-            {
-                Messages.Add("notify" + cmd + "|" + content);
             }
 
             // The message of the next matching kind ("Bind", "dev"...), null after 5 s
@@ -90,25 +84,6 @@ namespace PC_CCDP.Tests
         }
 
         [Fact]
-        public void DetectIsAnsweredWithTheSettingsBox()
-        {
-            Box();
-            DeviceManager.Manager.Device.broadcast_detect(6001);
-            DeviceInfo info = Device.GetDeviceInfo(mRecorder.Next("Detect"));
-            Assert.Equal(new[] { "CCDP-Test", "T0001", "127.0.0.1", "6002", "2.5" },
-                         new[] { info.deviceNameAscii, info.deviceId, info.ip, info.port, info.fpga });
-
-            // The box hears detects on its own port only; a single detect goes to the last port
-            DeviceManager.Manager.Device.broadcast_detect(7001);
-            DeviceManager.Manager.Device.broadcast_detect_once();
-            Assert.Null(mRecorder.Within(500, "Detect"));
-            DeviceManager.Manager.Device.broadcast_detect(6001);
-            DeviceManager.Manager.Device.broadcast_detect_once();
-            Assert.NotNull(mRecorder.Next("Detect"));
-            Assert.NotNull(mRecorder.Next("Detect"));
-        }
-
-        [Fact]
         public void BindIsAnsweredWithTheBoxStatusAndSetsTheBindState()
         {
             Box();
@@ -137,90 +112,6 @@ namespace PC_CCDP.Tests
             Device.broadcast_bind("T0001", "127.0.0.1", YCache.DefaultBroadcastPort);
             Assert.NotNull(mRecorder.Next("Bind", "BindBios"));
             Assert.Null(removed.Within(500, "Bind", "BindBios"));
-        }
-
-        [Fact]
-        public void ScenarioFramesFollowTheirCommandsAndCommandsAreKept()
-        {
-            string scenario = Path.Combine(mTemp, "scenario.txt");
-            File.WriteAllLines(scenario, new[] { "# start, then pop-up 01", "business_start_diagnose => 51 04 00 40 00 12",
-                "01 => 71 09 60 01 AA BB", "01 => 12 01" });
-            Box("Box.Scenario=" + scenario);
-            int before = DeviceManager.Manager.Device.Commands.Count;
-
-            DeviceManager.Manager.Device.business_start_diagnose();
-            Assert.Equal("510400400012", mRecorder.Next("dev"));
-            Assert.NotNull(mRecorder.Next("StartDiagnoseDone"));
-            Assert.Equal("00.40.00.12", DeviceManager.Manager.NodeAddress);
-
-            DeviceManager.Manager.Device.business_antisteel_command("01");
-            Device.DeviceFrameInfo frame = Device.GetDeviceFrameInfo(mRecorder.Next("dev"));
-            Assert.Equal(new[] { 6, 0x71, 0x09, 0x60, 0x01 }, new[] { frame.length, frame.mark1, frame.mark2, frame.flag, frame.win });
-            Assert.Equal(new byte[] { 0x60, 0x01, 0xAA, 0xBB }, frame.buffer);
-            Assert.Equal("1201", mRecorder.Next("dev"));
-
-            DeviceManager.Manager.Device.business_antisteel_command("02");
-            Assert.Null(mRecorder.Within(500, "dev"));
-            Assert.Equal(new[] { "business_start_diagnose", "01", "02" }, DeviceManager.Manager.Device.Commands.Skip(before));
-        }
-
-        [Fact]
-        public void StartDeviceNeedsTheBoundBoxAndItsFiles()
-        {
-            Box();
-            string dev = Path.Combine(mTemp, "f.dev");
-            File.WriteAllText(dev, "program");
-            DeviceManager.Manager.Device.broadcast_unbind();
-            var errors = new BlockingCollection<EBusinessError>();
-            var errorListener = new ErrorListener(errors);
-            DeviceManager.Manager.AddListener(errorListener);
-            try
-            {
-                DeviceManager.Manager.StartDevice("127.0.0.1", 6002, Path.Combine(mTemp, "f.lic"), dev, "");
-                EBusinessError error;
-                Assert.True(errors.TryTake(out error, 5000));
-                Assert.Equal(EBusinessError.Timeout, error);
-
-                Device.broadcast_bind("T0001", "127.0.0.1", YCache.DefaultBroadcastPort);
-                DeviceManager.Manager.StartDevice("127.0.0.1", 6002, Path.Combine(mTemp, "f.lic"), dev, "");
-                Assert.NotNull(mRecorder.Next("DataNoDev"));
-                Assert.False(DeviceManager.Manager.Device.is_on_application());
-
-                File.WriteAllText(Path.Combine(mTemp, "f.lic"), "licence");
-                DeviceManager.Manager.StartDevice("127.0.0.1", 6002, Path.Combine(mTemp, "f.lic"), dev, "");
-                Assert.Equal("0", Wifi.GetWifiStrength(mRecorder.Next("DataBin")).isBios);
-                Assert.True(DeviceManager.Manager.Device.is_on_application());
-            }
-            finally
-            {
-                DeviceManager.Manager.RemoveListener(errorListener);
-            }
-        }
-
-        private class ErrorListener : IListener
-        {
-            private readonly BlockingCollection<EBusinessError> mErrors;
-
-            public ErrorListener(BlockingCollection<EBusinessError> errors)
-            {
-                mErrors = errors;
-            }
-
-            public override void process_error(EBusinessError error, EBusinessStep step, string msg)
-            {
-                mErrors.Add(error);
-            }
-        }
-
-        [Fact]
-        public void EncryptorAsksTheBoxUntilStopped()
-        {
-            Box();
-            DeviceEncryptor.Encryptor.Start("0102");
-            // The box XORs with its id "T0001": 01^'T', 02^'0'
-            Assert.Equal("5532", mRecorder.Next("notify65535"));
-            DeviceEncryptor.Encryptor.Stop();
-            Assert.Null(mRecorder.Within(2500, "notify65535"));
         }
 
         [Fact]

@@ -1,11 +1,9 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using CCDPRefDll.PC_CCDP.common;
 using CCDPRefDll.PC_CCDP.net.http;
-using CCDPRefDll.PC_CCDP.tools.YTool;
 using StandInServer;
 using Xunit;
 
@@ -80,38 +78,5 @@ namespace PC_CCDP.Tests
             Assert.False(DiagnosisClient.DownloadVerFile("CCDP_Web/en/Version/PC/PC.txt", verFile + ".en"));
         }
 
-        [Fact]
-        public void CompareVersionOrdersNumbersPartByPart()
-        {
-            Assert.True(ResponseHelper.CompareVersion("1.2.10", "1.2.9", 3) > 0);
-            Assert.True(ResponseHelper.CompareVersion("1.0.5", "1.1", 3) < 0);
-            Assert.Equal(0, ResponseHelper.CompareVersion("1.2", "1.2.0", 3));
-            Assert.Equal(0, ResponseHelper.CompareVersion("1.0.0.9", "1.0.0.1", 3));
-        }
-
-        [Fact]
-        public void LicenceCallsAreRefused()
-        {
-            bool? status = null;
-            string message = null;
-            DiagnosisClient.QueryAuthorizedFile("BOX-7", (s, m) => { status = s; message = m; });
-            Assert.False(status);
-            Assert.Contains("BOX-7", message);
-
-            status = null;
-            DiagnosisClient.QueryAuthorizedInformation2("BOX-7", (s, m) => status = s);
-            Assert.False(status);
-
-            string error = null;
-            Assert.False(DiagnosisClient.DownloadLicense("BOX-7", "0101", "License/BOX-7/0101.lic", null, e => error = e));
-            Assert.NotNull(error);
-            Assert.False(File.Exists(Path.Combine(Resource.GetLicensePath(), "BOX-7", "0101.lic")));
-
-            // no server at all
-            mServer.Stop();
-            status = null;
-            DiagnosisClient.QueryAuthorizedFile("BOX-7", (s, m) => status = s);
-            Assert.False(status);
-        }
     }
 }

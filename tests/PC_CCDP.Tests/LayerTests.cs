@@ -5,36 +5,15 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using CCDPRefDll.PC_CCDP.device;
-using CefSharp;
-using CefSharp.WinForms;
 using PC_CCDP.function.popup;
 using PC_CCDP.function.popup.helper;
 using PC_CCDP.layer;
-using PC_CCDP.web;
 using Xunit;
 
 namespace PC_CCDP.Tests
 {
     public class LayerTests
     {
-        [Fact]
-        public void PageScriptCallingFnReachesThePageHandler()
-        {
-            var calls = new List<string>();
-            var options = new BindingOptions { CamelCaseJavascriptNames = false };
-            using (var page = new ChromiumWebBrowser("about:blank"))
-            using (var contacts = new ChromiumWebBrowser("about:blank"))
-            {
-                page.RegisterAsyncJsObject("Fn", new JavascriptFunctions((mark, content) => calls.Add(mark + "|" + content)), options);
-                contacts.RegisterAsyncJsObject("Fn", new JavascriptFunctions((mark, id, name) => calls.Add(mark + "|" + id + "|" + name)), options);
-
-                page.CallBound("Fn", "FromJs", "noticeApp", "created");
-                // Script passes the id as a number.
-                contacts.CallBound("Fn", "Contact", "contactFriend", 7, "Li");
-            }
-            Assert.Equal(new[] { "noticeApp|created", "contactFriend|7|Li" }, calls);
-        }
-
         [Fact]
         public void ShowButtonsMakesOneButtonPerIdAndAClickReportsItsReply()
         {

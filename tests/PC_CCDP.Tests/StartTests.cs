@@ -12,6 +12,7 @@ using System.Threading;
 using System.Windows.Forms;
 using CCDPRefDll.PC_CCDP.CCDPCommon;
 using CCDPRefDll.PC_CCDP.common;
+using CCDPRefDll.PC_CCDP.device;
 using PC_CCDP.ccdp;
 using PC_CCDP.ccdp.html;
 using PC_CCDP.tech.mine.html;
@@ -37,7 +38,7 @@ namespace PC_CCDP.Tests
             string repo = RepoRoot();
             mServer = new Server(Path.Combine(repo, "stubs", "server", "resources"), Path.Combine(mTemp, "data"));
             mServer.Start(port);
-            File.WriteAllText(YCache.Cache.SettingsFile, "Language=zh-cn\nDefaultServer.Host=127.0.0.1\nDefaultServer.Port=" + port +
+            File.WriteAllText(YCache.Cache.SettingsFile, "Language=zh-cn\nDefaultServer.Host=127.0.0.1\nDefaultServer.Port=" + port + "\nLicenseServer=127.0.0.1:" + port +
                 "\nDevice.Id=CCDP000001\nDevice.Name=CCDP-Box\nResource.Root=" + Path.Combine(mTemp, "app") + Path.DirectorySeparatorChar + "\nWlan.Tool=" + Path.Combine(repo, "stubs", "wlan", "nmcli") + "\n");
             YCache.Cache.Initialize();
         }
@@ -91,9 +92,15 @@ namespace PC_CCDP.Tests
             }
         }
 
+        // The item on the given side (panelLeft: back, panelRight) of the page's title
+        private static CCDPBaseControl.Item TitleItem(Control page, string side)
+        {
+            return Field<Panel>(Find<CTitle>(page), side).Controls.OfType<CCDPBaseControl.Item>().Single();
+        }
+
         private static void Back(Control page)
         {
-            Click(Field<Panel>(Find<CTitle>(page), "panelLeft").Controls.OfType<CCDPBaseControl.Item>().Single());
+            Click(TitleItem(page, "panelLeft"));
         }
 
         private static CImageText Row(Control page, string text)
@@ -101,24 +108,30 @@ namespace PC_CCDP.Tests
             return Find<CImageText>(page, r => r.LeftText == YTextMap.Get(text));
         }
 
-        // Runs act while the message boxes that come up are closed; how many came up
-        private static int Closing(Action act)
+        // Runs act, then waits for the given number of boxes, while each box that comes up is answered
+        // with its button of that name, or closed where it has none; the texts the boxes showed
+        private static List<string> Answering(string button, Action act, int boxes = 0)
         {
-            int closed = 0;
-            using (var closer = new System.Windows.Forms.Timer { Interval = 200 })
+            var shown = new List<string>();
+            using (var answerer = new System.Windows.Forms.Timer { Interval = 200 })
             {
-                closer.Tick += (s, e) =>
+                answerer.Tick += (s, e) =>
                 {
                     foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                     {
-                        box.Close();
-                        closed++;
+                        shown.Add(box.Controls.Find("labelText", true).FirstOrDefault()?.Text);
+                        Button answer = box.Controls.Find(button, true).OfType<Button>().FirstOrDefault();
+                        if (answer != null)
+                            answer.PerformClick();
+                        else
+                            box.Close();
                     }
                 };
-                closer.Start();
+                answerer.Start();
                 act();
+                PagesTests.PumpUntil(() => shown.Count >= boxes);
             }
-            return closed;
+            return shown;
         }
 
         [Fact]
@@ -157,48 +170,41 @@ namespace PC_CCDP.Tests
                 Assert.True(Field<Control>(frame, "bottomBar").Visible);
             }
         }
-            [Fact]
+        [Fact]
         public void ShowPanelOpensEveryPageId()
         {
             CefSharp.Cef.Initialize();
             using (MainFrame frame = new MainFrame())
             {
                 frame.Show();
-                // Pages that ask or tell something (the licence server refuses) get their box closed
-                var closer = new System.Windows.Forms.Timer { Interval = 300 };
-                closer.Tick += (s, e) =>
-                {
-                    foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                    {
-                        box.Close();
-                    }
-                };
-                closer.Start();
-                var failed = new System.Collections.Generic.List<string>();
-                var pages = new System.Collections.Generic.List<Form>();
+                var failed = new List<string>();
+                var pages = new List<Form>();
                 Panel main = Field<Panel>(frame, "panelMain");
+                // Pages that ask or tell something (the licence server refuses) get their box answered.
                 // The device function page (41) starts the function, which waits for the licence;
                 // the phone's file page gets the vehicle list its caller always hands it.
-                foreach (FieldInfo page in typeof(MainFrame).GetFields(BindingFlags.Public | BindingFlags.Static)
-                    .Where(f => f.Name.StartsWith("Page") && f.Name != "PageBusinessAntisteel"))
+                Answering("OK", () =>
                 {
-                    try
+                    foreach (FieldInfo page in typeof(MainFrame).GetFields(BindingFlags.Public | BindingFlags.Static)
+                        .Where(f => f.Name.StartsWith("Page") && f.Name != "PageBusinessAntisteel"))
                     {
-                        frame.ShowPanel((int)page.GetValue(null), page.Name != "PageFtpFile" ? null :
-                            new System.Collections.Generic.Dictionary<string, object> { { "atmatch", new System.Collections.Generic.List<string>() } });
-                        Application.DoEvents();
-                        pages.AddRange(main.Controls.OfType<Form>());
-                        // The back arrow lies within the title's left side, where a click reaches it
-                        foreach (Panel left in main.Controls.OfType<Form>().SelectMany(f => f.Controls.OfType<ValtaNo.CTitle>())
-                            .Select(t => Field<Panel>(t, "panelLeft")).Where(l => l.Controls.Cast<Control>().Any(c => c.Right > l.Width)))
-                            failed.Add(page.Name + ": back arrow outside the title's left side");
+                        try
+                        {
+                            frame.ShowPanel((int)page.GetValue(null), page.Name != "PageFtpFile" ? null :
+                                new Dictionary<string, object> { { "atmatch", new List<string>() } });
+                            Application.DoEvents();
+                            pages.AddRange(main.Controls.OfType<Form>());
+                            // The back arrow lies within the title's left side, where a click reaches it
+                            foreach (Panel left in main.Controls.OfType<Form>().SelectMany(f => f.Controls.OfType<CTitle>())
+                                .Select(t => Field<Panel>(t, "panelLeft")).Where(l => l.Controls.Cast<Control>().Any(c => c.Right > l.Width)))
+                                failed.Add(page.Name + ": back arrow outside the title's left side");
+                        }
+                        catch (Exception e)
+                        {
+                            failed.Add(page.Name + ": " + e.GetType().Name + " " + e.Message + "\n" + e.StackTrace);
+                        }
                     }
-                    catch (Exception e)
-                    {
-                        failed.Add(page.Name + ": " + e.GetType().Name + " " + e.Message + "\n" + e.StackTrace);
-                    }
-                }
-                closer.Dispose();
+                });
                 // Left as the user leaves them, so that their device listeners go too
                 foreach (Form page in pages.Distinct())
                 {
@@ -235,7 +241,7 @@ namespace PC_CCDP.Tests
         }
 
         [Fact]
-        public void TheMePageLeadsToTheVinLookUpAndMutes()
+        public void TheMePageMutesAndLooksAVinUp()
         {
             using (MainFrame frame = Start())
             {
@@ -249,8 +255,14 @@ namespace PC_CCDP.Tests
                 Click(mute);
                 Assert.Equal(silence ? "OFF" : "ON", status.Text);
                 Assert.NotEqual(silence, YCache.Cache.Silence);
+                // A VIN's characters 4-7 look its car up
+                Directory.CreateDirectory(Path.Combine(mTemp, "data", "vin"));
+                File.WriteAllText(Path.Combine(mTemp, "data", "vin", "WVWZZZ1KZ8W000001.json"), "{\"Name\":\"Golf\"}");
                 Click(Row(mine, YStrings.Me.ItemVin));
-                Assert.IsType<PageVIN>(Shown(frame));
+                Control vin = Assert.IsType<PageVIN>(Shown(frame));
+                vin.Controls.Find("textBox1", true)[0].Text = "ZZZ1";
+                ((Button)vin.Controls.Find("button1", true)[0]).PerformClick();
+                Find<Label>(vin, l => l.Text == "Name: Golf");
             }
         }
 
@@ -369,7 +381,7 @@ namespace PC_CCDP.Tests
                 page.Controls.Find("textBoxBlueToothName", true)[0].Text = "CCDP-Box";
                 page.Controls.Find("textBoxWifiName", true)[0].Text = "Workshop";
                 page.Controls.Find("comboBoxEncrypt", true)[0].Text = "OPEN";
-                Assert.Equal(0, Closing(((Button)page.Controls.Find("buttonConfigure", true)[0]).PerformClick));
+                Assert.Empty(Answering("OK", ((Button)page.Controls.Find("buttonConfigure", true)[0]).PerformClick));
                 Assert.Equal(YTextMap.Get(YStrings.Bluetooth.Configuring), page.Controls.Find("labelStatus", true)[0].Text);
                 page.Close();
             }
@@ -402,7 +414,7 @@ namespace PC_CCDP.Tests
             {
                 frame.ShowPanel(MainFrame.PageChooseBlueTooth);
                 Back(Shown(frame));
-                CCDPRefDll.PC_CCDP.device.DeviceManager.Manager.Device.broadcast_unbind();
+                DeviceManager.Manager.Device.broadcast_unbind();
                 PagesTests.PumpUntil(() => YCache.Cache.CurrentDevice == null);
                 CCDPRefDll.tools.Device.broadcast_bind("CCDP000001", "127.0.0.1", YCache.DefaultBroadcastPort);
                 PagesTests.PumpUntil(YCacheFunction.Device.IsConnected);
@@ -428,6 +440,144 @@ namespace PC_CCDP.Tests
                     Back(Shown(frame));
                     Assert.IsType(page, Shown(frame));
                 }
+            }
+        }
+
+        [Fact]
+        public void ClosingAsksFirstAndNoKeepsTheProgram()
+        {
+            using (MainFrame frame = Start())
+            {
+                Assert.Equal(new[] { YTextMap.Get(YStrings.Tips.Question.ShouldQuitApp) }, Answering("No", frame.Close));
+                Assert.True(frame.Visible);
+            }
+        }
+
+        [Fact]
+        public void TheHelpPagesStepFromTextToAPictureThatOpensInTheViewer()
+        {
+            string help = Path.Combine(mTemp, "help.txt");
+            File.WriteAllText(help, "1\t\t\t\tConnect\t\t\t\t\t\t\t\tPlug the box in.\n2\t\t\t\tWiring\t\t\t\t\t\t\t\twiring.png\n");
+            new Bitmap(2, 2).Save(Path.Combine(mTemp, "wiring.png"));
+            using (MainFrame frame = Start())
+            {
+                frame.ShowPanel(MainFrame.PageHelp, new Dictionary<string, object> { { "help", help }, { "imagePath", mTemp }, { "form", MainFrame.PageBox } });
+                Control page = Shown(frame);
+                Label title = Field<Label>(Find<CTitle>(page), "labelTitle");
+                Assert.EndsWith("(1/2)", title.Text);
+                ((Button)page.Controls.Find("nextBtn", true)[0]).PerformClick();
+                Assert.EndsWith("(2/2)", title.Text);
+                Assert.Single(Answering("OK", () => Click(TitleItem(page, "panelRight")), 1));
+            }
+        }
+
+        [Fact]
+        public void AnAntiTheftSessionPastTheLicenceConnectsShowsTheBoxsPopupAndEnds()
+        {
+            // The box starts diagnosis at node 00.40.00.12, connects the OBD link, asks with pop-up 01
+            // and ends on its answer
+            string scenario = Path.Combine(mTemp, "scenario.txt"), dev = Path.Combine(mTemp, "f.dev");
+            File.WriteAllLines(scenario, new[] { "business_start => 51 04 00 40 00 12", "0100400012 => 71 09 01 00 00",
+                "business_start_antisteel => 71 09 60 01 40000001 01 00000001", "00000001 => 71 09 60 00 00", "business_disconnect_obd => 12 01" });
+            File.AppendAllText(YCache.Cache.SettingsFile, "Box.Scenario=" + scenario + "\n");
+            File.WriteAllText(dev, "program");
+            using (MainFrame frame = Start())
+            {
+                // A licence of the 00 group held for every box
+                DeviceManager.Manager.BusinessLicense = "0001";
+                string licence = Path.Combine(Resource.GetLicensePath(), "0001.lic");
+                File.WriteAllText(licence, "licence");
+                int before = DeviceManager.Manager.Device.Commands.Count;
+                Answering("00000001", () =>
+                {
+                    frame.ShowPanel(MainFrame.PageBusinessAntisteel, new Dictionary<string, object> { { "module", "ATmatch" }, { "lic", licence }, { "dev", dev } });
+                    PagesTests.PumpUntil(() => Shown(frame) is PageBusiness);
+                }, 1);
+                Assert.Equal(new[] { "business_start", "0100400012", "business_start_antisteel", "00000001", "business_disconnect_obd" },
+                    DeviceManager.Manager.Device.Commands.Skip(before).Where(c => !c.StartsWith("broadcast")));
+            }
+        }
+
+        [Fact]
+        public void TheDeviceListUntiesTheBoxAndBindsADetectedOne()
+        {
+            using (MainFrame frame = Start())
+            {
+                frame.ShowPanel(MainFrame.PageConnectToDev);
+                Control page = Shown(frame);
+                Click(TitleItem(page, "panelRight"));
+                Assert.False(YCacheFunction.Device.IsConnected());
+                Assert.DoesNotContain("Device.Id=CCDP000001", File.ReadAllText(YCache.Cache.SettingsFile));
+                PagesTests.PumpUntil(() => PagesTests.Descendants(page).OfType<CImageText>().Any());
+                Assert.True(DeviceManager.Manager.IsBindStatusNone);
+                Click(Find<CImageText>(page, r => r.LeftText == "CCDP-Box"));
+                PagesTests.PumpUntil(() => !DeviceManager.Manager.IsBindStatusNone);
+                Assert.Equal("CCDP-Box", page.Controls.Find("labelDevice", true)[0].Text);
+                Assert.Contains("Device.Id=CCDP000001", File.ReadAllText(YCache.Cache.SettingsFile));
+            }
+        }
+
+        [Fact]
+        public void SwitchingTheServerAsksToRestartAndNoKeepsTheServer()
+        {
+            using (MainFrame frame = Start())
+            {
+                frame.ShowPanel(MainFrame.PageSwitchSrv);
+                PagesTests.PumpUntil(() => PagesTests.Descendants(Shown(frame)).OfType<CImageText>().Count() == 2);
+                CImageText other = Find<CImageText>(Shown(frame), r => r.LeftText == "本机 (localhost)");
+                Assert.Equal(new[] { YTextMap.Get(YStrings.Tips.Question.RestartAppForServer) }, Answering("No", () => Click(other)));
+                Assert.Equal("127.0.0.1", YCache.Cache.DiagnosisServer.Host);
+            }
+        }
+
+        [Fact]
+        public void SwitchingTheLanguageAsksToRestartAndNoKeepsTheLanguage()
+        {
+            using (MainFrame frame = Start())
+            {
+                frame.ShowPanel(MainFrame.PageLang);
+                CLabelTextText english = Find<CLabelTextText>(Shown(frame), e => e.LeftText == YTextMap.Get(YStrings.Lang.LangEng));
+                Assert.Equal(new[] { YTextMap.Get(YStrings.Lang.LangSwicth) }, Answering("No", () => Click(english.labelLeftText)));
+                Assert.Equal("zh-cn", YCache.Cache.Language);
+            }
+        }
+
+        [Fact]
+        public void TheSecondNetworkLineIsTickedAndKept()
+        {
+            using (MainFrame frame = Start())
+            {
+                frame.ShowPanel(MainFrame.PageNet);
+                CLabelTextText line2 = Find<CLabelTextText>(Shown(frame), e => e.LeftText == YTextMap.Get(YStrings.Net.Line2));
+                Click(line2.labelLeftText);
+                Assert.Equal("√", line2.RightText);
+                Assert.Contains("Net.OSS=true", File.ReadAllText(YCache.Cache.SettingsFile));
+            }
+        }
+
+        [Fact]
+        public void ALicenceCardIsRedeemedOnlyAfterItsNumberAndTheRefusalShows()
+        {
+            using (MainFrame frame = Start())
+            {
+                frame.ShowPanel(MainFrame.PageAddLicense);
+                Button commit = Find<Button>(Shown(frame));
+                Assert.False(commit.Enabled);
+                Find<TextBox>(Shown(frame)).Text = "C-1";
+                Assert.Contains("selfHelfAuthorization refused: no licence is held for device CCDP000001", Answering("OK", commit.PerformClick, 1).Single());
+            }
+        }
+
+        [Fact]
+        public void TheAuthorisationListShowsTheKeptListAndTheServersRefusal()
+        {
+            using (MainFrame frame = Start())
+            {
+                File.WriteAllText(Path.Combine(Resource.GetLicensePath(), "CCDP000001.list"),
+                    "{\"modules\":[{\"functionId\":\"0012\",\"className\":\"防盗\",\"authorized\":1}]}");
+                Assert.Contains("queryAuthorizedInformation refused: no licence is held for device CCDP000001",
+                    Answering("OK", () => frame.ShowPanel(MainFrame.PageMineAuthor), 1).Single());
+                Assert.Equal(YTextMap.Get(YStrings.Authorize.AuthModuleName) + "防盗", Find<CLabelTextAuthor>(Shown(frame)).LeftText);
             }
         }
     }

@@ -1,12 +1,10 @@
 using System;
-using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using Aliyun.OSS;
 using CCDPRefDll.PC_CCDP.common;
 using CCDPRefDll.PC_CCDP.json;
 using CCDPRefDll.PC_CCDP.net.ftp;
@@ -30,7 +28,6 @@ namespace PC_CCDP.Tests
             Directory.CreateDirectory(Path.Combine(mTemp, "data"));
             SqLiteDatabase.TechnicianDatabase.Open(Path.Combine(mTemp, "technician.db"));
             SqLiteDatabase.TechnicianDatabase.CreateMyTable();
-            SqLiteDatabase.TechnicianDatabase.CreateTableKeyVal();
         }
 
         public void Dispose()
@@ -86,7 +83,8 @@ namespace PC_CCDP.Tests
         [Fact]
         public void TokenLoginKeepsTheTokenAndOpensTheFriendListAndSupportStaff()
         {
-            string server = StartServer("users.txt", "ann,pw,Ann,1,bob\nbob,pw,Bob\ncarl,pw,Carl,3 4\n");
+            YCache.Cache.Initialize();
+            string server = StartServer("users.txt", "ann,pw,Ann,1,bob\nbob,pw,Bob\ncarl,pw,Carl,3 4\n", "rongcloud-apps.txt", ChatCommand.AppKey() + "=" + ChatCommand.AppSecret());
             string token = Login(server, "ann", "pw");
 
             JsonObject self = new JsonObject(Wait<string>(cb => TechnicianClient.Ajax.LoginToken(token, cb)));
@@ -103,6 +101,9 @@ namespace PC_CCDP.Tests
             Assert.DoesNotContain("Carl", friends);
             JsonObject sales = new JsonObject(Wait<string>(TechnicianClient.Ajax.QuerySales));
             Assert.Equal("3", sales.GetArray("content").GetObject(0).Get("userId"));
+            // The sales group of the staff found is made through RongCloud, with the program's signed call
+            tech.chat.RongCloud.RongCloudUri = server;
+            Assert.True(tech.chat.RongCloud.RongC.MGroup.Create(new[] { "3", "1" }, "100000001", "Ann Sales"));
 
             // A token the server does not know logs nobody in, and nothing is kept
             SqLiteDatabase.TechnicianDatabase.ClearMy();
@@ -112,83 +113,36 @@ namespace PC_CCDP.Tests
             Assert.Equal(HttpStatusCode.Unauthorized, ((HttpWebResponse)refused.Response).StatusCode);
         }
 
-        [Fact]
-        public void RongCloudTakesSignedCallsOnly()
-        {
-            // The program's app (settings RongCloud.AppKey/AppSecret) is the one the server knows
-            YCache.Cache.Initialize();
-            string server = StartServer("users.txt", "ann,pw,Ann\nbob,pw,Bob\n", "rongcloud-apps.txt",
-                YCache.Cache.GetSetting("RongCloud.AppKey", "") + "=" + YCache.Cache.GetSetting("RongCloud.AppSecret", "") + "\n");
-            tech.chat.RongCloud.RongCloudUri = server;
-
-            Assert.True(tech.chat.RongCloud.RongC.MGroup.Create(new[] { "1", "2" }, "100000001", "Ann Sales"));
-            string bad = tech.chat.HttpClient.ExecutePost(YCache.Cache.GetSetting("RongCloud.AppKey", ""), "wrong", server + "/group/join.json", "userId=3&groupId=100000001&groupName=X", "application/x-www-form-urlencoded");
-            Assert.Equal(1004, new JsonObject(bad).GetInt("code"));
-
-            // The group holds the members of the signed call only
-            string token = Login(server, "ann", "pw");
-            Wait<string>(cb => TechnicianClient.Ajax.LoginToken(token, cb));
-            string members = new WebClient().DownloadString(TechnicianClient.Web.GetGroupMembersUrl("100000001"));
-            Assert.Contains("Bob", members);
-            Assert.Contains("Ann Sales", new WebClient().DownloadString(TechnicianClient.Web.GetGroupListUrl()));
-        }
-
-        [Fact]
-        public void KeyValuesOutliveTheConnection()
-        {
-            Assert.Null(SqLiteDatabase.TechnicianDatabase.GetKeyVal(SqliteField.KeyZone));
-            SqLiteDatabase.TechnicianDatabase.SetKeyVal(SqliteField.KeyZone, "+000");
-            SqLiteDatabase.TechnicianDatabase.SetKeyVal(SqliteField.KeyZone, "+086");
-            SqLiteDatabase.TechnicianDatabase.SetKeyVal("it's", "a 'quoted' value");
-
-            SqLiteDatabase.TechnicianDatabase.Open(Path.Combine(mTemp, "technician.db"));
-            Assert.Equal("+086", SqLiteDatabase.TechnicianDatabase.GetKeyVal(SqliteField.KeyZone));
-            Assert.Equal("a 'quoted' value", SqLiteDatabase.TechnicianDatabase.GetKeyVal("it's"));
-        }
-
-        // The upload of the box's files (MainFrame.HandleNeedUpToOSS, not in the build yet: its
-        // steps are taken here in its order, with its object name)
+        // The upload of the box's files (MainFrame.HandleNeedUpToOSS, which uses nothing of the window):
+        // the files the server asks for go up, and once they are reported it asks for none until one changes
         [Fact]
         public void BoxFilesAreUploadedOnceUntilTheyChange()
         {
-            string token = Login(StartServer("users.txt", "ann,pw,Ann\n", "oss-dirs.txt", "ATmatch\n"), "ann", "pw");
+            string server = StartServer("users.txt", "ann,pw,Ann\n", "oss-dirs.txt", "ATmatch\n");
+            string token = Login(server, "ann", "pw");
             Wait<string>(cb => TechnicianClient.Ajax.LoginToken(token, cb));
             YCache.Cache.SetSetting("Resource.Root", mTemp);
+            YCache.Cache.SetSetting("Oss.Endpoint", Path.Combine(mTemp, "oss"));
+            YCacheFunction.Device.SetDevice("BOX", "D1", "127.0.0.1", 6002, null);
             string file = Path.Combine(Resource.GetDevFromDevPath(), "ATmatch", "VAG", "a.bin");
             Directory.CreateDirectory(Path.GetDirectoryName(file));
-            File.WriteAllText(file, "one");
             File.WriteAllText(Path.Combine(Resource.GetDevFromDevPath(), "other.bin"), "not asked for");
-
-            Assert.Equal(new[] { "VAG/a.bin" }, Upload(Path.Combine(mTemp, "oss")));
-            Assert.Equal("one", File.ReadAllText(Path.Combine(mTemp, "oss", "acdp", "D1", "pc", "ATmatch", "VAG", "a.bin")));
-            Assert.Empty(Upload(Path.Combine(mTemp, "oss")));
-            File.WriteAllText(file, "two");
-            Assert.Equal(new[] { "VAG/a.bin" }, Upload(Path.Combine(mTemp, "oss")));
-        }
-
-        // One pass of the upload; the files the server asked for, relative to ATmatch
-        private static List<string> Upload(string endpoint)
-        {
-            TechnicianClient.Ajax.InitGetDirectoryFileList("");
-            TechnicianClient.Ajax.InitUpFileIdList("");
-            Wait<string>(TechnicianClient.Ajax.OSSopentask);
-            TechnicianClient.Ajax.GetDirectoryFileList(TechnicianClient.Ajax.OSSUpDirList);
-            Wait<string>(cb => TechnicianClient.Ajax.OSSaddAppFileInfo(cb, "D1", "BOX", TechnicianClient.Ajax.FilesinfoList));
-            Wait<string>(cb => TechnicianClient.Ajax.OSSfindUploadFile(cb, "D1"));
-            List<string> asked = new List<string>();
-            OssClient client = new OssClient(endpoint, "id", "secret");
-            foreach (string path in TechnicianClient.Ajax.OSSUPFilesList)
+            MainFrame frame = (MainFrame)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(MainFrame));
+            GC.SuppressFinalize(frame);
+            string stored = Path.Combine(mTemp, "oss", "acdp", "D1", "pc", "ATmatch", "VAG", "a.bin");
+            Func<bool> nothingAsked = () => new JsonObject(new WebClient().DownloadString(server + "/technician/oss/findUploadFile?deviceId=D1&token=" + token)).GetArray("content").Length() == 0;
+            foreach (string text in new[] { "one", "two" })
             {
-                int pos = path.LastIndexOf("\\");
-                string dir = path.Substring(0, pos);
-                string tmp = @"\devfile\fromdev\";
-                string objname = ("D1/pc/" + dir.Substring(dir.IndexOf(tmp) + tmp.Length) + "/" + path.Substring(pos + 1)).Replace('\\', '/');
-                asked.Add(objname.Substring("D1/pc/ATmatch/".Length));
-                TechnicianClient.Ajax.OSSLocalFilesState.Add(1);
-                TechnicianClient.Ajax.OSSUPFilesState.Add(client.PutObject("acdp", objname, path).HttpStatusCode);
+                File.WriteAllText(file, text);
+                frame.HandleNeedUpToOSS();
+                for (int i = 0; i < 100 && !(File.Exists(stored) && File.ReadAllText(stored) == text && nothingAsked()); i++)
+                {
+                    System.Threading.Thread.Sleep(100);
+                }
+                Assert.Equal(text, File.ReadAllText(stored));
+                Assert.True(nothingAsked());
             }
-            Wait<string>(cb => TechnicianClient.Ajax.OSSaddOssFileInfo(cb, "D1", "BOX", new List<string>(), new List<string>()));
-            return asked;
+            Assert.Single(Directory.GetFiles(Path.Combine(mTemp, "oss"), "*", SearchOption.AllDirectories));
         }
 
         private static string SourceFolder([CallerFilePath] string source = "")

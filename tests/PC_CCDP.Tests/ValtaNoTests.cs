@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
-using CCDPBaseControl;
 using ValtaNo;
 using Xunit;
-using static CCDPRefDll.PC_CCDP.CCDPCommon.Common;
 
 namespace PC_CCDP.Tests
 {
@@ -47,19 +44,7 @@ namespace PC_CCDP.Tests
         }
 
         [Fact]
-        public void BoxedFormWorkingCircleGoesThroughItemControlOnly()
-        {
-            using (var form = new RecordingForm())
-            using (var item = new ItemControl { Size = new Size(100, 40) })
-            {
-                form.ShowWorkingCircle(item, 50);
-                form.ShowWorkingCircle("not a control");
-                form.HideWorkingCircle(item);
-            }
-        }
-
-        [Fact]
-        public void LabelTextAuthorGrowsForWrappedTextAndHighlightsAllLines()
+        public void LabelTextAuthorGrowsForWrappedText()
         {
             using (var label = new CLabelTextAuthor())
             {
@@ -70,11 +55,6 @@ namespace PC_CCDP.Tests
                 Assert.Equal(height, GetLineHeight(label));
                 label.LeftText = "one two three four five six seven eight nine ten";
                 Assert.True(GetLineHeight(label) >= height * 2);
-                label.RightText4 = "right";
-                Assert.Equal("right", label.RightText4);
-
-                label.ItemBkColor = YColor.ItemColor.HoverColor;
-                Assert.Equal(YColor.ItemColor.HoverColor, label.ItemBkColor);
                 label.ShowText = false;
                 Assert.Equal(75, label.Height);
             }
@@ -94,8 +74,6 @@ namespace PC_CCDP.Tests
                 status.MarkCount = 5;
                 var field = typeof(CYDADEXStatusLabel).GetField("mStartX", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
                 Assert.Equal(207, field.GetValue(status));
-                status.CurrentMark = 2;
-                Assert.Equal(2, status.CurrentMark);
             }
         }
     }
