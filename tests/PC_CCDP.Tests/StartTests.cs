@@ -15,6 +15,7 @@ using CCDPRefDll.PC_CCDP.common;
 using CCDPRefDll.PC_CCDP.device;
 using PC_CCDP.ccdp;
 using PC_CCDP.ccdp.html;
+using PC_CCDP.function.antisteel;
 using PC_CCDP.tech.mine.html;
 using StandInServer;
 using ValtaNo;
@@ -483,14 +484,16 @@ namespace PC_CCDP.Tests
             File.WriteAllText(dev, "program");
             using (MainFrame frame = Start())
             {
-                // A licence of the 00 group held for every box
+                // The session begins behind the licence step: in emulation mode the page only asks
+                // for the licence, and the device is started as the page does once it has one
                 DeviceManager.Manager.BusinessLicense = "0001";
-                string licence = Path.Combine(Resource.GetLicensePath(), "0001.lic");
+                string licence = Path.Combine(mTemp, "f.lic");
                 File.WriteAllText(licence, "licence");
                 int before = DeviceManager.Manager.Device.Commands.Count;
                 Answering("00000001", () =>
                 {
-                    frame.ShowPanel(MainFrame.PageBusinessAntisteel, new Dictionary<string, object> { { "module", "ATmatch" }, { "lic", licence }, { "dev", dev } });
+                    frame.ShowPanel(MainFrame.PageBusinessAntisteel, new Dictionary<string, object> { { "module", "ATmatch" }, { "lic", licence }, { "dev", dev }, { "emu", "1" } });
+                    ((FormAntiSteel)Shown(frame)).InitializeDevice();
                     PagesTests.PumpUntil(() => Shown(frame) is PageBusiness);
                 }, 1);
                 Assert.Equal(new[] { "business_start", "0100400012", "business_start_antisteel", "00000001", "business_disconnect_obd" },
