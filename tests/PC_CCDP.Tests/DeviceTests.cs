@@ -189,7 +189,7 @@ namespace PC_CCDP.Tests
         }
 
         // The repository of this source file (tests/PC_CCDP.Tests/DeviceTests.cs)
-        private static string RepoRoot([CallerFilePath] string source = "")
+        internal static string RepoRoot([CallerFilePath] string source = "")
         {
             return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(source), "..", ".."));
         }

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
 using CCDPRefDll.PC_CCDP.CCDPCommon;
@@ -36,7 +35,7 @@ namespace PC_CCDP.Tests
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            string repo = RepoRoot();
+            string repo = DeviceTests.RepoRoot();
             mServer = new Server(Path.Combine(repo, "stubs", "server", "resources"), Path.Combine(mTemp, "data"));
             mServer.Start(port);
             File.WriteAllText(YCache.Cache.SettingsFile, "Language=zh-cn\nDefaultServer.Host=127.0.0.1\nDefaultServer.Port=" + port + "\nLicenseServer=127.0.0.1:" + port +
@@ -53,16 +52,6 @@ namespace PC_CCDP.Tests
             Environment.SetEnvironmentVariable("NMCLI_NETWORKS", null);
         }
 
-        private static string RepoRoot([CallerFilePath] string source = "")
-        {
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(source), "..", ".."));
-        }
-
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
         // The program as it starts, shown, with the saved box bound
         private static MainFrame Start()
         {
@@ -76,7 +65,7 @@ namespace PC_CCDP.Tests
         // The page MainFrame shows
         private static Control Shown(MainFrame frame)
         {
-            return Field<Panel>(frame, "panelMain").Controls.Cast<Control>().Single();
+            return ControlsTests.Field<Panel>(frame, "panelMain").Controls.Cast<Control>().Single();
         }
 
         private static T Find<T>(Control parent, Func<T, bool> which = null) where T : Control
@@ -96,7 +85,7 @@ namespace PC_CCDP.Tests
         // The item on the given side (panelLeft: back, panelRight) of the page's title
         private static CCDPBaseControl.Item TitleItem(Control page, string side)
         {
-            return Field<Panel>(Find<CTitle>(page), side).Controls.OfType<CCDPBaseControl.Item>().Single();
+            return ControlsTests.Field<Panel>(Find<CTitle>(page), side).Controls.OfType<CCDPBaseControl.Item>().Single();
         }
 
         private static void Back(Control page)
@@ -154,7 +143,7 @@ namespace PC_CCDP.Tests
 
                 // resources from the diagnosis server, the tiles of its index.html, the saved box bound, the box's file in UserData
                 Assert.True(File.Exists(Resource.Get0TxtFile()));
-                Assert.Equal(4, Field<IList>(Field<object>(frame, "_mPageBox"), "_mItems").Count);
+                Assert.Equal(4, ControlsTests.Field<IList>(ControlsTests.Field<object>(frame, "_mPageBox"), "_mItems").Count);
                 Assert.True(YCacheFunction.Device.IsConnected());
                 Assert.Equal("CCDP000001", YCacheFunction.Device.GetDeviceId());
                 string moved = Path.Combine(AppDomain.CurrentDomain.BaseDirectory + "UserData", name); // joined as MainFrame joins it
@@ -162,13 +151,13 @@ namespace PC_CCDP.Tests
                 Directory.Delete(Path.GetDirectoryName(moved), true);
 
                 // Mine opens without a login; Tech asks for one first
-                Panel main = Field<Panel>(frame, "panelMain");
+                Panel main = ControlsTests.Field<Panel>(frame, "panelMain");
                 frame.ShowPanel(MainFrame.PageMine);
                 Assert.IsType<PageMineHtml_2>(main.Controls.Cast<Control>().Single());
                 frame.ShowPanel(MainFrame.PageTech);
                 Assert.IsType<PageLoginHtml>(main.Controls.Cast<Control>().Single());
                 frame.ShowPanel(MainFrame.PageBox);
-                Assert.True(Field<Control>(frame, "bottomBar").Visible);
+                Assert.True(ControlsTests.Field<Control>(frame, "bottomBar").Visible);
             }
         }
         [Fact]
@@ -180,7 +169,7 @@ namespace PC_CCDP.Tests
                 frame.Show();
                 var failed = new List<string>();
                 var pages = new List<Form>();
-                Panel main = Field<Panel>(frame, "panelMain");
+                Panel main = ControlsTests.Field<Panel>(frame, "panelMain");
                 // Pages that ask or tell something (the licence server refuses) get their box answered.
                 // The device function page (41) starts the function, which waits for the licence;
                 // the phone's file page gets the vehicle list its caller always hands it.
@@ -197,7 +186,7 @@ namespace PC_CCDP.Tests
                             pages.AddRange(main.Controls.OfType<Form>());
                             // The back arrow lies within the title's left side, where a click reaches it
                             foreach (Panel left in main.Controls.OfType<Form>().SelectMany(f => f.Controls.OfType<CTitle>())
-                                .Select(t => Field<Panel>(t, "panelLeft")).Where(l => l.Controls.Cast<Control>().Any(c => c.Right > l.Width)))
+                                .Select(t => ControlsTests.Field<Panel>(t, "panelLeft")).Where(l => l.Controls.Cast<Control>().Any(c => c.Right > l.Width)))
                                 failed.Add(page.Name + ": back arrow outside the title's left side");
                         }
                         catch (Exception e)
@@ -250,7 +239,7 @@ namespace PC_CCDP.Tests
                 Control mine = Shown(frame);
                 // The mute row's status (ON: muted) shows the state, also after a click
                 CImageText mute = Row(mine, YStrings.Me.ItemSlience);
-                TextItem status = Field<Dictionary<int, TextItem>>(mute, "mItems").Values.Single();
+                TextItem status = ControlsTests.Field<Dictionary<int, TextItem>>(mute, "mItems").Values.Single();
                 bool silence = YCache.Cache.Silence;
                 Assert.Equal(silence ? "ON" : "OFF", status.Text);
                 Click(mute);
@@ -307,7 +296,7 @@ namespace PC_CCDP.Tests
                     Click(Find<CLabelTextText>(menuPage, e => e.LeftText == title).labelLeftText);
                 }
                 Back(menuPage);
-                Assert.Equal("EGS", Field<Label>(Find<CTitle>(menuPage), "labelTitle").Text);
+                Assert.Equal("EGS", ControlsTests.Field<Label>(Find<CTitle>(menuPage), "labelTitle").Text);
             }
         }
 
@@ -343,7 +332,7 @@ namespace PC_CCDP.Tests
                 Find<CefSharp.WinForms.ChromiumWebBrowser>(Shown(frame));
                 frame.ShowPanel(MainFrame.PageMine);
                 Assert.Equal(rows, PagesTests.Descendants(mine).OfType<CImageText>().Count());
-                PictureBox icon = Field<PictureBox>(mine, "pictureBoxIcon");
+                PictureBox icon = ControlsTests.Field<PictureBox>(mine, "pictureBoxIcon");
                 PagesTests.PumpUntil(() => ScreenColour(icon, new Point(75, 75)) == Color.Red.ToArgb());
             }
         }
@@ -363,7 +352,7 @@ namespace PC_CCDP.Tests
                 ((BoxedForm)Shown(frame)).HandleMessage(3, "new.png", "new.png");
                 Application.DoEvents();
                 frame.ShowPanel(MainFrame.PageMine);
-                PictureBox icon = Field<PictureBox>(Shown(frame), "pictureBoxIcon");
+                PictureBox icon = ControlsTests.Field<PictureBox>(Shown(frame), "pictureBoxIcon");
                 PagesTests.PumpUntil(() => icon.Image.Width == 3);
             }
         }
@@ -464,7 +453,7 @@ namespace PC_CCDP.Tests
             {
                 frame.ShowPanel(MainFrame.PageHelp, new Dictionary<string, object> { { "help", help }, { "imagePath", mTemp }, { "form", MainFrame.PageBox } });
                 Control page = Shown(frame);
-                Label title = Field<Label>(Find<CTitle>(page), "labelTitle");
+                Label title = ControlsTests.Field<Label>(Find<CTitle>(page), "labelTitle");
                 Assert.EndsWith("(1/2)", title.Text);
                 ((Button)page.Controls.Find("nextBtn", true)[0]).PerformClick();
                 Assert.EndsWith("(2/2)", title.Text);

@@ -53,7 +53,7 @@ namespace CCDPRefDll.PC_CCDP.common
         // Makes the folders the program writes into without creating them itself
         public static void CreatePath()
         {
-            foreach (string path in new[] { LogPath, TechnicianPath, FtpPath, GetTempPath(), GetLicensePath(), GetWebPath(), Path.Combine(Root, "UserData", "ISN") })
+            foreach (string path in new[] { LogPath, TechnicianPath, FtpPath, GetTempPath(), GetLicensePath(), GetWebPath(), GetUserIsnPath() })
             {
                 Directory.CreateDirectory(path);
             }
@@ -82,6 +82,12 @@ namespace CCDPRefDll.PC_CCDP.common
         public static string GetDevIsnPath()
         {
             return Path.Combine(WebResourcePath, "aliyun", "devfile", "isn");
+        }
+
+        // Where the ISN dialogs start
+        public static string GetUserIsnPath()
+        {
+            return Path.Combine(Root, "UserData", "ISN");
         }
 
         // The local folder of the server's /CCDPWebServer/

@@ -21,7 +21,7 @@ namespace PC_CCDP.function.popup.helper
             // A null or empty name shows no dialog and writes nothing.
             if (string.IsNullOrEmpty(fileName)) return;
 
-            string path = Path.Combine(Resource.Root, "UserData", "ISN");
+            string path = Resource.GetUserIsnPath();
 
             SaveFileDialog sfd = new SaveFileDialog();
             sfd.InitialDirectory = path;
@@ -48,7 +48,7 @@ namespace PC_CCDP.function.popup.helper
         {
             // Stays empty if the dialog is cancelled. An empty file gives null from ReadLine.
             string isn = "";
-            string path = Path.Combine(Resource.Root, "UserData", "ISN");
+            string path = Resource.GetUserIsnPath();
 
             OpenFileDialog ofd = new OpenFileDialog();
             ofd.InitialDirectory = path;
