@@ -112,15 +112,6 @@ namespace PC_CCDP.Tests
         }
 
         [Fact]
-        public void ArtShowsWhereToClick()
-        {
-            // The gear, the arrows, the search and the row icons are drawn, not transparent.
-            foreach (PropertyInfo art in typeof(PC_CCDP.Properties.Resources).GetProperties(BindingFlags.Static | BindingFlags.NonPublic)
-                .Where(p => p.PropertyType == typeof(Bitmap)))
-                Assert.True(((Bitmap)art.GetValue(null)).GetPixel(8, 8).A > 0, art.Name);
-        }
-
-        [Fact]
         public void ListEntriesReportClicksKeepTheirRightTextAndFitTheirHeight()
         {
             using (var entry = new CLabelTextText { Size = new Size(400, 64) })

@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -28,6 +29,7 @@ namespace PC_CCDP.Tests
         private readonly string mTemp = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
         private readonly string mSettings = File.ReadAllText(YCache.Cache.SettingsFile);
         private readonly Server mServer;
+        private readonly string mPath = Environment.GetEnvironmentVariable("PATH");
 
         public StartTests()
         {
@@ -39,7 +41,7 @@ namespace PC_CCDP.Tests
             mServer = new Server(Path.Combine(repo, "stubs", "server", "resources"), Path.Combine(mTemp, "data"));
             mServer.Start(port);
             File.WriteAllText(YCache.Cache.SettingsFile, "Language=zh-cn\nDefaultServer.Host=127.0.0.1\nDefaultServer.Port=" + port + "\nLicenseServer=127.0.0.1:" + port +
-                "\nDevice.Id=CCDP000001\nDevice.Name=CCDP-Box\nResource.Root=" + Path.Combine(mTemp, "app") + Path.DirectorySeparatorChar + "\nWlan.Tool=" + Path.Combine(repo, "stubs", "wlan", "nmcli") + "\n");
+                "\nPhone.Broadcast=127.0.0.1\nDevice.Id=CCDP000001\nDevice.Name=CCDP-Box\nResource.Root=" + Path.Combine(mTemp, "app") + Path.DirectorySeparatorChar + "\nWlan.Tool=" + Path.Combine(repo, "stubs", "wlan", "nmcli") + "\n");
             YCache.Cache.Initialize();
         }
 
@@ -50,6 +52,24 @@ namespace PC_CCDP.Tests
             YCache.Cache.Initialize();
             YCache.Cache.Self = null;
             Environment.SetEnvironmentVariable("NMCLI_NETWORKS", null);
+            Environment.SetEnvironmentVariable("PATH", mPath);
+        }
+
+        // Puts a desktop opener first on the PATH that writes the address it is given to the file returned
+        private string Opener()
+        {
+            string opened = Path.Combine(mTemp, "opened.txt"), opener = Path.Combine(mTemp, "desktop", "xdg-open");
+            Directory.CreateDirectory(Path.GetDirectoryName(opener));
+            File.WriteAllText(opener, "#!/bin/sh\necho \"$1\" > $0.url && mv $0.url " + opened + "\n");
+            Process.Start("chmod", "+x " + opener).WaitForExit();
+            Environment.SetEnvironmentVariable("PATH", Path.GetDirectoryName(opener) + ":" + mPath);
+            return opened;
+        }
+
+        private static string Opened(string opened)
+        {
+            PagesTests.PumpUntil(() => File.Exists(opened));
+            return File.ReadAllText(opened).Trim();
         }
 
         // The program as it starts, shown, with the saved box bound
@@ -99,7 +119,8 @@ namespace PC_CCDP.Tests
         }
 
         // Runs act, then waits for the given number of boxes, while each box that comes up is answered
-        // with its button of that name, or closed where it has none; the texts the boxes showed
+        // with its buttons of those names (space-separated, clicked in turn), or closed where it has
+        // none; the texts the boxes showed
         private static List<string> Answering(string button, Action act, int boxes = 0)
         {
             var shown = new List<string>();
@@ -110,10 +131,9 @@ namespace PC_CCDP.Tests
                     foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
                     {
                         shown.Add(box.Controls.Find("labelText", true).FirstOrDefault()?.Text);
-                        Button answer = box.Controls.Find(button, true).OfType<Button>().FirstOrDefault();
-                        if (answer != null)
-                            answer.PerformClick();
-                        else
+                        List<Button> answers = button.Split(' ').SelectMany(b => box.Controls.Find(b, true).OfType<Button>()).ToList();
+                        answers.ForEach(b => b.PerformClick());
+                        if (answers.Count == 0)
                             box.Close();
                     }
                 };
@@ -146,9 +166,7 @@ namespace PC_CCDP.Tests
                 Assert.Equal(4, ControlsTests.Field<IList>(ControlsTests.Field<object>(frame, "_mPageBox"), "_mItems").Count);
                 Assert.True(YCacheFunction.Device.IsConnected());
                 Assert.Equal("CCDP000001", YCacheFunction.Device.GetDeviceId());
-                string moved = Path.Combine(AppDomain.CurrentDomain.BaseDirectory + "UserData", name); // joined as MainFrame joins it
-                Assert.True(File.Exists(moved));
-                Directory.Delete(Path.GetDirectoryName(moved), true);
+                Assert.True(File.Exists(Path.Combine(Resource.Root + "UserData", name))); // joined as MainFrame joins it
 
                 // Mine opens without a login; Tech asks for one first
                 Panel main = ControlsTests.Field<Panel>(frame, "panelMain");
@@ -237,35 +255,28 @@ namespace PC_CCDP.Tests
             {
                 frame.ShowPanel(MainFrame.PageMine);
                 Control mine = Shown(frame);
-                // The mute row's status (ON: muted) shows the state, also after a click
+                // The mute row's status (ON in green: muted) shows the state, also after a click
                 CImageText mute = Row(mine, YStrings.Me.ItemSlience);
                 TextItem status = ControlsTests.Field<Dictionary<int, TextItem>>(mute, "mItems").Values.Single();
                 bool silence = YCache.Cache.Silence;
                 Assert.Equal(silence ? "ON" : "OFF", status.Text);
+                Assert.Equal(silence ? Color.Green : Color.Silver, status.TextColor);
                 Click(mute);
                 Assert.Equal(silence ? "OFF" : "ON", status.Text);
                 Assert.NotEqual(silence, YCache.Cache.Silence);
-                // A VIN's characters 4-7 look its car up
+                // A VIN's characters 4-7 look its car up; an unknown one leaves the last car shown,
+                // and each look-up answers at once
                 Directory.CreateDirectory(Path.Combine(mTemp, "data", "vin"));
                 File.WriteAllText(Path.Combine(mTemp, "data", "vin", "WVWZZZ1KZ8W000001.json"), "{\"Name\":\"Golf\"}");
+                File.WriteAllText(Path.Combine(mTemp, "data", "vin", "WVWZZZ3CZ8W000002.json"), "{\"Name\":\"Passat\"}");
                 Click(Row(mine, YStrings.Me.ItemVin));
                 Control vin = Assert.IsType<PageVIN>(Shown(frame));
-                vin.Controls.Find("textBox1", true)[0].Text = "ZZZ1";
-                ((Button)vin.Controls.Find("button1", true)[0]).PerformClick();
-                Find<Label>(vin, l => l.Text == "Name: Golf");
-            }
-        }
-
-        [Fact]
-        public void ThePhoneFilesRowOpensThePhonePagesWhoseBackReturnsToMe()
-        {
-            using (MainFrame frame = Start())
-            {
-                frame.ShowPanel(MainFrame.PageMine);
-                Control mine = Shown(frame);
-                Click(Row(mine, YStrings.Me.ItemFtp));
-                Back(Assert.IsType<PageRemote>(Shown(frame)));
-                Assert.Same(mine, Shown(frame));
+                foreach (string[] lookUp in new[] { new[] { "ZZZ1", "Golf" }, new[] { "XXXX", "Golf" }, new[] { "ZZZ3", "Passat" } })
+                {
+                    vin.Controls.Find("textBox1", true)[0].Text = lookUp[0];
+                    ((Button)vin.Controls.Find("button1", true)[0]).PerformClick();
+                    Find<Label>(vin, l => l.Text == "Name: " + lookUp[1]);
+                }
             }
         }
 
@@ -276,8 +287,36 @@ namespace PC_CCDP.Tests
             using (MainFrame frame = Start())
             {
                 frame.ShowPanel(MainFrame.PageTech);
-                Find<CefSharp.WinForms.ChromiumWebBrowser>(Shown(frame)).CallBound("Fn", "FromJs", "executeFunc", "add");
-                PagesTests.PumpUntil(() => Shown(frame) is PC_CCDP.tech.technician.html.PageTechnicianSearchHtml);
+                Script<PC_CCDP.tech.technician.html.PageTechnicianSearchHtml>(frame, "executeFunc", "add");
+            }
+        }
+
+        // A command of the shown page's script, as Fn.FromJs; then the page it leads to
+        private static T Script<T>(MainFrame frame, string mark, string content) where T : Control
+        {
+            Find<CefSharp.WinForms.ChromiumWebBrowser>(Shown(frame)).CallBound("Fn", "FromJs", mark, content);
+            PagesTests.PumpUntil(() => Shown(frame) is T);
+            return (T)Shown(frame);
+        }
+
+        [Fact]
+        public void AGroupsChatLeadsToItsDetailsMembersAndAddingAMemberWithBackStepByStep()
+        {
+            YCache.Cache.Self = new YSelf { Id = 1, NickName = "Ann", Role = YConstan.Role.RoleAdmin };
+            using (MainFrame frame = Start())
+            {
+                frame.ShowPanel(MainFrame.PageTechnicianGroup);
+                var chat = Script<PC_CCDP.tech.chat.html.PageChatHtml>(frame, "sendGroup", "12\nOps");
+                Script<PC_CCDP.tech.group.html.PageGroupViewHtml>(frame, "showGroup", "12\nOps");
+                var members = Script<PC_CCDP.tech.group.html.PageGroupMemberHtml>(frame, "showMembers", "");
+                Click(TitleItem(members, "panelRight"));
+                foreach (Type page in new[] { typeof(PC_CCDP.tech.group.html.PageAddGroupMemberHtml), typeof(PC_CCDP.tech.group.html.PageGroupMemberHtml),
+                    typeof(PC_CCDP.tech.group.html.PageGroupViewHtml) })
+                {
+                    Assert.IsType(page, Shown(frame));
+                    Back(Shown(frame));
+                }
+                Assert.Same(chat, Shown(frame));
             }
         }
 
@@ -415,20 +454,83 @@ namespace PC_CCDP.Tests
         [Fact]
         public void ThePhonesVehicleFoldersGetATileWithItsPictureLeadingToTheirFiles()
         {
-            string files = Path.Combine(mTemp, "files.json");
-            File.WriteAllText(files, "{\"ATMatch\":[\"/ATmatch/volkswagen/VW_EGS/0003/\"],\"ic\":[],\"isn\":[]}");
-            using (MainFrame frame = Start())
+            // The phone app with one vehicle's folder and an ISN folder, found from Me's phone files row
+            string folder = Path.Combine(mTemp, "phone");
+            Directory.CreateDirectory(Path.Combine(folder, "ATmatch", "volkswagen", "VW_EGS", "0003"));
+            Directory.CreateDirectory(Path.Combine(folder, "isn"));
+            UdpClient udp = new UdpClient(0);
+            TcpListener ftp = new TcpListener(IPAddress.Loopback, 0);
+            ftp.Start();
+            int[] ports = { ((IPEndPoint)udp.Client.LocalEndPoint).Port, ((IPEndPoint)ftp.LocalEndpoint).Port };
+            udp.Close();
+            ftp.Stop();
+            File.AppendAllText(YCache.Cache.SettingsFile, "Phone.Port=" + ports[0] + "\n");
+            YCache.Cache.Initialize();
+            string opened = Opener();
+            Process phone = Process.Start(new ProcessStartInfo("/usr/bin/python3", "\"" + Path.Combine(DeviceTests.RepoRoot(), "stubs", "phone", "phone.py") + "\" \"" + folder +
+                "\" --name Pixel --udp " + ports[0] + " --ftp " + ports[1]) { UseShellExecute = false, RedirectStandardOutput = true });
+            phone.StandardOutput.ReadLine(); // serving
+            try
             {
-                frame.ShowPanel(MainFrame.PageFtp, new Dictionary<string, object> { { "path", files }, { "host", "127.0.0.1" }, { "port", 2121 }, { "from", MainFrame.PageMine } });
-                Control tiles = Shown(frame);
-                Assert.NotNull(Find<PictureBox>(tiles, p => p.Tag != null).Image);
-                Click(Find<Label>(tiles, l => l.Text == "防盗匹配"));
-                Find<Control>(Assert.IsType<PageFtpFile>(Shown(frame)), c => c.Text == "大众");
-                // Back through the phone's pages leads to where they were opened from
-                foreach (Type page in new[] { typeof(PageFtp), typeof(PageRemote), typeof(PageMineHtml_2) })
+                using (MainFrame frame = Start())
                 {
-                    Back(Shown(frame));
-                    Assert.IsType(page, Shown(frame));
+                    frame.ShowPanel(MainFrame.PageMine);
+                    Click(Row(Shown(frame), YStrings.Me.ItemFtp));
+                    Control remote = Assert.IsType<PageRemote>(Shown(frame));
+                    PagesTests.PumpUntil(() => PagesTests.Descendants(remote).OfType<Label>().Any(l => l.Text == "Pixel"));
+                    Click(Find<Label>(remote, l => l.Text == "Pixel"));
+                    PagesTests.PumpUntil(() => Shown(frame) is PageFtp);
+                    Control tiles = Shown(frame);
+                    Label atmatch = Find<Label>(tiles, l => l.Text == "防盗匹配");
+                    Assert.NotNull(Find<PictureBox>(tiles, p => p.Tag == atmatch.Tag).Image);
+                    // The ISN tile opens the phone's folder in the desktop's opener
+                    Click(Find<Label>(tiles, l => l.Text == "ISN"));
+                    Assert.Equal("ftp://127.0.0.1:" + ports[1] + "/isn", Opened(opened));
+                    Click(atmatch);
+                    Find<Control>(Assert.IsType<PageFtpFile>(Shown(frame)), c => c.Text == "大众");
+                    // Back through the phone's pages leads to where they were opened from
+                    foreach (Type page in new[] { typeof(PageFtp), typeof(PageRemote), typeof(PageMineHtml_2) })
+                    {
+                        Back(Shown(frame));
+                        Assert.IsType(page, Shown(frame));
+                    }
+                }
+            }
+            finally
+            {
+                phone.Kill();
+            }
+        }
+
+        [Fact]
+        public void TheHexEditorsOpenAndSaveStartWhereTheStartMovedTheBoxsChipFiles()
+        {
+            Directory.CreateDirectory(Resource.GetDevIcPath());
+            File.WriteAllText(Path.Combine(Resource.GetDevIcPath(), "24C02.YH"), "chip");
+            using (MainFrame frame = Start())
+            using (var editor = new PC_CCDP.function.hex.FormHexEditor(frame))
+            {
+                editor.Show();
+                foreach (string button in new[] { "buttonOpen", "buttonSave" })
+                {
+                    var listed = new List<string>();
+                    using (var answerer = new System.Windows.Forms.Timer { Interval = 200 })
+                    {
+                        // The file dialog shows the files of its first folder, then is cancelled
+                        answerer.Tick += (s, e) =>
+                        {
+                            foreach (Form dialog in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
+                            {
+                                listed.AddRange(PagesTests.Descendants(dialog).OfType<ListView>().SelectMany(l => l.Items.Cast<ListViewItem>()).Select(i => i.Text));
+                                dialog.Close();
+                            }
+                        };
+                        answerer.Start();
+                        // The tools are shown by the title's left button
+                        Click(TitleItem(editor, "panelLeft"));
+                        ((Button)editor.Controls.Find(button, true)[0]).PerformClick();
+                    }
+                    Assert.Contains("24C02.YH", listed);
                 }
             }
         }
@@ -464,11 +566,14 @@ namespace PC_CCDP.Tests
         [Fact]
         public void AnAntiTheftSessionPastTheLicenceConnectsShowsTheBoxsPopupAndEnds()
         {
-            // The box starts diagnosis at node 00.40.00.12, connects the OBD link, asks with pop-up 01
-            // and ends on its answer
+            // The box starts diagnosis at node 00.40.00.12, connects the OBD link, asks with pop-up 01,
+            // whose link (Help) opens in the desktop's opener, and ends on its answer
             string scenario = Path.Combine(mTemp, "scenario.txt"), dev = Path.Combine(mTemp, "f.dev");
             File.WriteAllLines(scenario, new[] { "business_start => 51 04 00 40 00 12", "0100400012 => 71 09 01 00 00",
-                "business_start_antisteel => 71 09 60 01 40000001 01 00000001", "00000001 => 71 09 60 00 00", "business_disconnect_obd => 12 01" });
+                "business_start_antisteel => 71 09 60 01 40000001 02 FFFFFFFF 00000001", "00000001 => 71 09 60 00 00", "business_disconnect_obd => 12 01" });
+            string link = "http://127.0.0.1:" + YCache.Cache.GetSetting("DefaultServer.Port", "") + "/CCDPWebServer/CCDP_Web/zh-cn/index.html", opened = Opener();
+            Directory.CreateDirectory(Path.Combine(Resource.GetWebDiagnosisPath(), "T"));
+            File.WriteAllText(Path.Combine(Resource.GetWebDiagnosisPath(), "T", "pub.txt"), "FFFFFFFF\t" + link + "\n");
             File.AppendAllText(YCache.Cache.SettingsFile, "Box.Scenario=" + scenario + "\n");
             File.WriteAllText(dev, "program");
             using (MainFrame frame = Start())
@@ -479,14 +584,16 @@ namespace PC_CCDP.Tests
                 string licence = Path.Combine(mTemp, "f.lic");
                 File.WriteAllText(licence, "licence");
                 int before = DeviceManager.Manager.Device.Commands.Count;
-                Answering("00000001", () =>
+                Answering("FFFFFFFF 00000001", () =>
                 {
-                    frame.ShowPanel(MainFrame.PageBusinessAntisteel, new Dictionary<string, object> { { "module", "ATmatch" }, { "lic", licence }, { "dev", dev }, { "emu", "1" } });
+                    frame.ShowPanel(MainFrame.PageBusinessAntisteel, new Dictionary<string, object> { { "module", "ATmatch" }, { "carType", "T" }, { "pub", "pub.txt" },
+                        { "lic", licence }, { "dev", dev }, { "emu", "1" } });
                     ((FormAntiSteel)Shown(frame)).InitializeDevice();
                     PagesTests.PumpUntil(() => Shown(frame) is PageBusiness);
                 }, 1);
                 Assert.Equal(new[] { "business_start", "0100400012", "business_start_antisteel", "00000001", "business_disconnect_obd" },
                     DeviceManager.Manager.Device.Commands.Skip(before).Where(c => !c.StartsWith("broadcast")));
+                Assert.Equal(link, Opened(opened));
             }
         }
 

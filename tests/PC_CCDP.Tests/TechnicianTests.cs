@@ -187,20 +187,6 @@ namespace PC_CCDP.Tests
                 Assert.Equal("/isn", files.GetArray("isn").Get(0));
                 Assert.False(new FtpClient("127.0.0.1:" + ftp, "", "").Download("/missing.json", local));
                 Assert.False(File.Exists(local));
-
-                // A folder opens in the desktop's opener
-                string opened = Path.Combine(mTemp, "opened.txt");
-                File.WriteAllText(Path.Combine(mTemp, "xdg-open"), "#!/bin/sh\necho \"$1\" > $0.url && mv $0.url " + opened + "\n");
-                Process.Start("chmod", "+x " + Path.Combine(mTemp, "xdg-open")).WaitForExit();
-                string path = Environment.GetEnvironmentVariable("PATH");
-                Environment.SetEnvironmentVariable("PATH", mTemp + ":" + path);
-                Assert.True(Wait<bool>(cb => YFtp.OpenFtp("ftp://127.0.0.1:" + ftp + "/isn", cb)));
-                Environment.SetEnvironmentVariable("PATH", path);
-                for (int i = 0; i < 50 && !File.Exists(opened); i++)
-                {
-                    System.Threading.Thread.Sleep(100);
-                }
-                Assert.Equal("ftp://127.0.0.1:" + ftp + "/isn", File.ReadAllText(opened).Trim());
             }
             finally
             {

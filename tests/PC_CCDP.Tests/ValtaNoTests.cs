@@ -50,7 +50,7 @@ namespace PC_CCDP.Tests
             {
                 label.parentWidth = 200;
                 int height = GetLineHeight(label);
-                // J28: a text that fits keeps one line, so the lines under it stay in the row
+                // A text that fits keeps one line, so the lines under it stay in the row
                 label.LeftText = "模块名称: 发动机";
                 Assert.Equal(height, GetLineHeight(label));
                 label.LeftText = "one two three four five six seven eight nine ten";

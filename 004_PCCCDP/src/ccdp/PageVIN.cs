@@ -59,10 +59,12 @@ namespace PC_CCDP.ccdp
                 return;
             string vincode = textBox1.Text;
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(TechnicianClient.Web.GetFindVINUrl() + vincode);            
-            Stream outStream = request.GetResponse().GetResponseStream();
+            WebResponse response = request.GetResponse();
+            Stream outStream = response.GetResponseStream();
             // The response is decoded with the system ANSI code page.
             StreamReader reader = new StreamReader(outStream, Encoding.Default);
             String jsonStr = reader.ReadToEnd();
+            response.Close();
             JsonObject json = new JsonObject(jsonStr);
             string statuss = json.Get("status");
             // "error", "nothing" and any unknown status leave the previous result on screen.

@@ -79,11 +79,6 @@ namespace CCDPRefDll.PC_CCDP.common
             return Path.Combine(WebResourcePath, "aliyun", "devfile", "ic");
         }
 
-        public static string GetDevIsnPath()
-        {
-            return Path.Combine(WebResourcePath, "aliyun", "devfile", "isn");
-        }
-
         // Where the ISN dialogs start
         public static string GetUserIsnPath()
         {

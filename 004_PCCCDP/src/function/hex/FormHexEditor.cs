@@ -136,10 +136,10 @@ namespace PC_CCDP.function.hex
             panelPopup.Visible = show;
         }
 
-        // The folder the box's chip files are kept in for the user.
+        // The folder the box's chip files are kept in for the user, where the start moves them.
         private static string UserIcPath()
         {
-            return Resource.GetDevIcPath().Replace(@"\WebResource\aliyun\devfile\ic", @"\UserData\IC");
+            return Path.Combine(Resource.Root, "UserData", "IC");
         }
 
         private void buttonChip_Click(object sender, EventArgs e)

@@ -1,6 +1,6 @@
 using System;
-using System.Diagnostics;
 using CCDPRefDll.PC_CCDP.log;
+using CCDPRefDll.PC_CCDP.tools.YTool;
 
 namespace PC_CCDP.function.popup
 {
@@ -25,7 +25,7 @@ namespace PC_CCDP.function.popup
         {
             try
             {
-                Process.Start(url);
+                YWinApi.OpenUrl(url);
             }
             catch (Exception ex)
             {

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.Diagnostics;
 using System.Net;
 using System.Threading.Tasks;
 using CCDPRefDll.PC_CCDP.log;
@@ -23,9 +22,7 @@ namespace CCDPRefDll.PC_CCDP.tools.YTool
                     FtpWebRequest request = (FtpWebRequest)WebRequest.Create(url);
                     request.Method = WebRequestMethods.Ftp.ListDirectory;
                     request.GetResponse().Close();
-                    // Off Windows the desktop's opener is run by name: Mono's shell execute runs none
-                    Process.Start(Environment.OSVersion.Platform == PlatformID.Win32NT ? new ProcessStartInfo(url) { UseShellExecute = true }
-                        : new ProcessStartInfo("xdg-open", "\"" + url + "\"") { UseShellExecute = false });
+                    YWinApi.OpenUrl(url);
                     opened = true;
                 }
                 catch (Exception e) when (e is WebException || e is Win32Exception || e is InvalidOperationException)

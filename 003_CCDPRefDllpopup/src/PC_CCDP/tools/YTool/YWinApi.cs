@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -14,6 +15,16 @@ namespace CCDPRefDll.PC_CCDP.tools.YTool
         public static void setMainFrame(Form mainFrame)
         {
             mMainFrame = mainFrame;
+        }
+
+        /// <summary>
+        /// Opens the address in the desktop's opener (web browser, file browser). Off Windows the
+        /// opener is run by name: Mono's shell execute runs none.
+        /// </summary>
+        public static void OpenUrl(string url)
+        {
+            Process.Start(Environment.OSVersion.Platform == PlatformID.Win32NT ? new ProcessStartInfo(url) { UseShellExecute = true }
+                : new ProcessStartInfo("xdg-open", "\"" + url + "\"") { UseShellExecute = false });
         }
 
         /// <summary>

@@ -15,10 +15,11 @@ namespace PC_CCDP.tech.chat.html
     /// background after a login, so that its script stays logged in to the chat service and
     /// reports the unread count.
     /// Script to program (Fn.FromJs): logined, unread (count), newMessage, showFriend (user id),
-    /// shareFile, and the friend list page's executeFunc. Program to script: FnFromApp(mark,
-    /// content), content mostly ChatCommand.H5Command.JavascriptParameter(...): openChat (a
-    /// conversation, see OnEnter), shareStep (RongShareFile's step), quit, and the
-    /// ChatCommand.H5Command.ToJs commands.
+    /// showGroup (the group's details, "id\nname" as the group list's sendGroup), shareFile, and
+    /// the friend list page's executeFunc. Program to script: FnFromApp(mark, content), content
+    /// mostly ChatCommand.H5Command.JavascriptParameter(...): openChat (a conversation, see
+    /// OnEnter), shareStep (RongShareFile's step), quit, and the ChatCommand.H5Command.ToJs
+    /// commands.
     /// </summary>
     public class PageChatHtml : HtmlPage
     {
@@ -127,6 +128,15 @@ namespace PC_CCDP.tech.chat.html
                     {"userId", YParser.ParseToInt(content)}
                 });
             }
+            else if (YString.Compare(mark, "showGroup", true))
+            {
+                string[] group = YString.Split(content, "\n".ToCharArray());
+                mMainFrame.ShowPanel(MainFrame.PageGroupView, new Dictionary<string, object>
+                {
+                    {"groupId", YArray.AtItem(group, 0, "")},
+                    {"groupName", YArray.AtItem(group, 1, "")}
+                });
+            }
             else if (YString.Compare(mark, "shareFile", true))
             {
                 ShareFile();
@@ -146,7 +156,7 @@ namespace PC_CCDP.tech.chat.html
         {
             string file = YOpenFileDialog.GetOpenFileDialog(new YOpenFileDialog.FileDialogInfo
             {
-                InitialDirectory = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "UserData")
+                InitialDirectory = Path.Combine(Resource.Root, "UserData")
             });
             if (file != "")
             {

@@ -282,7 +282,7 @@ namespace PC_CCDP.tech.mine.html
 
             var statusItem = new TextItem.Builer().Right(status, 12)
                 .SetTextFont(CCDPRefDll.PC_CCDP.CCDPCommon.Common.YFont.TextFont10)
-                .SetTextColor(Color.Green)
+                .SetTextColor(Cache.Silence ? Color.Green : Color.Silver)
                 .Build();
             // The id is stored right after Build. The handler above reads mSilenceItem only when
             // clicked, so it sees this value.
