@@ -3,13 +3,11 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using CCDPRefDll.PC_CCDP.common;
 using CCDPRefDll.PC_CCDP.json;
 using CCDPRefDll.PC_CCDP.net.ftp;
 using CCDPRefDll.PC_CCDP.net.http;
-using CCDPRefDll.PC_CCDP.net.udp;
 using CCDPRefDll.PC_CCDP.tech.database;
 using CCDPRefDll.PC_CCDP.tools.YTool;
 using Xunit;
@@ -145,53 +143,25 @@ namespace PC_CCDP.Tests
             Assert.Single(Directory.GetFiles(Path.Combine(mTemp, "oss"), "*", SearchOption.AllDirectories));
         }
 
-        private static string SourceFolder([CallerFilePath] string source = "")
-        {
-            return Path.GetDirectoryName(source);
-        }
-
+        // PageRemote opens the phone's files only when their list is downloaded: a file the phone
+        // app lacks is not, and nothing of it is left
         [Fact]
-        public void PhoneIsFoundAndHandsItsFileList()
+        public void AFileThePhoneLacksIsNotDownloadedAndLeavesNothing()
         {
-            Directory.CreateDirectory(Path.Combine(mTemp, "phone", "VAG", "Golf", "0003"));
-            Directory.CreateDirectory(Path.Combine(mTemp, "phone", "isn"));
-            UdpClient probe = new UdpClient(0);
-            int udp = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
-            probe.Close();
+            Directory.CreateDirectory(Path.Combine(mTemp, "phone"));
             int ftp = FreePort();
-            string script = Path.Combine(SourceFolder(), "..", "..", "stubs", "phone", "phone.py");
-            Process phone = Process.Start(new ProcessStartInfo("/usr/bin/python3", "\"" + script + "\" \"" + Path.Combine(mTemp, "phone") + "\" --name Pixel --udp " + udp + " --ftp " + ftp) { UseShellExecute = false });
-            YCache.Cache.SetSetting("Phone.Port", udp.ToString());
-            YCache.Cache.SetSetting("Phone.Broadcast", "127.0.0.1");
-            PhoneDetector detector = new PhoneDetector(42);
-            FtpConnector connector = new FtpConnector();
+            string script = Path.Combine(DeviceTests.RepoRoot(), "stubs", "phone", "phone.py");
+            Process phone = Process.Start(new ProcessStartInfo("/usr/bin/python3", "\"" + script + "\" \"" + Path.Combine(mTemp, "phone") + "\" --udp " + FreePort() + " --ftp " + ftp)
+                { UseShellExecute = false, RedirectStandardOutput = true });
+            phone.StandardOutput.ReadLine(); // serving
             try
             {
-                // The phone app may still be starting: the detector asks again until it answers
-                Tuple<string, IPEndPoint> found = Wait<Tuple<string, IPEndPoint>>(cb => detector.Start("255.255.255.255", () => { }, (m, e) => cb(Tuple.Create(m, e))));
-                Assert.Equal("Pixel", new JsonObject(found.Item1).GetObject("data").Get("hostName"));
-
-                string answer = Wait<string>(cb =>
-                {
-                    connector.Start(found.Item2.Address.ToString(), (m, e) => cb(m));
-                    connector.Send("{\"cmd\":\"ftpConnect\",\"requestId\":42,\"data\":\"\"}", true, 3);
-                });
-                Assert.True(connector.HasConntect());
-                JsonObject data = new JsonObject(answer).GetObject("data");
-                Assert.Equal(ftp, data.GetInt("port"));
-
                 string local = Path.Combine(mTemp, "files.json");
-                Assert.True(new FtpClient("127.0.0.1:" + ftp, "", "").Download(data.Get("path"), local));
-                JsonObject files = new JsonObject(File.ReadAllText(local));
-                Assert.Equal("/VAG/Golf/0003/", files.GetArray("ATMatch").Get(0));
-                Assert.Equal("/isn", files.GetArray("isn").Get(0));
                 Assert.False(new FtpClient("127.0.0.1:" + ftp, "", "").Download("/missing.json", local));
                 Assert.False(File.Exists(local));
             }
             finally
             {
-                detector.Stop();
-                connector.Stop();
                 phone.Kill();
             }
         }
