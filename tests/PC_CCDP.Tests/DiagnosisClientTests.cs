@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using CCDPRefDll.PC_CCDP.common;
 using CCDPRefDll.PC_CCDP.net.http;
 using StandInServer;
@@ -26,10 +24,7 @@ namespace PC_CCDP.Tests
             Directory.CreateDirectory(Path.Combine(web, "Version", "PC"));
             File.WriteAllText(Path.Combine(web, "Version", "PC", "PC.txt"), "MainVersion=2.1.0\nAddress1En=http://example.invalid/\n");
 
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = TechnicianTests.FreePort();
             mServer = new Server(Path.Combine(mTemp, "server"), Path.Combine(mTemp, "data"));
             mServer.Start(port);
 

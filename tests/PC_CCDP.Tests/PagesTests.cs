@@ -2,8 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Windows.Forms;
 using CCDPRefDll.PC_CCDP.common;
 using CCDPRefDll.PC_CCDP.tech.database;
@@ -43,10 +41,7 @@ namespace PC_CCDP.Tests
         // The stand-in server on a free port, serving the resource folder server/ of the temp folder
         private void StartServer()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint) probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = TechnicianTests.FreePort();
             mServer = new StandInServer.Server(Path.Combine(mTemp, "server"), Path.Combine(mTemp, "data"));
             mServer.Start(port);
             YCache.Cache.DiagnosisServer = new YServer { Name = "test", Host = "127.0.0.1", Port = port };

@@ -5,8 +5,6 @@ using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -33,10 +31,7 @@ namespace PC_CCDP.Tests
 
         public StartTests()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port = TechnicianTests.FreePort();
             string repo = DeviceTests.RepoRoot();
             mServer = new Server(Path.Combine(repo, "stubs", "server", "resources"), Path.Combine(mTemp, "data"));
             mServer.Start(port);
@@ -458,12 +453,7 @@ namespace PC_CCDP.Tests
             string folder = Path.Combine(mTemp, "phone");
             Directory.CreateDirectory(Path.Combine(folder, "ATmatch", "volkswagen", "VW_EGS", "0003"));
             Directory.CreateDirectory(Path.Combine(folder, "isn"));
-            UdpClient udp = new UdpClient(0);
-            TcpListener ftp = new TcpListener(IPAddress.Loopback, 0);
-            ftp.Start();
-            int[] ports = { ((IPEndPoint)udp.Client.LocalEndPoint).Port, ((IPEndPoint)ftp.LocalEndpoint).Port };
-            udp.Close();
-            ftp.Stop();
+            int[] ports = { TechnicianTests.FreePort(), TechnicianTests.FreePort() };
             File.AppendAllText(YCache.Cache.SettingsFile, "Phone.Port=" + ports[0] + "\n");
             YCache.Cache.Initialize();
             string opened = Opener();

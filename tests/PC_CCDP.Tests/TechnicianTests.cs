@@ -36,7 +36,7 @@ namespace PC_CCDP.Tests
             Directory.Delete(mTemp, true);
         }
 
-        private static int FreePort()
+        internal static int FreePort()
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
