@@ -107,9 +107,10 @@ namespace ValtaNo
                 labelLeftText.LeftText = value;
                 if (labelLeftText.GetLinesCount() >= 2)
                 {
-                    // The new height is the current height times the line count, e.g. 25 px and 2
-                    // lines give 50. One-line text leaves the height unchanged.
-                    labelLeftText.SetBounds(0, 0, labelLeftText.Bounds.Width, labelLeftText.Bounds.Height * labelLeftText.GetLinesCount());
+                    // The new height is one line's height (the second line's) times the line count,
+                    // e.g. 25 px and 2 lines give 50, however often the text is set. One-line text
+                    // leaves the height unchanged.
+                    labelLeftText.SetBounds(0, 0, labelLeftText.Bounds.Width, labelLeftText2.Height * labelLeftText.GetLinesCount());
                 }
             }
         }
@@ -148,7 +149,7 @@ namespace ValtaNo
         }
         public Color RightText4Color
         {
-            get { return labelLeftText4.ForeColor; }
+            get { return labelLeftText4.rightColor; }
             set { labelLeftText4.rightColor = value; }
         }
 

@@ -74,6 +74,11 @@ namespace ValtaNo
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                mBrushRed.Dispose();
+                mBrushBlue.Dispose();
+            }
             base.Dispose(disposing);
         }
 

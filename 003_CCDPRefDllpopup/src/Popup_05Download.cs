@@ -137,6 +137,7 @@ namespace CCDPRefDll.popup
                         {
                             CCDPDeviceRefDll.ListenerManager.manager().NoticeNotify(NotifyCmd.POP05Notify, true, (sbyte*)msgPtr);
                         }
+                        System.Runtime.InteropServices.Marshal.FreeHGlobal(msgPtr);
                         IsLastDataFrame = false;
                         if (_mAlreadSent >= _mFileSize)
                         {
@@ -160,6 +161,7 @@ namespace CCDPRefDll.popup
                         {
                             CCDPDeviceRefDll.ListenerManager.manager().NoticeNotify(NotifyCmd.POP05Notify, true, (sbyte*)msgPtr);
                         }
+                        System.Runtime.InteropServices.Marshal.FreeHGlobal(msgPtr);
 
 
                         IsLastDataFrame = false;
@@ -179,6 +181,7 @@ namespace CCDPRefDll.popup
                     {
                         CCDPDeviceRefDll.ListenerManager.manager().NoticeNotify(NotifyCmd.POP05Notify2, true, (sbyte*)msgPtr);
                     }
+                    System.Runtime.InteropServices.Marshal.FreeHGlobal(msgPtr);
 
                     _mReply = "00";//先不回复直接就发送的关闭
                 }
@@ -242,6 +245,15 @@ namespace CCDPRefDll.popup
 
                 String devRoot = Resource.GetDevFromDevPath();
                 String localDir = Path.Combine(devRoot, relativePath);
+                String localFile = Path.Combine(localDir, _mFileName);
+                // A device-supplied path containing ".." or a root could leave the device root;
+                // such requests, of any type, answer FF.
+                if (!IsInsideFolder(devRoot, localFile))
+                {
+                    _mReply = "FF";
+                    IsLastDataFrame = true;
+                    return;
+                }
 
                 // Type 0x02 lets the user pick the file; the cloud folders are mapped to local
                 // user folders so the dialog opens where such files are kept.
@@ -278,6 +290,7 @@ namespace CCDPRefDll.popup
                     {
                         CCDPDeviceRefDll.ListenerManager.manager().NoticeNotify(NotifyCmd.POP05Notify6, true, (sbyte*)dialogPtr);
                     }
+                    System.Runtime.InteropServices.Marshal.FreeHGlobal(dialogPtr);
 
                     int sel = m_diagSel;
                     dialog.FileName = m_diagFile;
@@ -310,6 +323,7 @@ namespace CCDPRefDll.popup
                         {
                             CCDPDeviceRefDll.ListenerManager.manager().NoticeNotify(NotifyCmd.POP05Notify, true, (sbyte*)msgPtr);
                         }
+                        System.Runtime.InteropServices.Marshal.FreeHGlobal(msgPtr);
 
                         _mState = StateSendHead;
                         // Reply 02 = 32-byte name, length, MD5 of the file, then the encrypt and
@@ -322,15 +336,6 @@ namespace CCDPRefDll.popup
                     return;
                 }
 
-                String localFile = Path.Combine(localDir, _mFileName);
-                // A device-supplied path containing ".." could leave the device root; such
-                // requests answer FF.
-                if (!IsInsideFolder(devRoot, localFile))
-                {
-                    _mReply = "FF";
-                    IsLastDataFrame = true;
-                    return;
-                }
                 // A local copy is sent as is and never fetched again from the cloud.
                 if (File.Exists(localFile))
                 {
@@ -350,6 +355,7 @@ namespace CCDPRefDll.popup
                     {
                         CCDPDeviceRefDll.ListenerManager.manager().NoticeNotify(NotifyCmd.POP05Notify, true, (sbyte*)msgPtr);
                     }
+                    System.Runtime.InteropServices.Marshal.FreeHGlobal(msgPtr);
 
                     _mState = StateSendHead;
                     byte[] nameBuffer = new byte[32];
@@ -384,6 +390,7 @@ namespace CCDPRefDll.popup
                 {
                     CCDPDeviceRefDll.ListenerManager.manager().NoticeNotify(NotifyCmd.POP05Notify, true, (sbyte*)downloadPtr);
                 }
+                System.Runtime.InteropServices.Marshal.FreeHGlobal(downloadPtr);
 
                 _mState = StateSendHead;
                 byte[] downloadName = new byte[32];

@@ -87,6 +87,7 @@ namespace CCDPRefDll.popup
                      {
                         CCDPDeviceRefDll.ListenerManager.manager().NoticeNotify(NotifyCmd.POP06Notify, true, (sbyte*)msgPtr);
                      }
+                    System.Runtime.InteropServices.Marshal.FreeHGlobal(msgPtr);
 
                     foreach (GroupItem item in grouptips)
                     {
@@ -101,6 +102,7 @@ namespace CCDPRefDll.popup
                     {
                         CCDPDeviceRefDll.ListenerManager.manager().NoticeNotify(NotifyCmd.POP06Notify2, true, (sbyte*)msgPtr2);
                     }
+                    System.Runtime.InteropServices.Marshal.FreeHGlobal(msgPtr2);
                 }
             }
         }

@@ -28,6 +28,7 @@ namespace CCDPRefDll.popup
                 {
                     CCDPDeviceRefDll.ListenerManager.manager().NoticeNotify(NotifyCmd.POP09Notify, true, (sbyte*)msgPtr);
                 }
+                System.Runtime.InteropServices.Marshal.FreeHGlobal(msgPtr);
                 return;
             }
             offset++;
@@ -50,6 +51,7 @@ namespace CCDPRefDll.popup
                 {
                     CCDPDeviceRefDll.ListenerManager.manager().NoticeNotify(NotifyCmd.POP09Notify2, true, (sbyte*)msgPtr2);
                 }
+                System.Runtime.InteropServices.Marshal.FreeHGlobal(msgPtr2);
             }
         }
 

@@ -3,9 +3,8 @@
 // user/recordDevice), the sales and support staff (support/sales, support/tech), the upload lists
 // of the box's files (oss/*), pictures and chat files (file/picture, file/chat, file/<name>), VIN
 // look-up by characters 4-7 of the VIN (vin/find) and plain pages (page/<name>) listing what the
-// caller may see; the forgotten-password page also at /server_manager/user/forget-password. Answers are
-// JSON {"status":"ok","content":...} or {"status":"error","message":...}; the caller is named by
-// the "token" field its login gave. RongCloud (/user/*.json, /group/*.json) takes only calls signed
+// caller may see. Answers are JSON {"status":"ok","content":...} or
+// {"status":"error","message":...}; the caller is named by the "token" field its login gave. RongCloud (/user/*.json, /group/*.json) takes only calls signed
 // by an app it knows: SHA1 hex of secret + Nonce + Timestamp in the Signature header.
 // Data folder: users.txt (one user a line: account,password,nickName[,roleIds[,friend accounts]],
 // ids and lists space separated; roleIds: 1 technician, 2 administrator, 3 sales, 4 support),
@@ -27,7 +26,6 @@ namespace StandInServer
     public partial class Server
     {
         private const string TechnicianPrefix = "/technician/";
-        private const string ResetPasswordPath = "/server_manager/user/forget-password";
 
         private readonly object mTechLock = new object();
         private List<User> mUsers;
@@ -56,8 +54,7 @@ namespace StandInServer
         {
             bool technician = path.StartsWith(TechnicianPrefix);
             bool rongCloud = (path.StartsWith("/user/") || path.StartsWith("/group/")) && path.EndsWith(".json");
-            bool resetPassword = path == ResetPasswordPath;
-            if (!technician && !rongCloud && !resetPassword)
+            if (!technician && !rongCloud)
             {
                 return;
             }
@@ -69,11 +66,7 @@ namespace StandInServer
                 {
                     mUsers = LoadUsers();
                 }
-                if (resetPassword)
-                {
-                    Page(context, "forgetPassword", fields, null);
-                }
-                else if (technician)
+                if (technician)
                 {
                     Technician(context, path.Substring(TechnicianPrefix.Length), fields);
                 }

@@ -16,7 +16,6 @@ using CCDPRefDll.PC_CCDP.log;
 using CCDPRefDll.PC_CCDP.tools.YTool;
 using System.Runtime.InteropServices;
 using PC_CCDP.layer;
-using PC_CCDP.function.popup;
 using PC_CCDP.function;
 using PC_CCDP.function.hex;
 
@@ -169,23 +168,13 @@ namespace PC_CCDP.ccdp
             {
                 OnTitleLeftClick();
                 return true;
-            }).SetRightText(YTextMap.Get(YStrings.Business.BoxSearching), 12, (it, lf) =>
-            {
-                OnTitleRightClick();
-                return true;
-            }).Build();
+            }).SetRightText(YTextMap.Get(YStrings.Business.BoxSearching), 12, null).Build();
         }
         #endregion
         #region 事件
         private void OnTitleLeftClick()
         {
             _mMainForm.ShowPanel(MainFrame.PageSetup, new Dictionary<string, object> { { "fromForm", MainFrame.PageBox } });
-        }
-        private void OnTitleRightClick()
-        {
-            DiagnosisResource.MResource.SetResource("ATmatch/volkswagen/VW_EGS", "pub.txt", "40000000.txt");
-            var tt = new PopupUploadFile("test", @"E:\MyProjects\PC-ACDP2.2LibrarySource\Debug\WebResource\aliyun\devfile\fromdev\ATmatch\volkswagen\VW_EGS");
-            tt.ShowThisHex("003C053A32363035303631363130323220383338303034410030305F496E666F2E6C6F67", this);
         }
         #endregion
         #region Send ES101
@@ -295,7 +284,10 @@ namespace PC_CCDP.ccdp
             //暂停绘制
             panelWeb.SuspendLayout();
             //清除原来的表
-            panelWeb.Controls.Clear();
+            while (panelWeb.Controls.Count > 0)
+            {
+                panelWeb.Controls[0].Dispose();
+            }
             //添加表
             int rows = list.Count;
             int parentWidth = 140;
@@ -526,6 +518,7 @@ namespace PC_CCDP.ccdp
                     _mMainForm.Visible = false;
                     FormHexEditor frm = new FormHexEditor(_mMainForm);
                     frm.ShowDialog();
+                    frm.Dispose();
                     _mMainForm.Visible = true;
                     _mMainForm.BringToFront();
                     _mMainForm.ShowPanel(MainFrame.PageBox, null);
@@ -593,10 +586,12 @@ namespace PC_CCDP.ccdp
             }
             catch (Exception ex)
             {
-                // Only ex.Source is logged. The page stays as it was and the exception does not
-                // propagate.
+                // The error is logged and shown; the main form hidden for the editor comes back.
+                // The page stays as it was and the exception does not propagate.
                 PCLogger.warn(ex.Source,null);
-                
+                PCLogger.warn(ex.Message, null);
+                _mMainForm.Visible = true;
+                YMessageBox.ShowWarn(ex.Message);
             }
         }
         #endregion

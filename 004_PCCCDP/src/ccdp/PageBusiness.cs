@@ -159,7 +159,7 @@ namespace PC_CCDP.ccdp
                 if (_mParents.Count > 0)
                 {
                     string titText = _mParents[_mParents.Count - 1];
-                    CLabelTextText text = panelListbox.Controls[0] as CLabelTextText;
+                    CLabelTextText text = panelListbox.Controls.Count > 0 ? panelListbox.Controls[0] as CLabelTextText : null;
                     if (text != null)
                     {
                         XMLNode node = (XMLNode) text.ExtraData;
@@ -546,6 +546,7 @@ namespace PC_CCDP.ccdp
                     FormHexEditor form = new FormHexEditor(_mMainForm);
                     form.SetPopupButtonState(false, true, false, true, true, true, true);
                     form.ShowDialog();
+                    form.Dispose();
                     return;
                 }
 

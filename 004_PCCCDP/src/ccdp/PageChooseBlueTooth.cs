@@ -394,11 +394,17 @@ namespace PC_CCDP.ccdp
 
         private void listBoxBlueTooth_DrawItem(object sender, DrawItemEventArgs e)
         {
-            e.Graphics.FillRectangle(new System.Drawing.SolidBrush(e.BackColor), e.Bounds);
+            using (var back = new System.Drawing.SolidBrush(e.BackColor))
+            {
+                e.Graphics.FillRectangle(back, e.Bounds);
+            }
             if (e.Index >= 0)
             {
-                var sf = new System.Drawing.StringFormat {LineAlignment = System.Drawing.StringAlignment.Center};
-                e.Graphics.DrawString(((ListBox) sender).Items[e.Index].ToString(), e.Font, new System.Drawing.SolidBrush(e.ForeColor), e.Bounds, sf);
+                using (var sf = new System.Drawing.StringFormat {LineAlignment = System.Drawing.StringAlignment.Center})
+                using (var fore = new System.Drawing.SolidBrush(e.ForeColor))
+                {
+                    e.Graphics.DrawString(((ListBox) sender).Items[e.Index].ToString(), e.Font, fore, e.Bounds, sf);
+                }
             }
             e.DrawFocusRectangle();
         }

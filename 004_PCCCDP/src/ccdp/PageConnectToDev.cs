@@ -107,7 +107,10 @@ namespace PC_CCDP.ccdp
             {
                 _mDeviceItem.Clear();
             }
-            panelContainers.Controls.Clear();
+            while (panelContainers.Controls.Count > 0)
+            {
+                panelContainers.Controls[0].Dispose();
+            }
             // This covers the emptied list until the first device report arrives;
             // HandleAddDeviceItem hides it.
             _mLayer.ShowOpaqueLayer(panelContainers, 125);
@@ -158,7 +161,10 @@ namespace PC_CCDP.ccdp
             {
                 _mDeviceItem.Clear();
             }
-            panelContainers.Controls.Clear();
+            while (panelContainers.Controls.Count > 0)
+            {
+                panelContainers.Controls[0].Dispose();
+            }
             DeviceManager.Manager.Device.broadcast_detect_once();
         }
 

@@ -231,9 +231,10 @@ namespace PC_CCDP.ccdp
                         {
                             // Only the first two path segments are compared, so an entry
                             // "ATmatch/volkswagen/VW_EGS" matches any tile whose xmlPath (its module)
-                            // is in "ATmatch/volkswagen". One entry can attach to several tiles, and a
-                            // tile collects every entry that matches it.
-                            var tempRelative = strATmatch.Separate[0] + "/" + strATmatch.Separate[1];
+                            // is in "ATmatch/volkswagen"; an entry of one segment gives "ATmatch/". One
+                            // entry can attach to several tiles, and a tile collects every entry that
+                            // matches it.
+                            var tempRelative = strATmatch.Separate[0] + "/" + YArray.AtItem(strATmatch.Separate.ToArray(), 1, "");
                             //相对路径中包含此xmlPath
                             if (YString.Contain(tempRelative, tItem.XmlPath))
                             {
@@ -688,8 +689,10 @@ namespace PC_CCDP.ccdp
             }
             catch (Exception e)
             {
-                // Errors are logged by source only and the click does nothing further.
+                // Errors are logged and shown, and the overlay the click showed is hidden.
                 PCLogger.warn(e.Source, null);
+                this._mLayer.HideOpaqueLayer();
+                YMessageBox.ShowWarn(e.Message);
             }
         }
 

@@ -98,6 +98,7 @@ namespace PC_CCDP.ccdp
                 PictureViewer pv = new PictureViewer();
                 pv.SetPicture(_mCurrentImage);
                 pv.ShowDialog(this);
+                pv.Dispose();
             }
         }
 
@@ -264,7 +265,7 @@ namespace PC_CCDP.ccdp
             
             // Position is 1-based, e.g. the third of seven pages reads " (3/7)".
             string tail = string.Format(" ({0}/{1})", _mCurIndex + 1, _mResList.Count);
-            ccdpTitleBar.Xbuilder.ModifyMiddleText(YTextMap.Get(YStrings.Title.Help) + tail);
+            ccdpTitleBar.Xbuilder.ModifyMiddleText(YTextMap.Get(_mIsUserGuide ? YStrings.Business.Detail : YStrings.Title.Help) + tail);
             if (_mCurrentImage != null)
             {
                 ccdpTitleBar.Xbuilder.ModifyRightText(YTextMap.Get(YStrings.Business.ViewPicture));
@@ -298,16 +299,17 @@ namespace PC_CCDP.ccdp
 
         private Image GetImage(string name)
         {
-            // Cached by name alone for the life of the form. A failed load is not cached, so it is
-            // retried on the next visit.
-            if (_mPicDic.ContainsKey(name))
+            // Cached by its path in the current image folder for the life of the form. A failed
+            // load is not cached, so it is retried on the next visit.
+            string key = Path.Combine(_mBaseDirectory, name);
+            if (_mPicDic.ContainsKey(key))
             {
-                return _mPicDic[name];
+                return _mPicDic[key];
             }
             Image img = LoadImage(name);
             if (img != null)
             {
-                _mPicDic.Add(name, img);
+                _mPicDic.Add(key, img);
             }
             return img;
         }

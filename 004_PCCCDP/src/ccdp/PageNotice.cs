@@ -11,6 +11,7 @@ namespace PC_CCDP.ccdp
             InitializeTitleBar();
             FormNotice frmNotice = new FormNotice(mainForm, "", null);
             frmNotice.ShowDialog();
+            frmNotice.Dispose();
         }
 
         private void InitializeTitleBar()

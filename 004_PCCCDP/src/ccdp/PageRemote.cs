@@ -125,6 +125,11 @@ namespace PC_CCDP.ccdp
             {
                 mDetector.Stop();
             }
+            if (mConnector != null)
+            {
+                mConnector.Stop();
+            }
+            mTimer?.Dispose();
         }
 
         private void InitializeTitleBar()

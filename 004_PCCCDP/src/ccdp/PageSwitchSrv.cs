@@ -136,8 +136,9 @@ namespace PC_CCDP.ccdp
                 // Host comparison ignores case; clicking the server already in use does nothing.
                 if (YCache.Cache.DiagnosisServer == null || !YString.Compare(serv.Host, YCache.Cache.DiagnosisServer.Host, true))
                 {
-                    // This host needs the password from the input dialog. Cancelling or a mismatch
-                    // returns before anything is changed.
+                    // This host needs the password of the SwitchSrv.Password setting (unset: none
+                    // passes), typed exactly. Cancelling or a mismatch returns before anything is
+                    // changed.
                     if (YString.Compare(serv.Host, "192.168.1.37", true))
                     {
                         //采用封装过的ACDP输入框
@@ -147,7 +148,7 @@ namespace PC_CCDP.ccdp
                             return;
                         }
 
-                        if (!YString.Compare(input.Value, "admin", true))
+                        if (!YString.Compare(input.Value, YCache.Cache.GetSetting("SwitchSrv.Password", null)))
                         {
                             YMessageBox.ShowWarn(YTextMap.Get(YStrings.Tips.Incorrect.InvalidPassword));
                             return;

@@ -4,6 +4,7 @@ using System.Text;
 using ValtaNo;
 using CCDPRefDll.PC_CCDP.CCDPCommon;
 using PC_CCDP.Properties;
+using PC_CCDP.layer;
 using CCDPRefDll.PC_CCDP.json;
 using System.Windows.Forms;
 using CCDPRefDll.PC_CCDP.net.http;
@@ -51,7 +52,7 @@ namespace PC_CCDP.ccdp
 
         /// <summary>
         /// Looks up vehicle data by appending the entered text to the VIN service URL; the request
-        /// runs on the UI thread. Empty input is ignored.
+        /// runs on the UI thread. Empty input is ignored; a failed request is shown as a warning.
         /// </summary>
         private void button1_Click(object sender, EventArgs e)
         {
@@ -59,7 +60,16 @@ namespace PC_CCDP.ccdp
                 return;
             string vincode = textBox1.Text;
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(TechnicianClient.Web.GetFindVINUrl() + vincode);            
-            WebResponse response = request.GetResponse();
+            WebResponse response;
+            try
+            {
+                response = request.GetResponse();
+            }
+            catch (WebException)
+            {
+                YMessageBox.ShowWarn(YTextMap.Get(YStrings.Tips.Incorrect.NetLinkFail));
+                return;
+            }
             Stream outStream = response.GetResponseStream();
             // The response is decoded with the system ANSI code page.
             StreamReader reader = new StreamReader(outStream, Encoding.Default);
@@ -81,8 +91,11 @@ namespace PC_CCDP.ccdp
                 List<JsonItem> jiList = json.GetArray("content");
                 JsonObject car = json.GetObject("content");                
                 string name = car.Get("Name");
-                panel1.ResumeLayout();
-                panel1.Controls.Clear();
+                panel1.SuspendLayout();
+                while (panel1.Controls.Count > 0)
+                {
+                    panel1.Controls[0].Dispose();
+                }
                 List<Control> list = new List<Control>();
                 List<string> datastart = new List<string>();
                 // One "Key: value" line per field, in this fixed order.

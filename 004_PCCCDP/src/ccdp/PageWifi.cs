@@ -11,6 +11,7 @@ using CCDPRefDll.PC_CCDP.tools;
 using CCDPRefDll.PC_CCDP.tools.YTool;
 using CCDPRefDll.tools;
 using PC_CCDP.Properties;
+using PC_CCDP.layer;
 using YColor = CCDPRefDll.PC_CCDP.CCDPCommon.Common.YColor;
 
 namespace PC_CCDP.ccdp
@@ -127,7 +128,10 @@ namespace PC_CCDP.ccdp
                     // shows the strongest first.
                     list.Reverse();
                     panelWifi.SuspendLayout();
-                    panelWifi.Controls.Clear();
+                    while (panelWifi.Controls.Count > 0)
+                    {
+                        panelWifi.Controls[0].Dispose();
+                    }
                     foreach (WifiInfo info in list)
                     {
                         ValtaNo.CLabelTextText label = CreateLabel(info.Name, $@"{info.Strength}");
@@ -139,9 +143,10 @@ namespace PC_CCDP.ccdp
             }
             catch (Exception ex)
             {
-                // Failures are only logged as warnings; the page stays open.
+                // Failures are logged and shown; the page stays open.
                 PCLogger.warn(ex.StackTrace, null);
                 PCLogger.warn(ex.Source, null);
+                YMessageBox.ShowWarn(ex.Message);
             }
             
 

@@ -513,11 +513,11 @@ namespace PC_CCDP.function
                 // The incoming msg is replaced by fixed text in the current UI language.
                 if (YCache.Cache.Language == Lang.LanguageChn)
                 {
-                    msg = "打开设备文件失败";
+                    msg = "打开授权文件失败";
                 }
                 else
                 {
-                    msg = "open device file failed";
+                    msg = "open license file failed";
                 }
 
                 show = YTextMap.Get(YStrings.Diagniosis.LoadProgram) + msg;
@@ -526,11 +526,11 @@ namespace PC_CCDP.function
             {
                 if (YCache.Cache.Language == Lang.LanguageChn)
                 {
-                    msg = "打开授权文件失败";
+                    msg = "打开设备文件失败";
                 }
                 else
                 {
-                    msg = "open license file failed";
+                    msg = "open device file failed";
                 }
 
                 show = YTextMap.Get(YStrings.Diagniosis.LoadProgram) + msg;

@@ -571,7 +571,7 @@ namespace PC_CCDP.function.antisteel
         public override void ShowCommandTips(string tips)
         {
             if(string.IsNullOrEmpty(tips)==false)
-                statusWhat.Text = "";
+                statusWhat.Text = tips;
         }
 
         /// <summary>

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
 using CCDPRefDll.PC_CCDP.CCDPCommon;
 using PC_CCDP.layer;
@@ -110,9 +111,14 @@ namespace PC_CCDP.function.hex
                 YMessageBox.ShowWarn(YTextMap.Get(YStrings.Hex.TipNotCorrectLength), this);
                 return false;
             }
-            // Six hex digits parse to at most 0xFFFFFF, which fits in an int.
-            int s = Convert.ToInt32(start, 16);
-            int e = Convert.ToInt32(end, 16);
+            // Six hex digits parse to at most 0xFFFFFF, which fits in an int. Text pasted past the
+            // key filter may hold other characters.
+            int s, e;
+            if (!int.TryParse(start, NumberStyles.HexNumber, null, out s) || !int.TryParse(end, NumberStyles.HexNumber, null, out e))
+            {
+                YMessageBox.ShowWarn(YTextMap.Get(YStrings.Hex.TipNotCorrectAddress), this);
+                return false;
+            }
             // The length is zero only when e is s - 1. Other reversed ranges fall to the s > e
             // check.
             var length = Math.Abs(e - s + 1);
@@ -126,7 +132,7 @@ namespace PC_CCDP.function.hex
                 YMessageBox.ShowWarn(YTextMap.Get(YStrings.Hex.TipStartAddressMustLess), this);
                 return false;
             }
-            if (e > _mMaxLength)
+            if (e >= _mMaxLength)
             {
                 YMessageBox.ShowWarn(YTextMap.Get(YStrings.Hex.TipOverflowMax), this);
                 return false;

@@ -251,7 +251,7 @@ namespace PC_CCDP.function.hex
         {
             ShowPopupButtons(false);
             int end = hexEditor.SelectionStart + Math.Max(1, hexEditor.SelectionLength) - 1;
-            ImportData dialog = new ImportData(hexEditor.SelectionStart, end, hexEditor.FixedSize ? hexEditor.Length - 1 : MaxAddress);
+            ImportData dialog = new ImportData(hexEditor.SelectionStart, end, hexEditor.FixedSize ? hexEditor.Length : MaxAddress + 1);
             dialog.ShowDialog(this);
             byte[] data = dialog.GetFillData();
             if (data != null && !hexEditor.Write(dialog.GetStartAddress(), data))

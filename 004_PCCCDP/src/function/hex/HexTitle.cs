@@ -110,6 +110,15 @@ namespace PC_CCDP.function.hex
             base.WndProc(ref m);
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                mFontAddr.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         /// <summary>
         /// 重写绘制函数
         /// </summary>
@@ -122,13 +131,13 @@ namespace PC_CCDP.function.hex
             if (false == ShowTitle) return;
 
             //绘制Text
-            e.Graphics.FillRectangle(new SolidBrush(Color.White), new Rectangle(0, 0, Width, Height));
+            e.Graphics.FillRectangle(Brushes.White, new Rectangle(0, 0, Width, Height));
             TextRenderer.DrawText(e.Graphics, "  Addr +", mFontAddr, new Point(0, (Height - mItemHeight) / 2), Color.Black);
             DrawTitle(e.Graphics);
 
             // The underline starts after the ten label columns, sits just below the text row and
             // stops 20 pixels short of the right edge.
-            e.Graphics.DrawLine(new Pen(Color.Blue, 1), new Point(mItemWidth * 10, mItemHeight + 2), new Point(Width - 20, mItemHeight + 2));
+            e.Graphics.DrawLine(Pens.Blue, new Point(mItemWidth * 10, mItemHeight + 2), new Point(Width - 20, mItemHeight + 2));
         }
 
         private void DrawTitle(Graphics graphics)

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.IO;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 using CCDPRefDll.PC_CCDP.device;
 using CCDPRefDll.PC_CCDP.CCDPCommon;
 using PC_CCDP.layer;
@@ -167,7 +168,7 @@ namespace PC_CCDP.function.hex
                 string str = textBoxFill.Text;
                 // textBoxFill holds at most 4 characters, so a 1- or 3-digit entry is what this
                 // rejects.
-                if (string.IsNullOrEmpty(str) || (str.Length != 2 && str.Length != 4))
+                if (string.IsNullOrEmpty(str) || (str.Length != 2 && str.Length != 4) || !int.TryParse(str, NumberStyles.HexNumber, null, out _))
                 {
                     YMessageBox.ShowWarn(YTextMap.Get(YStrings.Hex.TipNotCorrectFillData), this);
                     return;
@@ -203,9 +204,15 @@ namespace PC_CCDP.function.hex
             {
                 FileInfo info = new FileInfo(_mFileName);
                 int datalength = (int)info.Length;
+                // The addresses may have changed since the import, so the size is checked again.
+                if (datalength != _mDataLength)
+                {
+                    YMessageBox.ShowWarn(YTextMap.Get(YStrings.Hex.TipDataLengthNotMatch), this);
+                    return;
+                }
 
                 _mFillData = new byte[datalength];
-                using (FileStream filestream = new FileStream(_mFileName, FileMode.Open))
+                using (FileStream filestream = new FileStream(_mFileName, FileMode.Open, FileAccess.Read))
                 {
                     filestream.Read(_mFillData, 0, datalength);
                     filestream.Close();
@@ -237,8 +244,13 @@ namespace PC_CCDP.function.hex
                 YMessageBox.ShowWarn(YTextMap.Get(YStrings.Hex.TipNotCorrectLength), this);
                 return false;
             }
-            int tempStart = Convert.ToInt32(start, 16);
-            int tempEnd = Convert.ToInt32(end, 16);
+            // Text pasted past the key filter may hold other characters than hex digits.
+            int tempStart, tempEnd;
+            if (!int.TryParse(start, NumberStyles.HexNumber, null, out tempStart) || !int.TryParse(end, NumberStyles.HexNumber, null, out tempEnd))
+            {
+                YMessageBox.ShowWarn(YTextMap.Get(YStrings.Hex.TipNotCorrectAddress), this);
+                return false;
+            }
             // Start and end are only committed to the fields once every check below passes.
             if (Math.Abs(tempEnd - tempStart + 1) == 0)
             {
@@ -250,7 +262,7 @@ namespace PC_CCDP.function.hex
                 YMessageBox.ShowWarn(YTextMap.Get(YStrings.Hex.TipStartAddressMustLess), this);
                 return false;
             }
-            if (tempEnd > _mMaxLength)
+            if (tempEnd >= _mMaxLength)
             {
                 YMessageBox.ShowWarn(YTextMap.Get(YStrings.Hex.TipOverflowMax), this);
                 return false;

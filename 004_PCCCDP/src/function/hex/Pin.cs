@@ -400,12 +400,14 @@ namespace PC_CCDP.function.hex
                 (rect.Left + LineWidth + nameMaxLength, rect.Top,
                     rect.Width - 2 * LineWidth - 2 * nameMaxLength, rect.Height);
 
-            SolidBrush brushBackground = new SolidBrush(ColorBackground);
-
-            graphics.FillRectangle(brushBackground, rectDrawer);
+            using (SolidBrush brushBackground = new SolidBrush(ColorBackground))
+            {
+                graphics.FillRectangle(brushBackground, rectDrawer);
+            }
 
             int pinCount = PinCount;
-            // An odd count is rounded up so that both sides have the same number of rows.
+            // An odd count is rounded up so that both sides have the same number of rows; the
+            // right side then has one pin less.
             if (pinCount % 2 != 0)
             {
                 ++pinCount;
@@ -458,6 +460,14 @@ namespace PC_CCDP.function.hex
                 SizeF sizePinNumberLeft = graphics.MeasureString(pinLeftNumber, FontPinNumber);
                 PointF pointNumberLeft = new PointF(rectDrawer.Left + 15, topOffset - sizePinNumberLeft.Height / 2);
                 graphics.DrawString(pinLeftNumber, FontPinNumber, brushPinNumber, pointNumberLeft);
+
+                // With an odd count the first row's right slot has no pin.
+                if (pinCount - i - 1 >= PinCount)
+                {
+                    penLeft.Dispose();
+                    topOffset += topInterval;
+                    continue;
+                }
 
                 PinItem pinRight = PinInformation.PinItems[pinCount - i - 1];
                 if (false == string.IsNullOrEmpty(pinRight.Name))

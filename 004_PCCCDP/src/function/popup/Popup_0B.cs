@@ -118,6 +118,7 @@ namespace PC_CCDP.function.popup {
                 // Modal: the reply is read only after the user closes the PIN dialog.
                 pin.ShowDialog();
                 string mstrPin = pin.PinReply;
+                pin.Dispose();
                 // For example, "1234" becomes "PIN:1234". It is kept here and passed to the device
                 // popup.
                 _mReply = "PIN:" + mstrPin;

@@ -32,8 +32,9 @@ namespace PC_CCDP.function.popup {
 
             string text = "0%";
             try {
-                // For example, 3 of 8 gives "37.50%".
-                text = ((current * 1.0 / max) * 100).ToString("#0.00");
+                // For example, 3 of 8 gives "37.50%". The decimal division throws for a maximum of
+                // 0, which leaves "0%".
+                text = ((current * 1.0m / max) * 100).ToString("#0.00");
                 text += "%";
                 YSelectMessageBox.CloseDialog();
             } catch (Exception ex) {

@@ -139,7 +139,8 @@ namespace PC_CCDP.function.popup
             b.Append("<head>");
             b.Append("<script type='text/javascript'>");
             {
-                // Values are joined with ';', and OnButtonClicked splits on the same character.
+                // Values are joined with the unit separator, which can't be typed into a field, and
+                // OnButtonClicked splits on the same character.
                 b.Append(@"
                 function getFromJs(){
                     var iv = [];
@@ -148,7 +149,7 @@ namespace PC_CCDP.function.popup
                         var vl = items[i].value;
                         iv[iv.length] = vl;
                     }
-                    return iv.join(';');
+                    return iv.join('\u001F');
                 }
                 function setFromApp(isn){
                     var item = document.getElementById('0D');
@@ -247,7 +248,7 @@ namespace PC_CCDP.function.popup
                 if (this.webBrowser1.Document != null)
                 {
                     // With no document, userValues stays empty.
-                    String[] ss = YString.Split(this.webBrowser1.Document.InvokeScript("getFromJs").ToString(), ";".ToCharArray());
+                    String[] ss = YString.Split(this.webBrowser1.Document.InvokeScript("getFromJs").ToString(), "\u001F".ToCharArray());
 
                     userValues.AddRange(ss);
                 }

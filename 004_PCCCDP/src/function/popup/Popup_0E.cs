@@ -171,7 +171,7 @@ namespace PC_CCDP.function.popup
 
                     foreach (CCDPRefDll.popup.Popup_0E.RowItem it in r.Items)
                     {
-                        b.Append("<td style='border-bottom: 1px solid silver; padding: 8px; width: " + it.Width + "%; text-align=" + TextAlignmentS(it.Alignment) + "'>");
+                        b.Append("<td style='border-bottom: 1px solid silver; padding: 8px; width: " + it.Width + "%; text-align: " + TextAlignmentS(it.Alignment) + "'>");
                         b.Append(WebHelper.ReplaceLineToBr(WebUtility.HtmlEncode(it.Name)));
                         b.Append("</td>");
                     }
@@ -262,7 +262,7 @@ namespace PC_CCDP.function.popup
                 case 0:
                     return "left";
                 case 1:
-                    return "middle";
+                    return "center";
                 case 2:
                     return "right";
             }

@@ -51,13 +51,14 @@ namespace PC_CCDP.tech.chat
 
         public void ShareFile(string file, MainFrame mainFrame, Action<int> proc)
         {
-            _mMainFrame = mainFrame;
-            _mAction = proc;
+            // A share still running keeps its own callback; this caller only hears it is busy.
             if (_mOnSending)
             {
-                MakeAction(ShareStepBusy);
+                proc?.Invoke(ShareStepBusy);
                 return;
             }
+            _mMainFrame = mainFrame;
+            _mAction = proc;
             // Set before the modal dialog so a second call made while it is open is refused as
             // busy.
             _mOnSending = true;

@@ -81,7 +81,10 @@ namespace PC_CCDP.tech.mine
             JsonArray array = json.GetArray("modules");
 
             panelDevices.ResumeLayout();
-            panelDevices.Controls.Clear();
+            while (panelDevices.Controls.Count > 0)
+            {
+                panelDevices.Controls[0].Dispose();
+            }
 
             var itemList = new List<Control>();
             
@@ -114,7 +117,7 @@ namespace PC_CCDP.tech.mine
                     bFlag1 = false;
                     s1 = YTextMap.Get(YStrings.Authorize.AuthFileNotDownload);
                 }
-                if (!ulist.Contains(functionId))
+                if (!ulist.Contains(functionId.ToUpper()))
                 {
                     mFunList.Add(functionId.ToUpper());
                     CLabelTextAuthor ct = CreateItem2(YCacheFunction.Device.GetDeviceId(), functionId, authdModuleName, authdModuleNameEn, bFlag1, s1, authorizedTime, className, classNameEn, i);
@@ -261,7 +264,10 @@ namespace PC_CCDP.tech.mine
                 }
 
                 panelDevices.ResumeLayout();
-                panelDevices.Controls.Clear();
+                while (panelDevices.Controls.Count > 0)
+                {
+                    panelDevices.Controls[0].Dispose();
+                }
 
                 new Thread(ThreadAuthorizeInformation).Start();
             }
@@ -395,7 +401,10 @@ namespace PC_CCDP.tech.mine
             }
             else
             {
-                // The list is not touched on failure, so the previous rows stay visible.
+                // The list is not touched on failure, so the previous rows stay visible; the
+                // overlay and the progress notice of the query are closed.
+                YSelectMessageBox2.CloseDialog();
+                _mLayer.HideOpaqueLayer();
                 InitializeTitlebar();
                 YMessageBox.ShowInformation(message);
             }
@@ -427,7 +436,10 @@ namespace PC_CCDP.tech.mine
             YSelectMessageBox2.CloseDialog();
 
             panelDevices.ResumeLayout();
-            panelDevices.Controls.Clear();
+            while (panelDevices.Controls.Count > 0)
+            {
+                panelDevices.Controls[0].Dispose();
+            }
 
             var itemList = new List<Control>();
             var ulist = new List<string>();
@@ -459,9 +471,9 @@ namespace PC_CCDP.tech.mine
                     bFlag1 = false;
                     s1 = YTextMap.Get(YStrings.Authorize.AuthFileNotDownload);
                 }
-                // An id already added is skipped, so the first entry for an id wins. The index i
-                // still counts skipped entries.
-                if (!ulist.Contains(functionId))
+                // An id already added, in any case, is skipped, so the first entry for an id
+                // wins. The index i still counts skipped entries.
+                if (!ulist.Contains(functionId.ToUpper()))
                 {
                     mFunList.Add (functionId.ToUpper());
                     CLabelTextAuthor ct = CreateItem2(YCacheFunction.Device.GetDeviceId(), functionId, authdModuleName, authdModuleNameEn, bFlag1, s1, authorizedTime, className, classNameEn, i);
@@ -697,14 +709,13 @@ namespace PC_CCDP.tech.mine
         /// <summary>
         /// windowInited is false during Load, so resizes caused by loading are ignored. The first
         /// resize after that only records the width. Later ones rebuild the rows from the cached
-        /// list, because row heights depend on the parent's width. That rebuild needs the .list
-        /// file to exist.
+        /// list, when there is one, because row heights depend on the parent's width.
         /// </summary>
         private void Form1_Resize(object sender, EventArgs e)
         {
             if (windowInited)
             {
-                if (formWidth != 0)
+                if (formWidth != 0 && File.Exists(Path.Combine(Resource.GetLicensePath(), YCacheFunction.Device.GetDeviceId()) + ".list"))
                 {
                     // ReadList hides the overlay itself, and the second hide covers the case where
                     // it was already hidden.

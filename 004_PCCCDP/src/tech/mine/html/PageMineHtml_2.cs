@@ -351,10 +351,10 @@ namespace PC_CCDP.tech.mine.html
         {
             var canvas = e.Graphics;
             var size = canvas.MeasureString(mNickname, CCDPRefDll.PC_CCDP.CCDPCommon.Common.YFont.TextFont10);
-            // The name is centred in the clip rectangle and drawn 24 px above its bottom. For a
-            // full 464x199 repaint and a name 100 px wide, it starts at (182, 175).
+            // The name is centred in the picture and drawn 24 px above its bottom, whatever part
+            // is repainted. For a 464x199 picture and a name 100 px wide, it starts at (182, 175).
             canvas.DrawString(mNickname, CCDPRefDll.PC_CCDP.CCDPCommon.Common.YFont.TextFont10, Brushes.White,
-                new PointF((e.ClipRectangle.Width - size.Width) / 2f, e.ClipRectangle.Bottom - 24));
+                new PointF((pictureBoxBk.ClientSize.Width - size.Width) / 2f, pictureBoxBk.ClientSize.Height - 24));
         }
 
         private void pictureBoxBk_Resize(object sender, EventArgs e)

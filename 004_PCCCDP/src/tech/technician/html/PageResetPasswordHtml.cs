@@ -78,7 +78,6 @@ namespace PC_CCDP.tech.technician.html {
 
             _mLayer.ShowOpaqueLayer(panelContent, 125, true);
             string url = TechnicianClient.Web.GetForgetPasswordUrl(zone);
-            url = "http://" + YCache.Cache.GetSetting("ResetPasswordServer", "203.0.113.10:25233") + "/server_manager/user/forget-password?zone=%2B000&lang=cn";
 
             _browser = new ChromiumWebBrowser(url);
             _browser.RegisterAsyncJsObject("Fn", new web.JavascriptFunctions(FnFromJs), new BindingOptions {

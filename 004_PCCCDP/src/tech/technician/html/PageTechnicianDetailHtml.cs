@@ -40,10 +40,9 @@ namespace PC_CCDP.tech.technician.html
             _groupName = groupName;
             _from = from;
             // InitializeComponent must run first: it creates titleBar and panelContent, which the
-            // next two calls use.
+            // next call and Load's InitializeFunction use.
             InitializeComponent();
             InitializeTitlebar();
-            InitializeFunction();
         }
 
         private void PageTechnicianDetail_Load(object sender, EventArgs e)
