@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using CCDPRefDll.PC_CCDP.CCDPCommon;
 using CCDPRefDll.PC_CCDP.common;
 using CCDPRefDll.PC_CCDP.device;
 using CCDPRefDll.PC_CCDP.tools.YTool;
@@ -105,6 +106,36 @@ namespace PC_CCDP.Tests
                 Type(editor, "5");
                 Assert.Equal(new byte[] { 1, 8, 9 }, editor.Data);
             }
+        }
+
+        [Fact]
+        public void TheBlockAndFillDialogsKeepTheRangeInTheChipAndRefuseWhatDoesNotFit()
+        {
+            // A 16-byte chip ends at 00000F
+            using (var choose = new DataChoose(0, 0, 16))
+            {
+                choose.Show();
+                choose.Controls.Find("textBoxEnd", true)[0].Text = "000010";
+                Assert.Equal(new[] { YTextMap.Get(YStrings.Hex.TipOverflowMax) }, StartTests.Answering("OK", ((Button)choose.Controls.Find("buttonOK", true)[0]).PerformClick, 1));
+                Assert.Equal(0, choose.What);
+            }
+            string file = Path.GetTempFileName();
+            File.WriteAllBytes(file, new byte[4]);
+            using (var import = new ImportData(0, 3, 16))
+            {
+                import.Show();
+                Control end = import.Controls.Find("textBoxEnd", true)[0];
+                Button ok = (Button)import.Controls.Find("buttonOK", true)[0];
+                // Pasted text passes the key filter
+                end.Text = "00000G";
+                Assert.Equal(new[] { YTextMap.Get(YStrings.Hex.TipNotCorrectAddress) }, StartTests.Answering("OK", ok.PerformClick, 1));
+                // A file imported for 4 bytes no longer fits a range made 8 bytes long
+                typeof(ImportData).GetField("_mFileName", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(import, file);
+                end.Text = "000007";
+                Assert.Equal(new[] { YTextMap.Get(YStrings.Hex.TipDataLengthNotMatch) }, StartTests.Answering("OK", ok.PerformClick, 1));
+                Assert.Null(import.GetFillData());
+            }
+            File.Delete(file);
         }
 
         [Fact]

@@ -244,6 +244,10 @@ namespace PC_CCDP.Tests
 
                 pop.ReadHexContent(Head(0x03, "../..", "A.bin", 5, new string('0', 32)), null);
                 Assert.Equal("FF", pop.GetReply());
+                // So is a file the user is to pick (type 02), with no folder made outside
+                pop.ReadHexContent(Head(0x02, "../../out", "A.bin", 5, new string('0', 32)), null);
+                Assert.Equal("FF", pop.GetReply());
+                Assert.False(Directory.Exists(Path.Combine(Resource.GetDevFromDevPath(), "..", "..", "out")));
             });
         }
 

@@ -116,7 +116,7 @@ namespace PC_CCDP.Tests
         // Runs act, then waits for the given number of boxes, while each box that comes up is answered
         // with its buttons of those names (space-separated, clicked in turn), or closed where it has
         // none; the texts the boxes showed
-        private static List<string> Answering(string button, Action act, int boxes = 0)
+        internal static List<string> Answering(string button, Action act, int boxes = 0)
         {
             var shown = new List<string>();
             using (var answerer = new System.Windows.Forms.Timer { Interval = 200 })
@@ -223,6 +223,10 @@ namespace PC_CCDP.Tests
         {
             using (MainFrame frame = Start())
             {
+                // The box's status in the title is only shown
+                Click(TitleItem(Shown(frame), "panelRight"));
+                Application.DoEvents();
+                Assert.Empty(Application.OpenForms.OfType<PC_CCDP.function.popup.Popup_0B_Progress>());
                 TextBox caption = Find<TextBox>(Shown(frame), t => t.Text == "防盗匹配");
                 Click(caption);
                 Assert.IsType<PageStaticPages>(Shown(frame));
@@ -272,6 +276,20 @@ namespace PC_CCDP.Tests
                     ((Button)vin.Controls.Find("button1", true)[0]).PerformClick();
                     Find<Label>(vin, l => l.Text == "Name: " + lookUp[1]);
                 }
+                // Without the server the look-up warns
+                mServer.Stop();
+                Assert.Equal(new[] { YTextMap.Get(YStrings.Tips.Incorrect.NetLinkFail) },
+                    Answering("OK", ((Button)vin.Controls.Find("button1", true)[0]).PerformClick, 1));
+                // A repaint of a corner of Me's picture draws the nickname where a whole one does
+                PictureBox back = ControlsTests.Field<PictureBox>(mine, "pictureBoxBk");
+                using (Bitmap shot = new Bitmap(back.Width, back.Height))
+                using (Graphics graphics = Graphics.FromImage(shot))
+                {
+                    typeof(PageMineHtml_2).GetMethod("pictureBoxBk_Paint", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(mine, new object[] { back, new PaintEventArgs(graphics, new Rectangle(0, 0, 40, 40)) });
+                    var drawn = Enumerable.Range(0, shot.Height).Where(y => Enumerable.Range(0, shot.Width).Any(x => shot.GetPixel(x, y).A > 0)).ToList();
+                    Assert.InRange(drawn.Min(), back.Height - 30, back.Height);
+                }
             }
         }
 
@@ -282,6 +300,10 @@ namespace PC_CCDP.Tests
             using (MainFrame frame = Start())
             {
                 frame.ShowPanel(MainFrame.PageTech);
+                // A friend's details load in one browser
+                var detail = Script<PC_CCDP.tech.technician.html.PageTechnicianDetailHtml>(frame, "showFriend", "2");
+                Find<CefSharp.WinForms.ChromiumWebBrowser>(detail);
+                Back(detail);
                 Script<PC_CCDP.tech.technician.html.PageTechnicianSearchHtml>(frame, "executeFunc", "add");
             }
         }
@@ -320,9 +342,11 @@ namespace PC_CCDP.Tests
         {
             string menu = Path.Combine(Resource.GetWebDiagnosisPath(), "T", "EGS", "menu.xml");
             Directory.CreateDirectory(Path.GetDirectoryName(menu));
-            File.WriteAllText(menu, "<MENU><M name=\"Immobiliser\"><M name=\"EGS\"><M name=\"Immobiliser\"><N name=\"Read\" value=\"01\"/></M></M></M></MENU>");
+            File.WriteAllText(menu, "<MENU><M name=\"Immobiliser\"><M name=\"EGS\"><M name=\"Immobiliser\"><N name=\"Read\" value=\"01\"/></M></M><M name=\"Empty\"/></M></MENU>");
             using (MainFrame frame = Start())
             {
+                // The module's name, as the module page sets it before opening the menu
+                DeviceManager.Manager.BusinessModuleName = "ATmatch";
                 frame.ShowPanel(MainFrame.PageBusiness, new Dictionary<string, object> { { "module", "ATmatch" }, { "carType", "T/EGS" } });
                 Control menuPage = Shown(frame);
                 foreach (string title in new[] { "Immobiliser", "EGS", "Immobiliser" })
@@ -331,6 +355,11 @@ namespace PC_CCDP.Tests
                 }
                 Back(menuPage);
                 Assert.Equal("EGS", ControlsTests.Field<Label>(Find<CTitle>(menuPage), "labelTitle").Text);
+                // Back from a level without items shows the top
+                Back(menuPage);
+                Click(Find<CLabelTextText>(menuPage, e => e.LeftText == "Empty").labelLeftText);
+                Back(menuPage);
+                Assert.Equal("ATmatch", ControlsTests.Field<Label>(Find<CTitle>(menuPage), "labelTitle").Text);
             }
         }
 
@@ -388,6 +417,17 @@ namespace PC_CCDP.Tests
                 frame.ShowPanel(MainFrame.PageMine);
                 PictureBox icon = ControlsTests.Field<PictureBox>(Shown(frame), "pictureBoxIcon");
                 PagesTests.PumpUntil(() => icon.Image.Width == 3);
+            }
+        }
+
+        [Fact]
+        public void TheForgottenPasswordPageAsksWithTheSavedZone()
+        {
+            using (MainFrame frame = Start())
+            {
+                CCDPRefDll.PC_CCDP.tech.database.SqLiteDatabase.TechnicianDatabase.SetKeyVal(CCDPRefDll.PC_CCDP.tech.database.SqliteField.KeyZone, "+86");
+                frame.ShowPanel(MainFrame.PageForgetPassword);
+                Assert.Contains("zone=+86", Uri.UnescapeDataString(Find<CefSharp.WinForms.ChromiumWebBrowser>(Shown(frame)).Address));
             }
         }
 
@@ -453,6 +493,7 @@ namespace PC_CCDP.Tests
             string folder = Path.Combine(mTemp, "phone");
             Directory.CreateDirectory(Path.Combine(folder, "ATmatch", "volkswagen", "VW_EGS", "0003"));
             Directory.CreateDirectory(Path.Combine(folder, "isn"));
+            Directory.CreateDirectory(Path.Combine(folder, "Misc", "0003"));
             int[] ports = { TechnicianTests.FreePort(), TechnicianTests.FreePort() };
             File.AppendAllText(YCache.Cache.SettingsFile, "Phone.Port=" + ports[0] + "\n");
             YCache.Cache.Initialize();
@@ -541,6 +582,11 @@ namespace PC_CCDP.Tests
             string help = Path.Combine(mTemp, "help.txt");
             File.WriteAllText(help, "1\t\t\t\tConnect\t\t\t\t\t\t\t\tPlug the box in.\n2\t\t\t\tWiring\t\t\t\t\t\t\t\twiring.png\n");
             new Bitmap(2, 2).Save(Path.Combine(mTemp, "wiring.png"));
+            // A user guide in another folder, with a picture of the same name
+            string guide = Path.Combine(mTemp, "guide");
+            Directory.CreateDirectory(guide);
+            File.WriteAllText(Path.Combine(guide, "help.txt"), "1\t\t\t\tWiring\t\t\t\t\t\t\t\twiring.png\n");
+            new Bitmap(3, 3).Save(Path.Combine(guide, "wiring.png"));
             using (MainFrame frame = Start())
             {
                 frame.ShowPanel(MainFrame.PageHelp, new Dictionary<string, object> { { "help", help }, { "imagePath", mTemp }, { "form", MainFrame.PageBox } });
@@ -550,6 +596,11 @@ namespace PC_CCDP.Tests
                 ((Button)page.Controls.Find("nextBtn", true)[0]).PerformClick();
                 Assert.EndsWith("(2/2)", title.Text);
                 Assert.Single(Answering("OK", () => Click(TitleItem(page, "panelRight")), 1));
+                Back(page);
+                frame.ShowPanel(MainFrame.PageHelp, new Dictionary<string, object> { { "help", Path.Combine(guide, "help.txt") }, { "imagePath", guide }, { "form", MainFrame.PageBox },
+                    { "isUserGuide", true } });
+                Assert.Equal(YTextMap.Get(YStrings.Business.Detail) + " (1/1)", title.Text);
+                Assert.Equal(3, ControlsTests.Field<Image>(page, "_mCurrentImage").Width);
             }
         }
 
@@ -584,6 +635,14 @@ namespace PC_CCDP.Tests
                 Assert.Equal(new[] { "business_start", "0100400012", "business_start_antisteel", "00000001", "business_disconnect_obd" },
                     DeviceManager.Manager.Device.Commands.Skip(before).Where(c => !c.StartsWith("broadcast")));
                 Assert.Equal(link, Opened(opened));
+                // Left and started again without its licence file, the box stops at loading, as the page says
+                Back(Shown(frame));
+                File.Delete(licence);
+                frame.ShowPanel(MainFrame.PageBusinessAntisteel, new Dictionary<string, object> { { "module", "ATmatch" }, { "carType", "T" }, { "pub", "pub.txt" },
+                    { "lic", licence }, { "dev", dev }, { "emu", "1" } });
+                ((FormAntiSteel)Shown(frame)).InitializeDevice();
+                ToolStripItem status = Find<StatusStrip>(Shown(frame)).Items["statusWhat"];
+                PagesTests.PumpUntil(() => status.Text == YTextMap.Get(YStrings.Diagniosis.LoadProgram) + "打开授权文件失败");
             }
         }
 
@@ -666,8 +725,32 @@ namespace PC_CCDP.Tests
                     "{\"modules\":[{\"functionId\":\"0012\",\"className\":\"防盗\",\"authorized\":1}]}");
                 Assert.Contains("queryAuthorizedInformation refused: no licence is held for device CCDP000001",
                     Answering("OK", () => frame.ShowPanel(MainFrame.PageMineAuthor), 1).Single());
-                Assert.Equal(YTextMap.Get(YStrings.Authorize.AuthModuleName) + "防盗", Find<CLabelTextAuthor>(Shown(frame)).LeftText);
+                CLabelTextAuthor row = Find<CLabelTextAuthor>(Shown(frame));
+                Assert.Equal(YTextMap.Get(YStrings.Authorize.AuthModuleName) + "防盗", row.LeftText);
+                // A resize rebuilds the rows from the kept list, and the old ones go
+                Resize(frame);
+                Assert.True(row.IsDisposed);
+                // Without a kept list the refusals leave the page free, and resizes keep it
+                File.Delete(Path.Combine(Resource.GetLicensePath(), "CCDP000001.list"));
+                Answering("OK", () => frame.ShowPanel(MainFrame.PageMineAuthor), 2);
+                Assert.DoesNotContain(PagesTests.Descendants(Shown(frame)).OfType<PC_CCDP.layer.OpaqueLayer>(), l => l.Visible);
+                Resize(frame);
             }
+        }
+
+        // Widens, narrows and widens the window; the page's resize handling throws nothing
+        private static void Resize(Form frame)
+        {
+            var errors = new List<Exception>();
+            ThreadExceptionEventHandler record = (s, e) => errors.Add(e.Exception);
+            Application.ThreadException += record;
+            foreach (int width in new[] { frame.Width + 20, frame.Width, frame.Width + 20 })
+            {
+                frame.Width = width;
+                Application.DoEvents();
+            }
+            Application.ThreadException -= record;
+            Assert.Empty(errors);
         }
     }
 }

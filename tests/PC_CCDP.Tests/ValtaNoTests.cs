@@ -54,7 +54,11 @@ namespace PC_CCDP.Tests
                 label.LeftText = "模块名称: 发动机";
                 Assert.Equal(height, GetLineHeight(label));
                 label.LeftText = "one two three four five six seven eight nine ten";
-                Assert.True(GetLineHeight(label) >= height * 2);
+                int grown = GetLineHeight(label);
+                Assert.True(grown >= height * 2);
+                // Set again, as each refresh of the list does, it keeps its height
+                label.LeftText = "one two three four five six seven eight nine ten";
+                Assert.Equal(grown, GetLineHeight(label));
                 label.ShowText = false;
                 Assert.Equal(75, label.Height);
             }

@@ -190,16 +190,14 @@ namespace CCDPDeviceRefDll
             }
             Send(EBusinessStep.TcpDeviceDoing, "");
             Send(EBusinessStep.TcpDeviceDone, "");
-            // The program shows DataNoLicense as "open device file failed" and DataNoDev as
-            // "open license file failed": the steps are sent the way it reads them.
             if (!File.Exists(devFile))
             {
-                Send(EBusinessStep.DataNoLicense, devFile);
+                Send(EBusinessStep.DataNoDev, devFile);
                 return;
             }
             if (!File.Exists(license))
             {
-                Send(EBusinessStep.DataNoDev, license);
+                Send(EBusinessStep.DataNoLicense, license);
                 return;
             }
             Send(EBusinessStep.LoginDoing, "");
