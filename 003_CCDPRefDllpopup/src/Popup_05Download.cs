@@ -132,12 +132,7 @@ namespace CCDPRefDll.popup
                         m_progressInfo.fileIndex = _mFileIndex;
                         m_progressInfo.fileCount = _mFileCount;
 
-                        IntPtr msgPtr = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi("");
-                        unsafe
-                        {
-                            CCDPDeviceRefDll.ListenerManager.manager().NoticeNotify(NotifyCmd.POP05Notify, true, (sbyte*)msgPtr);
-                        }
-                        System.Runtime.InteropServices.Marshal.FreeHGlobal(msgPtr);
+                        NotifyCmd.Raise(NotifyCmd.POP05Notify);
                         IsLastDataFrame = false;
                         if (_mAlreadSent >= _mFileSize)
                         {
@@ -156,12 +151,7 @@ namespace CCDPRefDll.popup
                         m_progressInfo.fileIndex = _mFileIndex;
                         m_progressInfo.fileCount = _mFileCount;
 
-                        IntPtr msgPtr = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi("");
-                        unsafe
-                        {
-                            CCDPDeviceRefDll.ListenerManager.manager().NoticeNotify(NotifyCmd.POP05Notify, true, (sbyte*)msgPtr);
-                        }
-                        System.Runtime.InteropServices.Marshal.FreeHGlobal(msgPtr);
+                        NotifyCmd.Raise(NotifyCmd.POP05Notify);
 
 
                         IsLastDataFrame = false;
@@ -176,12 +166,7 @@ namespace CCDPRefDll.popup
                     // Reached when no transfer is active; closes the stream and answers 00.
                     IsLastDataFrame = true;
                     CloseStream();
-                    IntPtr msgPtr = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi("");
-                    unsafe
-                    {
-                        CCDPDeviceRefDll.ListenerManager.manager().NoticeNotify(NotifyCmd.POP05Notify2, true, (sbyte*)msgPtr);
-                    }
-                    System.Runtime.InteropServices.Marshal.FreeHGlobal(msgPtr);
+                    NotifyCmd.Raise(NotifyCmd.POP05Notify2);
 
                     _mReply = "00";//先不回复直接就发送的关闭
                 }
@@ -285,12 +270,7 @@ namespace CCDPRefDll.popup
                     m_DialogInfo.Filter = dialog.Filter;
                     m_DialogInfo.parent = parent;
 
-                    IntPtr dialogPtr = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi("");
-                    unsafe
-                    {
-                        CCDPDeviceRefDll.ListenerManager.manager().NoticeNotify(NotifyCmd.POP05Notify6, true, (sbyte*)dialogPtr);
-                    }
-                    System.Runtime.InteropServices.Marshal.FreeHGlobal(dialogPtr);
+                    NotifyCmd.Raise(NotifyCmd.POP05Notify6);
 
                     int sel = m_diagSel;
                     dialog.FileName = m_diagFile;
@@ -318,12 +298,7 @@ namespace CCDPRefDll.popup
                         m_progressInfo.fileIndex = _mFileIndex;
                         m_progressInfo.fileCount = _mFileCount;
 
-                        IntPtr msgPtr = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi("");
-                        unsafe
-                        {
-                            CCDPDeviceRefDll.ListenerManager.manager().NoticeNotify(NotifyCmd.POP05Notify, true, (sbyte*)msgPtr);
-                        }
-                        System.Runtime.InteropServices.Marshal.FreeHGlobal(msgPtr);
+                        NotifyCmd.Raise(NotifyCmd.POP05Notify);
 
                         _mState = StateSendHead;
                         // Reply 02 = 32-byte name, length, MD5 of the file, then the encrypt and
@@ -350,12 +325,7 @@ namespace CCDPRefDll.popup
                     m_progressInfo.fileIndex = _mFileIndex;
                     m_progressInfo.fileCount = _mFileCount;
 
-                    IntPtr msgPtr = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi("");
-                    unsafe
-                    {
-                        CCDPDeviceRefDll.ListenerManager.manager().NoticeNotify(NotifyCmd.POP05Notify, true, (sbyte*)msgPtr);
-                    }
-                    System.Runtime.InteropServices.Marshal.FreeHGlobal(msgPtr);
+                    NotifyCmd.Raise(NotifyCmd.POP05Notify);
 
                     _mState = StateSendHead;
                     byte[] nameBuffer = new byte[32];
@@ -385,12 +355,7 @@ namespace CCDPRefDll.popup
                 m_progressInfo.fileIndex = _mFileIndex;
                 m_progressInfo.fileCount = _mFileCount;
 
-                IntPtr downloadPtr = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi("");
-                unsafe
-                {
-                    CCDPDeviceRefDll.ListenerManager.manager().NoticeNotify(NotifyCmd.POP05Notify, true, (sbyte*)downloadPtr);
-                }
-                System.Runtime.InteropServices.Marshal.FreeHGlobal(downloadPtr);
+                NotifyCmd.Raise(NotifyCmd.POP05Notify);
 
                 _mState = StateSendHead;
                 byte[] downloadName = new byte[32];

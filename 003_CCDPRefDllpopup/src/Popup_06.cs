@@ -82,12 +82,7 @@ namespace CCDPRefDll.popup
 
                 if (buttons != null)
                 {
-                    IntPtr msgPtr = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi("");
-                    unsafe
-                     {
-                        CCDPDeviceRefDll.ListenerManager.manager().NoticeNotify(NotifyCmd.POP06Notify, true, (sbyte*)msgPtr);
-                     }
-                    System.Runtime.InteropServices.Marshal.FreeHGlobal(msgPtr);
+                    NotifyCmd.Raise(NotifyCmd.POP06Notify);
 
                     foreach (GroupItem item in grouptips)
                     {
@@ -97,12 +92,7 @@ namespace CCDPRefDll.popup
                         
                     }
                     mTextLists = grouptips;
-                    IntPtr msgPtr2 = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi("");
-                    unsafe
-                    {
-                        CCDPDeviceRefDll.ListenerManager.manager().NoticeNotify(NotifyCmd.POP06Notify2, true, (sbyte*)msgPtr2);
-                    }
-                    System.Runtime.InteropServices.Marshal.FreeHGlobal(msgPtr2);
+                    NotifyCmd.Raise(NotifyCmd.POP06Notify2);
                 }
             }
         }

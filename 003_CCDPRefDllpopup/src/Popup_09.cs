@@ -23,12 +23,7 @@ namespace CCDPRefDll.popup
             // A close frame leaves the title and progress unchanged.
             if (type == 0xFF)
             {
-                IntPtr msgPtr = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi("");
-                unsafe
-                {
-                    CCDPDeviceRefDll.ListenerManager.manager().NoticeNotify(NotifyCmd.POP09Notify, true, (sbyte*)msgPtr);
-                }
-                System.Runtime.InteropServices.Marshal.FreeHGlobal(msgPtr);
+                NotifyCmd.Raise(NotifyCmd.POP09Notify);
                 return;
             }
             offset++;
@@ -46,12 +41,7 @@ namespace CCDPRefDll.popup
             // Other types still update the title and progress but send no notice.
             if (type == 0x00 || type == 0x01)
             {
-                IntPtr msgPtr2 = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi("");
-                unsafe
-                {
-                    CCDPDeviceRefDll.ListenerManager.manager().NoticeNotify(NotifyCmd.POP09Notify2, true, (sbyte*)msgPtr2);
-                }
-                System.Runtime.InteropServices.Marshal.FreeHGlobal(msgPtr2);
+                NotifyCmd.Raise(NotifyCmd.POP09Notify2);
             }
         }
 

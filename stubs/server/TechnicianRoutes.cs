@@ -4,8 +4,9 @@
 // of the box's files (oss/*), pictures and chat files (file/picture, file/chat, file/<name>), VIN
 // look-up by characters 4-7 of the VIN (vin/find) and plain pages (page/<name>) listing what the
 // caller may see. Answers are JSON {"status":"ok","content":...} or
-// {"status":"error","message":...}; the caller is named by the "token" field its login gave. RongCloud (/user/*.json, /group/*.json) takes only calls signed
-// by an app it knows: SHA1 hex of secret + Nonce + Timestamp in the Signature header.
+// {"status":"error","message":...}; the caller is named by the "token" field its login gave.
+// RongCloud (/user/*.json, /group/*.json) takes only calls signed by an app it knows: SHA1 hex of
+// secret + Nonce + Timestamp in the Signature header.
 // Data folder: users.txt (one user a line: account,password,nickName[,roleIds[,friend accounts]],
 // ids and lists space separated; roleIds: 1 technician, 2 administrator, 3 sales, 4 support),
 // rongcloud-apps.txt (appKey=secret lines), oss-dirs.txt (folders of the box's files to upload,
