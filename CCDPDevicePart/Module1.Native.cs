@@ -1,4 +1,4 @@
-// The native parts of the device link's mixed-mode module that the decompiled Module1 calls.
+// The native parts of the device link's mixed-mode module that Module1 calls.
 // Their code is native C++ and is not part of this source: the Win32 and C runtime functions are
 // imported from their DLLs, the module's own native helpers and types are only declared.
 using System.Runtime.CompilerServices;
