@@ -13,7 +13,7 @@ mono stubs/server/bin/Debug/net48/StandInServer.exe 8090 stubs/server/resources 
 server=$!
 trap 'kill $server' EXIT
 
-cd 004_PCCCDP/bin/Debug/net48
+cd PC_CCDP/bin/Debug/net48
 if [ -n "${DISPLAY:-}" ]; then
     mono PC_CCDP.exe
 else

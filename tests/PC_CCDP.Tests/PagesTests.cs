@@ -16,7 +16,7 @@ using Xunit;
 
 namespace PC_CCDP.Tests
 {
-    // The pages and jobs of part 004 that stand alone: background resource fetches, the licence
+    // The program's pages and jobs that stand alone: background resource fetches, the licence
     // copy against the refusing licence server, the chat and article pages' script traffic.
     public class PagesTests : IDisposable
     {
