@@ -10,7 +10,7 @@ namespace ValtaNo
         int mMarkCount;
         int mCurrentMark;
         int mSpace = 10;
-        int mRadius = 5;
+        int mDotSize = 5;
         int mStartX;
         Brush mBrushRed;
         Brush mBrushBlue;
@@ -34,7 +34,7 @@ namespace ValtaNo
                 // Centres the row using Width at the time of setting, and later resizes do not
                 // recentre it. Example: Width 480 and 5 marks give 5*5 + 4*10 = 65, so the start x
                 // is (480-65)/2 = 207.
-                mStartX = (this.Width - (mMarkCount * mRadius + (mMarkCount > 1 ? (mMarkCount - 1) * mSpace : 0)))/2;
+                mStartX = (this.Width - (mMarkCount * mDotSize + (mMarkCount > 1 ? (mMarkCount - 1) * mSpace : 0)))/2;
                 labelStatus.Invalidate(); }
             get { return mMarkCount; }
         }
@@ -52,17 +52,16 @@ namespace ValtaNo
             for(Int32 i = 0; i < MarkCount; i ++)
             {
                 // Each step is the dot size plus the gap. Dot 2 starts at 207 + 2*(5+10) = 237.
-                Int32 x = mStartX + i * mRadius + (i >= 1 ? i * mSpace : 0);
+                Int32 x = mStartX + i * mDotSize + (i >= 1 ? i * mSpace : 0);
                
                 // A CurrentMark outside 0..MarkCount-1 leaves every dot blue.
                 if(i == CurrentMark)
                 {
-                    // mRadius is used as the full width and height of the dot.
-                    g.FillEllipse(mBrushRed, x, this.Height / 2, mRadius, mRadius);
+                    g.FillEllipse(mBrushRed, x, this.Height / 2, mDotSize, mDotSize);
                 }
                 else
                 {
-                    g.FillEllipse(mBrushBlue, x, this.Height / 2, mRadius, mRadius);
+                    g.FillEllipse(mBrushBlue, x, this.Height / 2, mDotSize, mDotSize);
                 }
             }
             
