@@ -15,33 +15,33 @@ namespace CCDPRefDll.popup
         public void ReadHexContent(byte[] data, bool asIc)
         {
             // Parsing starts at offset 2, so the first two bytes of the frame are never read here.
-            int num = 2;
-            List<string> list = new List<string>();
+            int offset = 2;
+            List<string> tipIds = new List<string>();
             // Each text id is 4 bytes rendered as hex; e.g. the message id occupies bytes 2 to 5
             // and the count byte is at 6.
-            byte[] bytes = YArray.AtItem(data, num, 4);
-            num += 4;
-            string text = YHex.BytesToHex(bytes, 0, -1);
-            list.Add(text);
+            byte[] textIdBytes = YArray.AtItem(data, offset, 4);
+            offset += 4;
+            string textId = YHex.BytesToHex(textIdBytes, 0, -1);
+            tipIds.Add(textId);
             // The count byte limits a frame to at most 255 button ids, each 4 bytes after offset
             // 7.
-            byte b = YArray.AtItem(data, num);
-            num++;
-            List<string> list2 = new List<string>();
-            for (int i = 0; i < b; i++)
+            byte buttonCount = YArray.AtItem(data, offset);
+            offset++;
+            List<string> buttonTxtIds = new List<string>();
+            for (int i = 0; i < buttonCount; i++)
             {
-                byte[] bytes2 = YArray.AtItem(data, num, 4);
-                num += 4;
-                string text2 = YHex.BytesToHex(bytes2, 0, -1);
-                list2.Add(text2);
-                list.Add(text2);
+                byte[] buttonIdBytes = YArray.AtItem(data, offset, 4);
+                offset += 4;
+                string buttonId = YHex.BytesToHex(buttonIdBytes, 0, -1);
+                buttonTxtIds.Add(buttonId);
+                tipIds.Add(buttonId);
             }
-            string tip_ = PopupHelper.GetTip_(text, asIc);
+            string tip_ = PopupHelper.GetTip_(textId, asIc);
             mTextContent = tip_;
-            mButtonTxtIds = list2;
+            mButtonTxtIds = buttonTxtIds;
             // The lookup covers the message id as well as the button ids, so the map can hold more
             // entries than getTextIds returns.
-            Dictionary<string, AntistealTxt> tips = PopupHelper.GetTips(list, asIc);
+            Dictionary<string, AntistealTxt> tips = PopupHelper.GetTips(tipIds, asIc);
             mButtonIds = tips;
         }
 

@@ -14,30 +14,30 @@ namespace CCDPRefDll.popup
 
         public void ReadHexContent(byte[] data)
         {
-            int num = 2;
-            List<string> list = new List<string>();
-            byte[] bytes = YArray.AtItem(data, num, 4);
-            num += 4;
-            string text = YHex.BytesToHex(bytes, 0, -1);
-            list.Add(text);
-            byte b = YArray.AtItem(data, num);
-            num++;
-            List<string> list2 = new List<string>();
-            for (int i = 0; i < b; i++)
+            int offset = 2;
+            List<string> tipIds = new List<string>();
+            byte[] textIdBytes = YArray.AtItem(data, offset, 4);
+            offset += 4;
+            string textId = YHex.BytesToHex(textIdBytes, 0, -1);
+            tipIds.Add(textId);
+            byte buttonCount = YArray.AtItem(data, offset);
+            offset++;
+            List<string> buttonTxtIds = new List<string>();
+            for (int i = 0; i < buttonCount; i++)
             {
-                byte[] bytes2 = YArray.AtItem(data, num, 4);
-                num += 4;
-                string text2 = YHex.BytesToHex(bytes2, 0, -1);
-                list2.Add(text2);
-                list.Add(text2);
+                byte[] buttonIdBytes = YArray.AtItem(data, offset, 4);
+                offset += 4;
+                string buttonId = YHex.BytesToHex(buttonIdBytes, 0, -1);
+                buttonTxtIds.Add(buttonId);
+                tipIds.Add(buttonId);
             }
             // The message id is looked up in the same map as the buttons, always with asIc false.
-            Dictionary<string, AntistealTxt> tips = PopupHelper.GetTips(list, asIc: false);
-            AntistealTxt value = YMap.GetValue(tips, text, null);
+            Dictionary<string, AntistealTxt> tips = PopupHelper.GetTips(tipIds, asIc: false);
+            AntistealTxt textTip = YMap.GetValue(tips, textId, null);
             // A message id with no matching text yields an empty string rather than null.
-            string text3 = (value != null) ? value.Name : "";
+            string text3 = (textTip != null) ? textTip.Name : "";
             mTextContent = text3;
-            mButtonTxtIds = list2;
+            mButtonTxtIds = buttonTxtIds;
             mButtonIds = tips;
         }
 

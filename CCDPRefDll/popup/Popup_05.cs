@@ -8,8 +8,8 @@ namespace CCDPRefDll.popup
         {
             // The sub-function code is the single byte at offset 2, where the other readers start
             // their message id.
-            int num = 2;
-            return YArray.AtItem(buffer, num);
+            int offset = 2;
+            return YArray.AtItem(buffer, offset);
         }
     }
 }

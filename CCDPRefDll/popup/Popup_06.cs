@@ -30,7 +30,7 @@ namespace CCDPRefDll.popup
         {
             int offset = 2;
             List<string> tipids = new List<string>();
-            List<string> mbuttonTxtids = new List<string>();
+            List<string> buttonTxtIds = new List<string>();
             byte groupNum = YArray.AtItem(data, offset);
             offset++;
             // Group ids are 4 bytes each, kept as hex; they serve as button text ids and are also
@@ -40,7 +40,7 @@ namespace CCDPRefDll.popup
                 byte[] tipid = YArray.AtItem(data, offset, 4);
                 offset += 4;
                 String tipidtxt = YHex.BytesToHex(tipid);
-                mbuttonTxtids.Add(tipidtxt);
+                buttonTxtIds.Add(tipidtxt);
                 tipids.Add(tipidtxt);
             }
             byte groupCtl = YArray.AtItem(data, offset);
@@ -49,9 +49,9 @@ namespace CCDPRefDll.popup
             if (groupCtl == 0x01) //将group添加到界面上
             {
                 List<GroupItem> grouptips = new List<GroupItem>();
-                byte no = YArray.AtItem(data, offset);
+                byte groupCount = YArray.AtItem(data, offset);
                 offset++;
-                for (int i = 0; i < no; i++)
+                for (int i = 0; i < groupCount; i++)
                 {
                     byte[] tipid = YArray.AtItem(data, offset, 4);
                     offset += 4;
@@ -78,7 +78,7 @@ namespace CCDPRefDll.popup
                 Dictionary<String, AntistealTxt> buttons = PopupHelper.GetTips(tipids, false);
 
                 mButtonIds = buttons;
-                mButtonTxtIds = mbuttonTxtids;
+                mButtonTxtIds = buttonTxtIds;
 
                 if (buttons != null)
                 {

@@ -52,21 +52,21 @@ namespace CCDPRefDll.popup
 
             byte[] titleidbytes = YArray.AtItem(data, offset, 4);
             offset += 4;
-            String tinlid = YHex.BytesToHex(titleidbytes);
-            tipids.Add(tinlid);
+            String titleId = YHex.BytesToHex(titleidbytes);
+            tipids.Add(titleId);
             // The title is resolved at once, and its id is also included in the batch lookup
             // below.
-            mTitle = PopupHelper.GetTip_(tinlid, false);
+            mTitle = PopupHelper.GetTip_(titleId, false);
 
-            List<String> mbuttonTxtids = new List<string>();
-            byte no = YArray.AtItem(data, offset);
+            List<String> buttonTxtIds = new List<string>();
+            byte buttonCount = YArray.AtItem(data, offset);
             offset++;
-            for (int i = 0; i < no; i++)
+            for (int i = 0; i < buttonCount; i++)
             {
                 byte[] tipid = YArray.AtItem(data, offset, 4);
                 offset += 4;
                 String tipidtxt = YHex.BytesToHex(tipid);
-                mbuttonTxtids.Add(tipidtxt);
+                buttonTxtIds.Add(tipidtxt);
                 tipids.Add(tipidtxt);
             }
 
@@ -86,7 +86,7 @@ namespace CCDPRefDll.popup
                     byte[] tipid = YArray.AtItem(data, offset, 4);
                     offset += 4;
                     // Each row is a 4-byte text id followed by one click byte.
-                    byte clickonet = YArray.AtItem(data, offset);
+                    byte rowClick = YArray.AtItem(data, offset);
                     offset++;
                     String tipidtxt = YHex.BytesToHex(tipid);
                     tipids.Add(tipidtxt);
@@ -94,7 +94,7 @@ namespace CCDPRefDll.popup
                     {
                         RowId = YHex.BytesToHex(tipid),
                         RowText = PopupHelper.GetTip_(tipidtxt, false),
-                        RowClick = clickonet
+                        RowClick = rowClick
                     });
 
                 }
@@ -124,7 +124,7 @@ namespace CCDPRefDll.popup
                 {
                     byte[] tipid = YArray.AtItem(data, offset, 4);
                     offset += 4;
-                    byte clickonet = YArray.AtItem(data, offset);
+                    byte rowClick = YArray.AtItem(data, offset);
                     offset++;
                     String tipidtxt = YHex.BytesToHex(tipid);
                     tipids.Add(tipidtxt);
@@ -132,7 +132,7 @@ namespace CCDPRefDll.popup
                     {
                         RowId = YHex.BytesToHex(tipid),
                         RowText = PopupHelper.GetTip_(tipidtxt, false),
-                        RowClick = clickonet
+                        RowClick = rowClick
                     });
 
                 }
@@ -163,7 +163,7 @@ namespace CCDPRefDll.popup
 
 
             Dictionary<String, AntistealTxt> buttons = PopupHelper.GetTips(tipids, false);
-            mButtonTxtIds = mbuttonTxtids;
+            mButtonTxtIds = buttonTxtIds;
             mButtonIds = buttons;
 
         }

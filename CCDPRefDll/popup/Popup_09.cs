@@ -59,8 +59,8 @@ namespace CCDPRefDll.popup
         /// </summary>
         public static int GetSubFunction(byte[] buffer)
         {
-            const int i = 2;
-            return YArray.AtItem(buffer, i);
+            const int offset = 2;
+            return YArray.AtItem(buffer, offset);
         }
     }
 }
