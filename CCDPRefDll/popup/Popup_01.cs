@@ -36,13 +36,11 @@ namespace CCDPRefDll.popup
                 buttonTxtIds.Add(buttonId);
                 tipIds.Add(buttonId);
             }
-            string tip_ = PopupHelper.GetTip_(textId, asIc);
-            mTextContent = tip_;
+            mTextContent = PopupHelper.GetTip_(textId, asIc);
             mButtonTxtIds = buttonTxtIds;
             // The lookup covers the message id as well as the button ids, so the map can hold more
             // entries than getTextIds returns.
-            Dictionary<string, AntistealTxt> tips = PopupHelper.GetTips(tipIds, asIc);
-            mButtonIds = tips;
+            mButtonIds = PopupHelper.GetTips(tipIds, asIc);
         }
 
         public string getTextContent()

@@ -35,8 +35,7 @@ namespace CCDPRefDll.popup
             Dictionary<string, AntistealTxt> tips = PopupHelper.GetTips(tipIds, asIc: false);
             AntistealTxt textTip = YMap.GetValue(tips, textId, null);
             // A message id with no matching text yields an empty string rather than null.
-            string text3 = (textTip != null) ? textTip.Name : "";
-            mTextContent = text3;
+            mTextContent = (textTip != null) ? textTip.Name : "";
             mButtonTxtIds = buttonTxtIds;
             mButtonIds = tips;
         }
