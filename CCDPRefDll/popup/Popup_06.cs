@@ -26,7 +26,7 @@ namespace CCDPRefDll.popup
         private List<GroupItem> mTextLists;
         private List<string> mButtonTxtIds;
         private Dictionary<string, AntistealTxt> mButtonIds;
-        public unsafe void ReadHexContent(byte[] data)
+        public void ReadHexContent(byte[] data)
         {
             int offset = 2;
             List<string> tipids = new List<string>();

@@ -16,7 +16,7 @@ namespace CCDPRefDll.popup
     {
         private String mTitle;
         private int mProgress;
-        public unsafe void ReadHexContent(byte[] data,bool asIc)
+        public void ReadHexContent(byte[] data,bool asIc)
         {
             int offset = 2;
             byte type = YArray.AtItem(data, offset);
