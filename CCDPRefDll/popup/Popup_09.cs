@@ -16,7 +16,7 @@ namespace CCDPRefDll.popup
     {
         private String mTitle;
         private int mProgress;
-        public unsafe void ReadHexContent(byte[] data,bool asIc)
+        public void ReadHexContent(byte[] data,bool asIc)
         {
             int offset = 2;
             byte type = YArray.AtItem(data, offset);
@@ -59,8 +59,8 @@ namespace CCDPRefDll.popup
         /// </summary>
         public static int GetSubFunction(byte[] buffer)
         {
-            const int i = 2;
-            return YArray.AtItem(buffer, i);
+            const int offset = 2;
+            return YArray.AtItem(buffer, offset);
         }
     }
 }
