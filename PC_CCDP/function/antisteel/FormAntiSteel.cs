@@ -556,7 +556,7 @@ namespace PC_CCDP.function.antisteel
                 // The device is reset and shut down before detection restarts.
                 DeviceManager.Manager.Device.broadcast_reset();
                 DeviceManager.Manager.Device.shutdown();
-                DeviceManager.Manager.Device.broadcast_detect(6001);
+                DeviceManager.Manager.Device.broadcast_detect(YCache.DefaultBroadcastPort);
 
                 // The business, anti-steel and help pages are closed before the box page is shown.
                 App.MFrame.ClosePanel(MainFrame.PageBusiness);
