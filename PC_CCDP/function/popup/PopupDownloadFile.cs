@@ -33,8 +33,8 @@ namespace PC_CCDP.function.popup {
         }
         public bool IsLastDataFrame { get; private set; }
         public void ShowThisHex(string hexData, Control parent) {
-            byte[] tag1 = CCDPRefDll.PC_CCDP.tools.YTool.YHex.HexToBytes(hexData);
-            ShowThisBinary(tag1, parent);
+            byte[] bytes = CCDPRefDll.PC_CCDP.tools.YTool.YHex.HexToBytes(hexData);
+            ShowThisBinary(bytes, parent);
 
 
         }
@@ -141,16 +141,16 @@ namespace PC_CCDP.function.popup {
                 });
                 // Selection 1 means a file was chosen and 0 means cancelled. The upload side uses
                 // 7 for cancel.
-                int mSelect = 0;
+                int selection = 0;
                 if (fullname.Length <= 0)
                 {
-                    mSelect = 0;
+                    selection = 0;
                 }
                 else
                 {
-                    mSelect = 1;
+                    selection = 1;
                 }
-                this.mPop.SetDiagSel(mSelect);
+                this.mPop.SetDiagSel(selection);
                 this.mPop.SetDiagFile(fullname);
                 // Must run after the selection and file name are stored.
                 DeviceManager.Manager.Device.resume_resent();

@@ -36,9 +36,9 @@ namespace PC_CCDP.function.popup {
         }
         public bool IsLastDataFrame { get; private set; }
         public void ShowThisHex(string hexData, Control parent) {
-            byte[] tag1 = CCDPRefDll.PC_CCDP.tools.YTool.YHex.HexToBytes(hexData);
+            byte[] bytes = CCDPRefDll.PC_CCDP.tools.YTool.YHex.HexToBytes(hexData);
             mParent = parent;
-            ShowThisBinary(tag1, parent);
+            ShowThisBinary(bytes, parent);
 
 
         }

@@ -30,8 +30,8 @@ namespace PC_CCDP.function.popup {
 
         }
         public void ShowThisHex(string hexData, Control parent) {
-            byte[] tag1 = CCDPRefDll.PC_CCDP.tools.YTool.YHex.HexToBytes(hexData);
-            ShowThisBinary(tag1, parent);
+            byte[] bytes = CCDPRefDll.PC_CCDP.tools.YTool.YHex.HexToBytes(hexData);
+            ShowThisBinary(bytes, parent);
 
 
         }
@@ -110,14 +110,14 @@ namespace PC_CCDP.function.popup {
             // Grows or shrinks the form by the content-height difference, up to 420 pixels. Above
             // that it switches to scrollbars. For example, a 116-pixel browser with 200 pixels of
             // content makes the form 84 pixels taller.
-            var sum = webBrowser1.Document.Body.ScrollRectangle.Height;
-            if (sum != this.webBrowser1.Height) {
-                if (sum > 420) {
+            var height = webBrowser1.Document.Body.ScrollRectangle.Height;
+            if (height != this.webBrowser1.Height) {
+                if (height > 420) {
                     this.Height = 420;
                     this.webBrowser1.ScrollBarsEnabled = true;
 
                 } else {
-                    this.Height += sum - this.webBrowser1.Height;
+                    this.Height += height - this.webBrowser1.Height;
                 }
             }
 

@@ -114,9 +114,9 @@ namespace PC_CCDP.function.popup
 
             // Sizes for 1 to 10 rows at 40 px each. For example, 0 items gives 40, 3 items gives
             // 120, and 25 items gives 400.
-            int cc = Math.Max(1, Math.Min(items.Count, 10));
-            panelContent.Height = cc*40;
-            Height += cc*40;
+            int rowCount = Math.Max(1, Math.Min(items.Count, 10));
+            panelContent.Height = rowCount*40;
+            Height += rowCount*40;
             webBrowser1.Focus();
         }
 
@@ -172,7 +172,7 @@ namespace PC_CCDP.function.popup
                 // find vin
                 var vin = "";
                 List<CCDPRefDll.popup.Popup_06.GroupItem> items = m_pop.getTextLists();
-                string aii = YList.GetValue(items, 0, null).GroupValue;
+                string isn = YList.GetValue(items, 0, null).GroupValue;
                 foreach (CCDPRefDll.popup.Popup_06.GroupItem g in items)
                 {
                     // Uses the first row whose label contains "vin" in any case. If none is found,
@@ -186,10 +186,10 @@ namespace PC_CCDP.function.popup
 
                 if (string.IsNullOrEmpty(vin))
                 {
-                    vin = aii;
+                    vin = isn;
                 }
 
-                IsnStore.StoreIsn(vin, aii);
+                IsnStore.StoreIsn(vin, isn);
             }
             else if (YString.Compare(name, "FFFFFFFF", true))
             {

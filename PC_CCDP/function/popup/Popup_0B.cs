@@ -39,8 +39,8 @@ namespace PC_CCDP.function.popup {
             }
         }
         public void ShowThisHex(string hexData, Control parent) {
-            byte[] tag1 = YHex.HexToBytes(hexData);
-            ShowThisBinary(tag1, parent);
+            byte[] bytes = YHex.HexToBytes(hexData);
+            ShowThisBinary(bytes, parent);
 
 
         }
@@ -113,15 +113,15 @@ namespace PC_CCDP.function.popup {
                 {
                     PinInformation = PinManager.Pin.PinInfo
                 };
-                byte[] objPinValue = this.m_pop.GetvStatus();
-                pin.SetPinValue(objPinValue);
+                byte[] pinValues = this.m_pop.GetvStatus();
+                pin.SetPinValue(pinValues);
                 // Modal: the reply is read only after the user closes the PIN dialog.
                 pin.ShowDialog();
-                string mstrPin = pin.PinReply;
+                string pinReply = pin.PinReply;
                 pin.Dispose();
                 // For example, "1234" becomes "PIN:1234". It is kept here and passed to the device
                 // popup.
-                _mReply = "PIN:" + mstrPin;
+                _mReply = "PIN:" + pinReply;
                 this.m_pop.SetReply(_mReply);
             }
         }

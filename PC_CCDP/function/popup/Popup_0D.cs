@@ -196,9 +196,9 @@ namespace PC_CCDP.function.popup
 
             // First size estimate is 2 to 10 rows of 40 pixels each. For example, 0 items add 80,
             // 5 add 200 and 25 add 400.
-            int height = Math.Max(2, Math.Min(items.Count, 10));
-            this.panelContent.Height = height * 40;
-            this.Height += height * 40;
+            int rowCount = Math.Max(2, Math.Min(items.Count, 10));
+            this.panelContent.Height = rowCount * 40;
+            this.Height += rowCount * 40;
 
             this.webBrowser1.Focus();
         }
@@ -273,18 +273,18 @@ namespace PC_CCDP.function.popup
                 {
                     String autoVin = "";
                     String userIsn = YList.GetString(userValues, 0);
-                    foreach (CCDPRefDll.popup.Popup_0D.GroupItem ar in lstItems)
+                    foreach (CCDPRefDll.popup.Popup_0D.GroupItem item in lstItems)
                     {
-                        if (YString.IndexOf(ar.GroupText, "vin", true) != -1)
+                        if (YString.IndexOf(item.GroupText, "vin", true) != -1)
                         {
-                            int iiaa = lstItems.IndexOf(ar);
-                            autoVin = YList.GetString(userValues, iiaa);
+                            int index = lstItems.IndexOf(item);
+                            autoVin = YList.GetString(userValues, index);
                             if (!String.IsNullOrEmpty(autoVin))
                             {
                                 break;
                             }
 
-                            autoVin = ar.GroupValue;
+                            autoVin = item.GroupValue;
                             break;
                         }
                     }
@@ -313,8 +313,8 @@ namespace PC_CCDP.function.popup
                         {
                             if (this.webBrowser1.Document != null)
                             {
-                                Object[] hb = new Object[] { isn };
-                                this.webBrowser1.Document.InvokeScript("setFromApp", hb);
+                                Object[] args = new Object[] { isn };
+                                this.webBrowser1.Document.InvokeScript("setFromApp", args);
                             }
                         }
                         catch (Exception)

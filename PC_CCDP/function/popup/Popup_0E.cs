@@ -190,9 +190,9 @@ namespace PC_CCDP.function.popup
 
             // First size estimate is 1 to 10 rows of 40 pixels each. For example, 0 rows add 40, 3
             // add 120 and 12 add 400.
-            int height = Math.Max(1, Math.Min(rows.Count, 10));
-            this.panelColors.Height = height * 40;
-            this.Height += height * 40;
+            int rowCount = Math.Max(1, Math.Min(rows.Count, 10));
+            this.panelColors.Height = rowCount * 40;
+            this.Height += rowCount * 40;
 
             this.webBrowser1.Focus();
         }
