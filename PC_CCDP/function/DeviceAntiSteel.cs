@@ -148,8 +148,7 @@ namespace PC_CCDP.function
             {
                 list.Add(item.Key + "=" + item.Value);
             }
-            string text = string.Join("&", list.ToArray()); ;
-            sb.Append(text);
+            sb.Append(string.Join("&", list.ToArray()));
             return sb.ToString();
         }
         

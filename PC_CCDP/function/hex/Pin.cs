@@ -271,10 +271,9 @@ namespace PC_CCDP.function.hex
             // notices and OK stays disabled.
             if (missedCount == PinInformation.PinTotal)
             {
-                string text = YTextMap.Get(YStrings.Hex.TipPin11) + YTextMap.Get(YStrings.Hex.TipPin12) +
-                              YTextMap.Get(YStrings.Hex.TipPin13) + YTextMap.Get(YStrings.Hex.TipPin14) +
-                              YTextMap.Get(YStrings.Hex.TipPin15) + YTextMap.Get(YStrings.Hex.TipPin16);
-                textBoxNotice.Text = text;
+                textBoxNotice.Text = YTextMap.Get(YStrings.Hex.TipPin11) + YTextMap.Get(YStrings.Hex.TipPin12) +
+                                     YTextMap.Get(YStrings.Hex.TipPin13) + YTextMap.Get(YStrings.Hex.TipPin14) +
+                                     YTextMap.Get(YStrings.Hex.TipPin15) + YTextMap.Get(YStrings.Hex.TipPin16);
                 buttonOK.Enabled = false;
                 return;
             }

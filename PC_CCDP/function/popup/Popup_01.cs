@@ -118,8 +118,7 @@ namespace PC_CCDP.function.popup
             }
             else
             {
-                object data = button.Tag;
-                _mReply = data.ToString();
+                _mReply = button.Tag.ToString();
                 Close();
                 Dispose();
             }

@@ -162,9 +162,7 @@ namespace PC_CCDP.function.popup {
 
             // Non-ASCII characters become '?' here. The reply is the action tag followed by the
             // hex of the text, e.g. action "01" with "AB" gives "01" + "4142".
-            byte[] temp = Encoding.ASCII.GetBytes(content);
-
-            _mReply = action + YHex.BytesToHex(temp, 0);
+            _mReply = action + YHex.BytesToHex(Encoding.ASCII.GetBytes(content), 0);
 
             // The reply stays in a field, so DoneThis still works after Dispose.
             Close();

@@ -197,8 +197,7 @@ namespace PC_CCDP.function.popup
             }
             else
             {
-                String reply = button.Tag.ToString();
-                _mReply = reply;
+                _mReply = button.Tag.ToString();
                 Close();
                 base.Dispose();
             }
