@@ -609,8 +609,8 @@ namespace PC_CCDP.function
             // Without turn, only what is closed, or every popup for CloseAll.
             if (turn)
             {
-                int[] array = new int[] { Close01, Close02, Close05U, Close05D, Close06, Close07, Close09, Close0A, Close0C, Close0D, Close0E, Close0F, Close10 };
-                foreach (int val in array)
+                int[] closeIds = new int[] { Close01, Close02, Close05U, Close05D, Close06, Close07, Close09, Close0A, Close0C, Close0D, Close0E, Close0F, Close10 };
+                foreach (int val in closeIds)
                 {
                     if (what != val)
                     {

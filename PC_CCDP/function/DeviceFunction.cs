@@ -439,10 +439,10 @@ namespace PC_CCDP.function
                 byte lo = Convert.ToByte(voltageL);
                 // The two bytes form a 16-bit count in thousandths of a volt. For example, 12600
                 // shows as "12.6 v". A value of zero or below leaves the text empty.
-                float fl = YParser.ByteToInt16(new[] {hi, lo})/1000.0f;
-                if (fl > 0)
+                float volts = YParser.ByteToInt16(new[] {hi, lo})/1000.0f;
+                if (volts > 0)
                 {
-                    show = fl.ToString("F1") + " v";
+                    show = volts.ToString("F1") + " v";
                 }
             }
             else if (EBusinessStep.TcpSecurityDoing == step)

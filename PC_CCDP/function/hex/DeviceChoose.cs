@@ -149,16 +149,16 @@ namespace PC_CCDP.function.hex
 
         protected Label CreateLabel(string text, Point position)
         {
-            var linkLabel = new Label();
-            linkLabel.AutoSize = true;
-            linkLabel.Font = Common.YFont.TextFont14;
-            linkLabel.Location = position;
-            linkLabel.Name = "";
-            linkLabel.Size = new Size(41, 12);
-            linkLabel.TabIndex = _mTabIndex++;
-            linkLabel.Text = text;
-            Controls.Add(linkLabel);
-            return linkLabel;
+            var label = new Label();
+            label.AutoSize = true;
+            label.Font = Common.YFont.TextFont14;
+            label.Location = position;
+            label.Name = "";
+            label.Size = new Size(41, 12);
+            label.TabIndex = _mTabIndex++;
+            label.Text = text;
+            Controls.Add(label);
+            return label;
         }
 
         /// <summary>
