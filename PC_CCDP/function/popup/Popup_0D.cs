@@ -248,9 +248,9 @@ namespace PC_CCDP.function.popup
                 if (this.webBrowser1.Document != null)
                 {
                     // With no document, userValues stays empty.
-                    String[] ss = YString.Split(this.webBrowser1.Document.InvokeScript("getFromJs").ToString(), "\u001F".ToCharArray());
+                    String[] values = YString.Split(this.webBrowser1.Document.InvokeScript("getFromJs").ToString(), "\u001F".ToCharArray());
 
-                    userValues.AddRange(ss);
+                    userValues.AddRange(values);
                 }
 
                 Button b = (Button)sender;
