@@ -20,7 +20,7 @@ namespace PC_CCDP.function
     {
         private delegate void DelegateResponseDev(string hex);
         private delegate void DelegateResponseError(EBusinessError error, EBusinessStep step, string msg);
-        private delegate void DelegateResponseImporant(EBusinessLevel level, EBusinessStep step, string msg);
+        private delegate void DelegateResponseImportant(EBusinessLevel level, EBusinessStep step, string msg);
 
         // ===============================================================
 
@@ -59,7 +59,7 @@ namespace PC_CCDP.function
 
             public override void process_important(EBusinessLevel level, EBusinessStep step, string msg)
             {
-                _mFunction.ResponseImporant(level, step, msg);
+                _mFunction.ResponseImportant(level, step, msg);
             }
         }
 
@@ -383,11 +383,11 @@ namespace PC_CCDP.function
             On_Error(error, step, msg);
         }
 
-        public void ResponseImporant(EBusinessLevel level, EBusinessStep step, string msg)
+        public void ResponseImportant(EBusinessLevel level, EBusinessStep step, string msg)
         {
             if (IsDisposed) return;
 
-            var c = new DelegateResponseImporant(InnerResponseImportant);
+            var c = new DelegateResponseImportant(InnerResponseImportant);
             BeginInvoke(c, level, step, msg);
         }
 
