@@ -192,11 +192,11 @@ namespace PC_CCDP.function.hex
 
                     _mFillData = new byte[_mDataLength];
                     byte firstData = Convert.ToByte(str.Substring(0, 2), 16);
-                    byte preiodData = Convert.ToByte(str.Substring(2, 2), 16);
+                    byte secondData = Convert.ToByte(str.Substring(2, 2), 16);
                     for (int i = 0; i < _mDataLength; i += 2)
                     {
                         _mFillData[i] = firstData;
-                        _mFillData[i + 1] = preiodData;
+                        _mFillData[i + 1] = secondData;
                     }
                 }
             }
