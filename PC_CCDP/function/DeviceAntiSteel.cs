@@ -148,8 +148,7 @@ namespace PC_CCDP.function
             {
                 list.Add(item.Key + "=" + item.Value);
             }
-            string text = string.Join("&", list.ToArray()); ;
-            sb.Append(text);
+            sb.Append(string.Join("&", list.ToArray()));
             return sb.ToString();
         }
         
@@ -610,8 +609,8 @@ namespace PC_CCDP.function
             // Without turn, only what is closed, or every popup for CloseAll.
             if (turn)
             {
-                int[] array = new int[] { Close01, Close02, Close05U, Close05D, Close06, Close07, Close09, Close0A, Close0C, Close0D, Close0E, Close0F, Close10 };
-                foreach (int val in array)
+                int[] closeIds = new int[] { Close01, Close02, Close05U, Close05D, Close06, Close07, Close09, Close0A, Close0C, Close0D, Close0E, Close0F, Close10 };
+                foreach (int val in closeIds)
                 {
                     if (what != val)
                     {

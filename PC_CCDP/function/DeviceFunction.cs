@@ -20,7 +20,7 @@ namespace PC_CCDP.function
     {
         private delegate void DelegateResponseDev(string hex);
         private delegate void DelegateResponseError(EBusinessError error, EBusinessStep step, string msg);
-        private delegate void DelegateResponseImporant(EBusinessLevel level, EBusinessStep step, string msg);
+        private delegate void DelegateResponseImportant(EBusinessLevel level, EBusinessStep step, string msg);
 
         // ===============================================================
 
@@ -59,7 +59,7 @@ namespace PC_CCDP.function
 
             public override void process_important(EBusinessLevel level, EBusinessStep step, string msg)
             {
-                _mFunction.ResponseImporant(level, step, msg);
+                _mFunction.ResponseImportant(level, step, msg);
             }
         }
 
@@ -383,11 +383,11 @@ namespace PC_CCDP.function
             On_Error(error, step, msg);
         }
 
-        public void ResponseImporant(EBusinessLevel level, EBusinessStep step, string msg)
+        public void ResponseImportant(EBusinessLevel level, EBusinessStep step, string msg)
         {
             if (IsDisposed) return;
 
-            var c = new DelegateResponseImporant(InnerResponseImportant);
+            var c = new DelegateResponseImportant(InnerResponseImportant);
             BeginInvoke(c, level, step, msg);
         }
 
@@ -439,10 +439,10 @@ namespace PC_CCDP.function
                 byte lo = Convert.ToByte(voltageL);
                 // The two bytes form a 16-bit count in thousandths of a volt. For example, 12600
                 // shows as "12.6 v". A value of zero or below leaves the text empty.
-                float fl = YParser.ByteToInt16(new[] {hi, lo})/1000.0f;
-                if (fl > 0)
+                float volts = YParser.ByteToInt16(new[] {hi, lo})/1000.0f;
+                if (volts > 0)
                 {
-                    show = fl.ToString("F1") + " v";
+                    show = volts.ToString("F1") + " v";
                 }
             }
             else if (EBusinessStep.TcpSecurityDoing == step)

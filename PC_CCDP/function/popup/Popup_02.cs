@@ -30,8 +30,8 @@ namespace PC_CCDP.function.popup {
 
         }
         public void ShowThisHex(string hexData, Control parent) {
-            byte[] tag1 = CCDPRefDll.PC_CCDP.tools.YTool.YHex.HexToBytes(hexData);
-            ShowThisBinary(tag1, parent);
+            byte[] bytes = CCDPRefDll.PC_CCDP.tools.YTool.YHex.HexToBytes(hexData);
+            ShowThisBinary(bytes, parent);
 
 
         }
@@ -110,14 +110,14 @@ namespace PC_CCDP.function.popup {
             // Grows or shrinks the form by the content-height difference, up to 420 pixels. Above
             // that it switches to scrollbars. For example, a 116-pixel browser with 200 pixels of
             // content makes the form 84 pixels taller.
-            var sum = webBrowser1.Document.Body.ScrollRectangle.Height;
-            if (sum != this.webBrowser1.Height) {
-                if (sum > 420) {
+            var height = webBrowser1.Document.Body.ScrollRectangle.Height;
+            if (height != this.webBrowser1.Height) {
+                if (height > 420) {
                     this.Height = 420;
                     this.webBrowser1.ScrollBarsEnabled = true;
 
                 } else {
-                    this.Height += sum - this.webBrowser1.Height;
+                    this.Height += height - this.webBrowser1.Height;
                 }
             }
 
@@ -162,9 +162,7 @@ namespace PC_CCDP.function.popup {
 
             // Non-ASCII characters become '?' here. The reply is the action tag followed by the
             // hex of the text, e.g. action "01" with "AB" gives "01" + "4142".
-            byte[] temp = Encoding.ASCII.GetBytes(content);
-
-            _mReply = action + YHex.BytesToHex(temp, 0);
+            _mReply = action + YHex.BytesToHex(Encoding.ASCII.GetBytes(content), 0);
 
             // The reply stays in a field, so DoneThis still works after Dispose.
             Close();
