@@ -93,7 +93,7 @@ namespace PC_CCDP.tech.technician.html {
         }
 
         private void FnFromJs(string mark, string content) {
-            HandleMessage(3, mark, content);
+            HandleMessage(WhatCommand, mark, content);
         }
 
         private void Encrypt(string phone) {
