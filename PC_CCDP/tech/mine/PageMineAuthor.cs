@@ -641,7 +641,7 @@ namespace PC_CCDP.tech.mine
 
             if (totalWidth + w1 >= (maxwidth - 24 - w3))
             {
-                lines2 = Tools.SplitLinesWithWidth(graphics, font, str, (int)(maxwidth - 24 - w1 - w2)).Count;
+                lines2 = Tools.SplitLinesWithWidth(graphics, font, str, maxwidth - 24 - w1 - w2).Count;
             }
 
             graphics.Dispose();

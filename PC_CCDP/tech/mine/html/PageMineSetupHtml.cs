@@ -62,7 +62,7 @@ namespace PC_CCDP.tech.mine.html {
 
             _browser.FrameLoadEnd += OnLoadingFinish;
             _browser.Dock = DockStyle.Fill;
-            panelContainer.Controls.Add((Control)_browser);
+            panelContainer.Controls.Add(_browser);
         }
 
         /// <summary>
