@@ -11,7 +11,7 @@ namespace PC_CCDP.layer
         private Label labelStatus;
         /// <summary>
         /// Shown non-modally, so the caller keeps running; keep the returned form and pass it to
-        /// ClosePorcessing when the work ends.
+        /// CloseProcessing when the work ends.
         /// </summary>
         public static FrmProcessing ShowProcessing(Control owner)
         {
@@ -25,7 +25,7 @@ namespace PC_CCDP.layer
             InitializeComponent();
         }
 
-        public static void ClosePorcessing(FrmProcessing frm)
+        public static void CloseProcessing(FrmProcessing frm)
         {
             // A null form is ignored, so this can be called even if the overlay was never shown.
             if (frm != null)

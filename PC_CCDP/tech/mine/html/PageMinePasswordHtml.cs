@@ -28,7 +28,7 @@ namespace PC_CCDP.tech.mine.html {
         }
 
         private void PageMinePasswordHtml_Load(object sender, EventArgs e) {
-            IntializeWeb();
+            InitializeWeb();
         }
 
         private void PageMinePassword_FormClosing(object sender, FormClosingEventArgs e) {
@@ -44,7 +44,7 @@ namespace PC_CCDP.tech.mine.html {
                 .Build();
         }
 
-        private void IntializeWeb() {
+        private void InitializeWeb() {
             // The overlay stays until the first frame finishes loading.
             _mLayer.ShowOpaqueLayer(panelContainer, 125);
 
