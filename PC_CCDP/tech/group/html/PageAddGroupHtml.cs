@@ -159,14 +159,14 @@ namespace PC_CCDP.tech.group.html {
             // Both Yes and OK count as a chosen file.
             if(dr == DialogResult.Yes || dr == DialogResult.OK) {
                 TechnicianClient.FileImage.UploadPicture(new FileInfo(fd.FileName).Name, fd.FileName, YCache.Cache.Self.Id, false,
-                    (ok, s) => {
+                    (ok, imageName) => {
                         if(ok) {
                             // Backslashes become forward slashes for the page, so C:\img\a.png
                             // becomes C:/img/a.png.
                             string localPath = fd.FileName.Replace("\\", "/");
                             // This is posted through HandleMessage like the browser callbacks.
                             // When the upload fails, nothing is sent to the page.
-                            HandleMessage(WhatSetImage, s, localPath);
+                            HandleMessage(WhatSetImage, imageName, localPath);
                         }
                     });
             }

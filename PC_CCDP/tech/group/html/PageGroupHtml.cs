@@ -111,9 +111,9 @@ namespace PC_CCDP.tech.group.html {
             if(YString.Compare(mark, "sendGroup")) {
                 // content is "id\nname". For example, "12\nOps" gives id "12" and name "Ops", and
                 // a missing part becomes "".
-                string[] arr = YString.Split(content, "\n".ToCharArray());
-                string id = YArray.AtItem(arr, 0, "");
-                string name = YArray.AtItem(arr, 1, "");
+                string[] parts = YString.Split(content, "\n".ToCharArray());
+                string id = YArray.AtItem(parts, 0, "");
+                string name = YArray.AtItem(parts, 1, "");
                 // The group id and name travel under the userId and userName keys, and the
                 // conversation type marks the chat as a group.
                 _mMainFrame.ShowPanel(MainFrame.PageChat, new Dictionary<string, object> {

@@ -151,13 +151,13 @@ namespace PC_CCDP.tech.mine.html {
             if (dr != DialogResult.Yes && dr != DialogResult.OK) return;
 
             // The callback may run off the form's thread, so the result goes through
-            // HandleMessage. str is passed on as the image name, and the local path with forward
+            // HandleMessage. The uploaded image name is passed on, and the local path with forward
             // slashes as the image URL. A failed upload leaves the page unchanged.
             TechnicianClient.FileImage.UploadPicture(new FileInfo(fd.FileName).Name, fd.FileName,
-                Cache.Self.Id, true, (ok, str) => {
+                Cache.Self.Id, true, (ok, imageName) => {
                     if (ok) {
                         string url = fd.FileName.Replace("\\", "/");
-                        HandleMessage(WhatSetImage, str, url);
+                        HandleMessage(WhatSetImage, imageName, url);
                     }
                 });
         }

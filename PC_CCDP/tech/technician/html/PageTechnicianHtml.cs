@@ -121,8 +121,8 @@ namespace PC_CCDP.tech.technician.html {
             principalIdList.Add(YParser.ParseToString(Cache.Self.Id));
             int saleGroupId = ChatCommand.PrivateSaleGroupBenchmark + Cache.Self.Id;
             string saleGroupName = Cache.Self.NickName + YTextMap.Get(YStrings.Chat.SaleSupportSuffix);
-            bool fork = RongC.MGroup.Create(principalIdList, saleGroupId.ToString(), saleGroupName);
-            if (fork) {
+            bool created = RongC.MGroup.Create(principalIdList, saleGroupId.ToString(), saleGroupName);
+            if (created) {
                 Dictionary<string, object> args = new Dictionary<string, object> {
                     {"userId", saleGroupId},
                     {"userName", saleGroupName},
@@ -153,8 +153,8 @@ namespace PC_CCDP.tech.technician.html {
             principalIdList.Add(YParser.ParseToString(Cache.Self.Id));
             int techGroupId = ChatCommand.PrivateTechGroupBenchmark + Cache.Self.Id;
             string techGroupName = Cache.Self.NickName + YTextMap.Get(YStrings.Chat.TechSupportSuffix);
-            bool fork = RongC.MGroup.Create(principalIdList, techGroupId.ToString(), techGroupName);
-            if (fork) {
+            bool created = RongC.MGroup.Create(principalIdList, techGroupId.ToString(), techGroupName);
+            if (created) {
                 Dictionary<string, object> args = new Dictionary<string, object> {
                     {"userId", techGroupId},
                     {"userName", techGroupName},
