@@ -49,8 +49,7 @@ namespace PC_CCDP.tech.mine.html
             Load -= PageMine_Load;
             if (Cache.Self == null)
             {
-                var image = Resources.avatar;
-                SetIcon(image);
+                SetIcon(Resources.avatar);
 
                 SetNickname(YStrings.Get(YStrings.Me.LoginX));
             }
@@ -86,8 +85,7 @@ namespace PC_CCDP.tech.mine.html
 
                 if (Cache.Self == null)
                 {
-                    var image = Resources.avatar;
-                    SetIcon(image);
+                    SetIcon(Resources.avatar);
 
                     SetNickname(YStrings.Get(YStrings.Me.LoginX));
 
@@ -255,9 +253,9 @@ namespace PC_CCDP.tech.mine.html
                         CImageText imageText = it as CImageText;
                         // Finds the status label by the id saved in mSilenceItem; an item that is
                         // not a TextItem is left unchanged.
-                        imageText?.ModifyItem(mSilenceItem, (pid) =>
+                        imageText?.ModifyItem(mSilenceItem, (item) =>
                         {
-                            if (pid is TextItem text)
+                            if (item is TextItem text)
                             {
                                 text.Text = @"OFF";
                                 text.TextColor = Color.Silver;
@@ -269,9 +267,9 @@ namespace PC_CCDP.tech.mine.html
                         Cache.Silence = true;
 
                         CImageText imageText = it as CImageText;
-                        imageText?.ModifyItem(mSilenceItem, (pid) =>
+                        imageText?.ModifyItem(mSilenceItem, (item) =>
                         {
-                            if (pid is TextItem text)
+                            if (item is TextItem text)
                             {
                                 text.Text = @"ON";
                                 text.TextColor = Color.Green;
@@ -326,10 +324,10 @@ namespace PC_CCDP.tech.mine.html
             // circle 150 across. The clip is rebuilt on every SetIcon call.
             System.Drawing.Drawing2D.GraphicsPath graphicsPath = new System.Drawing.Drawing2D.GraphicsPath();
             graphicsPath.AddEllipse(pictureBoxIcon.ClientRectangle);
-            System.Drawing.Region sbmp = new System.Drawing.Region(graphicsPath);
+            System.Drawing.Region region = new System.Drawing.Region(graphicsPath);
             // The control keeps using the region it is given (Mono paints through it), so it is not
             // disposed here.
-            pictureBoxIcon.Region = sbmp;
+            pictureBoxIcon.Region = region;
             graphicsPath.Dispose();
         }
 
