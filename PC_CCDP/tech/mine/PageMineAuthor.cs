@@ -105,23 +105,23 @@ namespace PC_CCDP.tech.mine
                 string authorizedTime = item.Get("authorizedTime");
                 string className = item.Get("className");
                 string classNameEn = item.Get("classNameEn");
-                var s1 = "";
-                bool bFlag1 = false;
+                var fileStatus = "";
+                bool isAuthorized = false;
                 if (authorized == 1)
                 {
-                    bFlag1 = true;
-                    s1 = YTextMap.Get(YStrings.Authorize.AuthFileYetDownload);
+                    isAuthorized = true;
+                    fileStatus = YTextMap.Get(YStrings.Authorize.AuthFileYetDownload);
                 }
                 else
                 {
-                    bFlag1 = false;
-                    s1 = YTextMap.Get(YStrings.Authorize.AuthFileNotDownload);
+                    isAuthorized = false;
+                    fileStatus = YTextMap.Get(YStrings.Authorize.AuthFileNotDownload);
                 }
                 if (!ulist.Contains(functionId.ToUpper()))
                 {
                     mFunList.Add(functionId.ToUpper());
-                    CLabelTextAuthor ct = CreateItem2(YCacheFunction.Device.GetDeviceId(), functionId, authdModuleName, authdModuleNameEn, bFlag1, s1, authorizedTime, className, classNameEn, i);
-                    itemList.Add(ct);
+                    CLabelTextAuthor row = CreateItem2(YCacheFunction.Device.GetDeviceId(), functionId, authdModuleName, authdModuleNameEn, isAuthorized, fileStatus, authorizedTime, className, classNameEn, i);
+                    itemList.Add(row);
 
                     ulist.Add(functionId.ToUpper());
                 }
@@ -413,20 +413,20 @@ namespace PC_CCDP.tech.mine
 
         private void HandleShowAuthorizeInformation(string message)
         {
-            var sFullPath1 = Resource.GetLicensePath();
-            sFullPath1 = Path.Combine(Resource.GetLicensePath(), YCacheFunction.Device.GetDeviceId());
-            if (File.Exists(sFullPath1 + ".list"))
+            var sFullPath = Resource.GetLicensePath();
+            sFullPath = Path.Combine(Resource.GetLicensePath(), YCacheFunction.Device.GetDeviceId());
+            if (File.Exists(sFullPath + ".list"))
             {
                 try
                 {
-                    File.Delete(sFullPath1 + ".list");
+                    File.Delete(sFullPath + ".list");
                 }
                 catch { }
             }
             // The server reply is kept as <license path>/<device id>.list. ReadList rebuilds the
             // page from it at load and on every resize, with no network call. A failed delete is
             // ignored, and StreamWriter overwrites the file anyway.
-            StreamWriter swTmp = new StreamWriter(sFullPath1 + ".list");
+            StreamWriter swTmp = new StreamWriter(sFullPath + ".list");
             swTmp.Write(message);
             swTmp.Close();
 
@@ -459,25 +459,25 @@ namespace PC_CCDP.tech.mine
                 string authorizedTime = item.Get("authorizedTime");
                 string className = item.Get("className");
                 string classNameEn = item.Get("classNameEn");
-                var s1 = "";
-                bool bFlag1 = false;
+                var fileStatus = "";
+                bool isAuthorized = false;
                 if (authorized == 1)
                 {
-                    bFlag1 = true;
-                    s1 = YTextMap.Get(YStrings.Authorize.AuthFileYetDownload);
+                    isAuthorized = true;
+                    fileStatus = YTextMap.Get(YStrings.Authorize.AuthFileYetDownload);
                 }
                 else
                 {
-                    bFlag1 = false;
-                    s1 = YTextMap.Get(YStrings.Authorize.AuthFileNotDownload);
+                    isAuthorized = false;
+                    fileStatus = YTextMap.Get(YStrings.Authorize.AuthFileNotDownload);
                 }
                 // An id already added, in any case, is skipped, so the first entry for an id
                 // wins. The index i still counts skipped entries.
                 if (!ulist.Contains(functionId.ToUpper()))
                 {
                     mFunList.Add (functionId.ToUpper());
-                    CLabelTextAuthor ct = CreateItem2(YCacheFunction.Device.GetDeviceId(), functionId, authdModuleName, authdModuleNameEn, bFlag1, s1, authorizedTime, className, classNameEn, i);
-                    itemList.Add(ct);
+                    CLabelTextAuthor row = CreateItem2(YCacheFunction.Device.GetDeviceId(), functionId, authdModuleName, authdModuleNameEn, isAuthorized, fileStatus, authorizedTime, className, classNameEn, i);
+                    itemList.Add(row);
 
                     ulist.Add(functionId.ToUpper());
                 }
@@ -556,11 +556,11 @@ namespace PC_CCDP.tech.mine
         {
             foreach (var item in panelDevices.Controls)
             {
-                var control2 = item as CLabelTextAuthor;
-                if (control2 != null && YTool.YString.Compare(control2.Tag.ToString(), functionId, true))
+                var row = item as CLabelTextAuthor;
+                if (row != null && YTool.YString.Compare(row.Tag.ToString(), functionId, true))
                 {
-                    control2.LeftText5 = YTextMap.Get(YStrings.Authorize.AuthFileYetDownload);
-                    control2.LeftText5Color = Color.Blue;
+                    row.LeftText5 = YTextMap.Get(YStrings.Authorize.AuthFileYetDownload);
+                    row.LeftText5Color = Color.Blue;
                 }
             }
         }
@@ -616,8 +616,7 @@ namespace PC_CCDP.tech.mine
             // The label prefix is removed so that only the class name is measured.
             if (str.Length > authdModuleName.Length)
             {
-                string id = str.Substring(authdModuleName.Length, (str.Length - authdModuleName.Length));
-                str = id;
+                str = str.Substring(authdModuleName.Length, (str.Length - authdModuleName.Length));
             }
 
             var font = Common.YFont.TextFont11;
@@ -635,18 +634,18 @@ namespace PC_CCDP.tech.mine
 
             var clientSize = ClientSize; 
             maxwidth = Parent.Width - sMax;
-            var lines2 = 1;
+            var lines = 1;
 
             int w3 = (int)Tools.MeasureSize(graphics, font, YTextMap.Get(YStrings.Authorize.AuthModuleName)).Width;
 
             if (totalWidth + w1 >= (maxwidth - 24 - w3))
             {
-                lines2 = Tools.SplitLinesWithWidth(graphics, font, str, maxwidth - 24 - w1 - w2).Count;
+                lines = Tools.SplitLinesWithWidth(graphics, font, str, maxwidth - 24 - w1 - w2).Count;
             }
 
             graphics.Dispose();
 
-            return lines2;
+            return lines;
         }
 
         private CLabelTextAuthor CreateItem2(string deviceId, string functionId, string functionName, string functionNameEn,
@@ -654,21 +653,21 @@ namespace PC_CCDP.tech.mine
         {
        
             // 仅仅授权，再无其他特殊
-            bool bFlag2 = true;
+            bool showText = true;
             // Only ids "0001" and "0002" get ShowText false. Every other id shows it.
             if (functionId == "0001")
             {
-                bFlag2 = false;
+                showText = false;
             }
             if (functionId == "0002")
             {
-                bFlag2 = false;
+                showText = false;
             }
 
             // Needs the page to be hosted already, because Parent is read here and in
             // GetLinesCount.
             int pw = this.Parent.Width;
-            int lines2 = GetLinesCount(YTextMap.Get(YStrings.Authorize.AuthModuleName) + (YTextMap.IsChn ? className : classNameEn));
+            int lines = GetLinesCount(YTextMap.Get(YStrings.Authorize.AuthModuleName) + (YTextMap.IsChn ? className : classNameEn));
            
             var item = new CLabelTextAuthor
             {
@@ -692,13 +691,13 @@ namespace PC_CCDP.tech.mine
                 Name = functionId + ": " + functionName,
                 ShowBottomLine = true,
                 ShowTopLine = false,
-                Size = new Size(500, 100 + (lines2 - 1) * 25),
+                Size = new Size(500, 100 + (lines - 1) * 25),
                 TabIndex = _tabIndex++,
                 TopLineColor = Common.YColor.LineColor,
                 TopLineWidth = 1,
                 Tag = functionId, // 功能函数id
                 ShowText5 = false,
-                ShowText = bFlag2,
+                ShowText = showText,
             };
             item.MouseEnter += OnMouseEnter;
             return item;
