@@ -32,7 +32,7 @@ namespace PC_CCDP.learn
         /// <summary>
         /// Shows the article at url; the one already shown is not loaded again.
         /// </summary>
-        public void OnEnter2(string url)
+        public void ShowArticle(string url)
         {
             mUrl = url;
             if (mBrowser != null && mBrowser.Address != url)
@@ -45,7 +45,7 @@ namespace PC_CCDP.learn
         {
             if (YString.Compare(mark, "showArticle", true))
             {
-                OnEnter2(content);
+                ShowArticle(content);
             }
         }
     }
