@@ -56,7 +56,7 @@ namespace PC_CCDP.tech.mine
             panelDevices.MouseWheel += OnMouseWheel;
             panelDevices.Focus();
 
-            Resize += Form1_Resize;
+            Resize += PageMineAuthor_Resize;
         }
 
         /// <summary>
@@ -710,7 +710,7 @@ namespace PC_CCDP.tech.mine
         /// resize after that only records the width. Later ones rebuild the rows from the cached
         /// list, when there is one, because row heights depend on the parent's width.
         /// </summary>
-        private void Form1_Resize(object sender, EventArgs e)
+        private void PageMineAuthor_Resize(object sender, EventArgs e)
         {
             if (windowInited)
             {

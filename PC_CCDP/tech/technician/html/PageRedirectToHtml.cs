@@ -46,7 +46,7 @@ namespace PC_CCDP.tech.technician.html {
             set { base.Text = value; }
         }
 
-        private void PageTechnicianFriendList_Load(object sender, EventArgs e) {
+        private void PageRedirectToHtml_Load(object sender, EventArgs e) {
             InitializeWeb();
         }
 
@@ -133,7 +133,7 @@ namespace PC_CCDP.tech.technician.html {
             StartPosition = FormStartPosition.CenterParent;
             Text = "好友列表";
             FormClosed += PageRedirectToHtml_FormClosed;
-            Load += PageTechnicianFriendList_Load;
+            Load += PageRedirectToHtml_Load;
             ResumeLayout(false);
         }
     }
