@@ -74,7 +74,7 @@ namespace PC_CCDP.tech.chat
             /// <returns></returns>
             public static string Parameters(System.Collections.Specialized.NameValueCollection map)
             {
-                StringBuilder temp = new StringBuilder();
+                StringBuilder query = new StringBuilder();
                 // Keys are appended as given. Only values are encoded.
                 for (int i = 0; i < map.Count; i++)
                 {
@@ -83,17 +83,17 @@ namespace PC_CCDP.tech.chat
                     // A key with no values still produces "key=".
                     if (values == null)
                     {
-                        temp.Append(key + "=" + Encode("") + "&");
+                        query.Append(key + "=" + Encode("") + "&");
                         continue;
                     }
                     // A key with several values is repeated. Example: a=[1,2], b=null gives
                     // "a=1&a=2&b=".
                     foreach (string s in values)
                     {
-                        temp.Append(key + "=" + Encode(s) + "&");
+                        query.Append(key + "=" + Encode(s) + "&");
                     }
                 }
-                string returnvalue = temp.ToString();
+                string returnvalue = query.ToString();
                 // This removes the trailing '&'. With an empty collection, LastIndexOf gives -1
                 // and Substring throws.
                 return returnvalue.Substring(0, returnvalue.LastIndexOf('&'));
