@@ -679,7 +679,7 @@ namespace PC_CCDP.tech.mine
                 ItemBkColor = Common.YColor.ItemColor.BackgroundColor,
                 ItemCursor = Cursors.Hand,
                 LeftText = YTextMap.Get(YStrings.Authorize.AuthModuleName) + (YTextMap.IsChn ? className : classNameEn),
-                LeftText2 = YTextMap.Get(YStrings.Authorize.AuthFunctionId) + "  " + (YTextMap.IsChn ? functionId : functionId),
+                LeftText2 = YTextMap.Get(YStrings.Authorize.AuthFunctionId) + "  " + functionId,
                 LeftText3 = YTextMap.Get(YStrings.Authorize.AuthAuthTime) + authorizedTime,
                 RightText4Color = isAuthorized ? Color.Blue : Color.Red,
                 LeftText4 = YTextMap.Get(YStrings.Authorize.AuthFileStatus),
