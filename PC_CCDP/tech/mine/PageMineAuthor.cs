@@ -632,7 +632,6 @@ namespace PC_CCDP.tech.mine
             int sMax = 17;
             int maxwidth = Bounds.Width - sMax;
 
-            var clientSize = ClientSize; 
             maxwidth = Parent.Width - sMax;
             var lines = 1;
 
