@@ -25,39 +25,39 @@ internal partial class Module1
     [DllImport("ws2_32.dll")]
     internal static extern unsafe uint inet_addr(sbyte* cp);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe int* fic(int* value);
+    internal static extern unsafe int* Forward(int* value);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe Resent_Receive_Data** fie(Resent_Receive_Data** value);
+    internal static extern unsafe Resent_Receive_Data** Forward(Resent_Receive_Data** value);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe Resent_Data_Packet** fig(Resent_Data_Packet** value);
+    internal static extern unsafe Resent_Data_Packet** Forward(Resent_Data_Packet** value);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe YHUDP2** fii(YHUDP2** value);
+    internal static extern unsafe YHUDP2** Forward(YHUDP2** value);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe std.zd* fhz(std.zd* value);
+    internal static extern unsafe std.zd* Forward(std.zd* value);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void fmh(std.zc* al, YHUDP2** ptr);
+    internal static extern unsafe void DestroyUdpValueCore(std.zc* al, YHUDP2** ptr);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe int fne(YHPing* self, uint destIp, PingReply* reply, uint timeout);
+    internal static extern unsafe int PingCore(YHPing* self, uint destIp, PingReply* reply, uint timeout);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void cyd(YHLocker* locker);
+    internal static extern unsafe void InitLocker(YHLocker* locker);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void cye(YHLocker* locker);
+    internal static extern unsafe void DestroyLocker(YHLocker* locker);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void fnw(YHTCP* self);
+    internal static extern unsafe void RunTcpThread(YHTCP* self);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     internal static extern unsafe void foa(YHTCP* self);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe int fnz(YHTCP* self, sbyte* buffer, int size);
+    internal static extern unsafe int SendTcpCore(YHTCP* self, sbyte* buffer, int size);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void fnl(AtomicBoolean* self, bool flag);
+    internal static extern unsafe void SetAtomicBoolean(AtomicBoolean* self, bool flag);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe bool fnk(AtomicBoolean* self);
+    internal static extern unsafe bool GetAtomicBoolean(AtomicBoolean* self);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void fnj(AtomicBoolean* self);
+    internal static extern unsafe void ResetAtomicBoolean(AtomicBoolean* self);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe int fno(AtomicInteger* self, int delta);
+    internal static extern unsafe int AddAtomicInteger(AtomicInteger* self, int delta);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void fnp(AtomicInteger* self);
+    internal static extern unsafe void ResetAtomicInteger(AtomicInteger* self);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     internal static extern unsafe void fmr(YHNet* self, int a, int b);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -65,63 +65,63 @@ internal partial class Module1
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     internal static extern unsafe bool cyv(YHThread* self, uint wait);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void fom(YHTimer* self);
+    internal static extern unsafe void OnTimer(YHTimer* self);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe bool fdc(std.yp* self);
+    internal static extern unsafe bool IsSet(std.yp* self);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void fad(std.yp* self);
+    internal static extern unsafe void InitInner(std.yp* self);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void fot(std.yp* self, std.yp* right);
+    internal static extern unsafe void AssignInner(std.yp* self, std.yp* right);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void czt(std.ext_string* self, std.ext_string* right);
+    internal static extern unsafe void AssignString(std.ext_string* self, std.ext_string* right);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe bool fpb(YHUDP* self);
+    internal static extern unsafe bool OpenUdp(YHUDP* self);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe bool fpc(YHUDP* self);
+    internal static extern unsafe bool OpenUdpP2P(YHUDP* self);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void fpg(YHUDP* self);
+    internal static extern unsafe void RunUdpThread(YHUDP* self);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     internal static extern unsafe void fpk(YHUDP* self);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe bool fpp(YHUDP2* self);
+    internal static extern unsafe bool OpenUdp2(YHUDP2* self);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe bool fpq(YHUDP2* self);
+    internal static extern unsafe bool OpenUdp2P2P(YHUDP2* self);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void fpu(YHUDP2* self);
+    internal static extern unsafe void RunUdp2Thread(YHUDP2* self);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     internal static extern unsafe void fpz(YHUDP2* self);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern void hzc(int p);
+    internal static extern void ReleasePointer(int p);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe std._Container_base0* czj(std._Iterator_base0* self);
+    internal static extern unsafe std._Container_base0* GetIteratorContainer(std._Iterator_base0* self);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void czg(std._Container_base0* self);
+    internal static extern unsafe void OrphanContainerIterators(std._Container_base0* self);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void czi(std._Iterator_base0* self, std._Container_base0* container);
+    internal static extern unsafe void AdoptIterator(std._Iterator_base0* self, std._Container_base0* container);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void fst(s_t_field** ptr, uint count);
+    internal static extern unsafe void Deallocate(s_t_field** ptr, uint count);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void dia(std.np* self, std.np* right);
+    internal static extern unsafe void CopyFieldAllocatorBase(std.np* self, std.np* right);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void ftx(std.ado* self);
+    internal static extern unsafe void DestroyValueDequeCore(std.ado* self);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void fui(std.ado* self, std.ado* right);
+    internal static extern unsafe void AssignValueDequeCore(std.ado* self, std.ado* right);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe uint ghb(Json.Value* self);
+    internal static extern unsafe uint JsonValueSize(Json.Value* self);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void cst(std._Iterator_base12* self, std._Container_base12* container);
+    internal static extern unsafe void AdoptIterator(std._Iterator_base12* self, std._Container_base12* container);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void fxm(Json.Reader.ErrorInfo** ptr, uint count);
+    internal static extern unsafe void Deallocate(Json.Reader.ErrorInfo** ptr, uint count);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void fxn(Json.Value*** ptr, uint count);
+    internal static extern unsafe void Deallocate(Json.Value*** ptr, uint count);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void fxo(Json.Value** ptr, uint count);
+    internal static extern unsafe void Deallocate(Json.Value** ptr, uint count);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void fxp(Json.Reader.ErrorInfo* ptr, uint count);
+    internal static extern unsafe void Deallocate(Json.Reader.ErrorInfo* ptr, uint count);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe std._Container_proxy* fxq(uint count, int a, bool b);
+    internal static extern unsafe std._Container_proxy* Allocate(uint count, int a, bool b);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void fxr(std._Container_proxy* ptr, uint count);
+    internal static extern unsafe void Deallocate(std._Container_proxy* ptr, uint count);
 }
 
 internal struct AtomicBoolean { }

@@ -5,27 +5,27 @@ internal partial class Module1
 {
     internal static unsafe void ConstructIntValue(std.mh* _Al, int* _Ptr, int* value)
     {
-        PlaceInt(_Al, _Ptr, fic(value));
+        PlaceInt(_Al, _Ptr, Forward(value));
     }
 
     internal static unsafe void ConstructReceiveDataValue(std.za* _Al, Resent_Receive_Data** _Ptr, Resent_Receive_Data** value)
     {
-        PlaceReceiveData(_Al, _Ptr, fie(value));
+        PlaceReceiveData(_Al, _Ptr, Forward(value));
     }
 
     internal static unsafe void ConstructDataPacketValue(std.zb* _Al, Resent_Data_Packet** _Ptr, Resent_Data_Packet** value)
     {
-        PlaceDataPacket(_Al, _Ptr, fig(value));
+        PlaceDataPacket(_Al, _Ptr, Forward(value));
     }
 
     internal static unsafe void ConstructUdpValue(std.zc* _Al, YHUDP2** _Ptr, YHUDP2** value)
     {
-        PlaceUdp(_Al, _Ptr, fii(value));
+        PlaceUdp(_Al, _Ptr, Forward(value));
     }
 
     internal static unsafe void DestroyUdpValue(std.zc* _Al, YHUDP2** _Ptr)
     {
-        fmh(_Al, _Ptr);
+        DestroyUdpValueCore(_Al, _Ptr);
     }
 
     internal static unsafe void ConstructTimerPair(std.yy* self, std.xn* _Ptr, std.zd* value)
@@ -34,7 +34,7 @@ internal partial class Module1
         std.xn* created;
         if (memory != null)
         {
-            created = InitTimerPair(memory, fhz(value));
+            created = InitTimerPair(memory, Forward(value));
         }
         else
         {
@@ -48,7 +48,7 @@ internal partial class Module1
         int* created;
         if (memory != null)
         {
-            *memory = *fic(value);
+            *memory = *Forward(value);
             created = memory;
         }
         else
@@ -66,7 +66,7 @@ internal partial class Module1
         Resent_Receive_Data** created;
         if (memory != null)
         {
-            *(int*) memory = *(int*) fie(value);
+            *(int*) memory = *(int*) Forward(value);
             created = memory;
         }
         else
@@ -81,7 +81,7 @@ internal partial class Module1
         Resent_Data_Packet** created;
         if (memory != null)
         {
-            *(int*) memory = *(int*) fig(value);
+            *(int*) memory = *(int*) Forward(value);
             created = memory;
         }
         else
@@ -96,7 +96,7 @@ internal partial class Module1
         YHUDP2** created;
         if (memory != null)
         {
-            *(int*) memory = *(int*) fii(value);
+            *(int*) memory = *(int*) Forward(value);
             created = memory;
         }
         else
@@ -181,7 +181,7 @@ internal partial class Module1
 
     internal static unsafe int Ping(YHPing* self, uint dwDestIP, PingReply* pPingReply, uint dwTimeout)
     {
-        int result = fne(self, dwDestIP, pPingReply, dwTimeout);
+        int result = PingCore(self, dwDestIP, pPingReply, dwTimeout);
         return result;
     }
 
@@ -194,7 +194,7 @@ internal partial class Module1
         int result;
         if (!(null == szDestIP))
         {
-            result = fne(self, inet_addr(szDestIP), pPingReply, dwTimeout);
+            result = PingCore(self, inet_addr(szDestIP), pPingReply, dwTimeout);
         }
         else
         {
@@ -242,13 +242,13 @@ internal partial class Module1
     internal static unsafe AtomicBoolean* InitAtomicBoolean(AtomicBoolean* self)
     {
         *(sbyte*) self = 0;
-        cyd((YHLocker*) ((int) self + 4));
+        InitLocker((YHLocker*) ((int) self + 4));
         return self;
     }
 
     internal static unsafe void DestroyAtomicBoolean(AtomicBoolean* self)
     {
-        cye((YHLocker*) ((int) self + 4));
+        DestroyLocker((YHLocker*) ((int) self + 4));
     }
 
     /// <summary>
@@ -257,13 +257,13 @@ internal partial class Module1
     internal static unsafe AtomicInteger* InitAtomicInteger(AtomicInteger* self)
     {
         *(int*) self = 0;
-        cyd((YHLocker*) ((int) self + 4));
+        InitLocker((YHLocker*) ((int) self + 4));
         return self;
     }
 
     internal static unsafe void DestroyAtomicInteger(AtomicInteger* self)
     {
-        cye((YHLocker*) ((int) self + 4));
+        DestroyLocker((YHLocker*) ((int) self + 4));
     }
 
     internal static unsafe void DestroyTcp(YHTCP* self)
@@ -272,7 +272,7 @@ internal partial class Module1
 
     internal static unsafe void* TcpThreadProc(YHTCP* self)
     {
-        fnw(self);
+        RunTcpThread(self);
         return null;
     }
 
@@ -294,13 +294,13 @@ internal partial class Module1
 
     internal static unsafe int SendTcp(YHTCP* self, sbyte* buffer, int size)
     {
-        int   result = fnz(self, buffer, size);
+        int   result = SendTcpCore(self, buffer, size);
         return result;
     }
 
     internal static unsafe void SetProcessEnabled(YHTCP* self, [MarshalAs(UnmanagedType.U1)] bool flag)
     {
-        fnl((AtomicBoolean*) ((int) self + 108), flag);
+        SetAtomicBoolean((AtomicBoolean*) ((int) self + 108), flag);
     }
 
     /// <summary>
@@ -312,20 +312,20 @@ internal partial class Module1
     internal static unsafe bool CheckDelivery(YHTCP* self, int timeout)
     {
         bool result;
-        if (fnk((AtomicBoolean*) ((int) self + 108)))
+        if (GetAtomicBoolean((AtomicBoolean*) ((int) self + 108)))
         {
             ResetDelivery(self);
             result = true;
         }
         else
         {
-            int elapsed = fno((AtomicInteger*) ((int) self + 136), timeout);
+            int elapsed = AddAtomicInteger((AtomicInteger*) ((int) self + 136), timeout);
             // When the limit is reached, fmr is called with (1, 0) and the counter is reset, so
             // the next interval starts from zero.
             if (elapsed >= *(int*) ((int) self + 40))
             {
                 fmr((YHNet*) self, 1, 0);
-                fnp((AtomicInteger*) ((int) self + 136));
+                ResetAtomicInteger((AtomicInteger*) ((int) self + 136));
                 result = false;
             }
             else
@@ -338,8 +338,8 @@ internal partial class Module1
 
     internal static unsafe void ResetDelivery(YHTCP* self)
     {
-        fnj((AtomicBoolean*) ((int) self + 108));
-        fnp((AtomicInteger*) ((int) self + 136));
+        ResetAtomicBoolean((AtomicBoolean*) ((int) self + 108));
+        ResetAtomicInteger((AtomicInteger*) ((int) self + 136));
     }
 
     internal static void mStdFun2()
@@ -354,13 +354,13 @@ internal partial class Module1
 
     /// <summary>
     /// The value at offset 28 is an initial delay and offset 32 is the period, both handed to cyw
-    /// as wait times. fom runs once after the delay and then once per period. The thread exits as
+    /// as wait times. OnTimer runs once after the delay and then once per period. The thread exits as
     /// soon as cyw reports stop.
     /// </summary>
     internal static unsafe void* TimerThreadProc(YHTimer* self)
     {
         bool stopped = false;
-        // A delay of 0 or less skips the first wait, so the loop's wait comes before the first fom
+        // A delay of 0 or less skips the first wait, so the loop's wait comes before the first OnTimer
         // call.
         if (*(int*) ((int) self + 28) > 0)
         {
@@ -369,7 +369,7 @@ internal partial class Module1
             {
                 return null;
             }
-            fom(self);
+            OnTimer(self);
         }
         // Each cycle waits pollWait in cyv and then remainingWait in cyw, and the two add up to
         // the period. Example: period 250 gives 100 + 150.
@@ -387,7 +387,7 @@ internal partial class Module1
             // Yields the rest of the time slice on every cycle, including the cycles that continue
             // early.
             Sleep(0);
-            // A true result from cyv skips the rest of this cycle, so no cyw wait and no fom call
+            // A true result from cyv skips the rest of this cycle, so no cyw wait and no OnTimer call
             // happen until it returns false.
             if (cyv((YHThread*) self, (uint) pollWait))
             {
@@ -398,7 +398,7 @@ internal partial class Module1
             {
                 break;
             }
-            fom(self);
+            OnTimer(self);
         }
         return null;
     }
@@ -411,7 +411,7 @@ internal partial class Module1
     internal static unsafe bool IsNotSet(std.xf* self)
     {
         int   flag;
-        if (!fdc((std.yp*) self))
+        if (!IsSet((std.yp*) self))
         {
             flag = 1;
         }
@@ -425,13 +425,13 @@ internal partial class Module1
 
     internal static unsafe std.xf* InitBase(std.xf* self)
     {
-        fad((std.yp*) self);
+        InitInner((std.yp*) self);
         return self;
     }
 
     internal static unsafe void AssignBase(std.xf* self, std.xf* _Right)
     {
-        fot((std.yp*) self, (std.yp*) _Right);
+        AssignInner((std.yp*) self, (std.yp*) _Right);
     }
 
     internal static unsafe std.xf* ForwardBase(std.xf* _Arg)
@@ -466,16 +466,16 @@ internal partial class Module1
         {
             // Host, port and mode are stored before the socket is created, because the reopen
             // method reads the mode back from offset 84.
-            czt((std.ext_string*) ((int) self + 56), host);
+            AssignString((std.ext_string*) ((int) self + 56), host);
             *(int*) ((int) self + 80)  = port;
             *(bool*) ((int) self + 84) = asP2P;
             if (asP2P)
             {
-                created = fpc(self);
+                created = OpenUdpP2P(self);
             }
             else
             {
-                created = fpb(self);
+                created = OpenUdp(self);
             }
             result = created;
         }
@@ -503,7 +503,7 @@ internal partial class Module1
 
     internal static unsafe void* UdpThreadProc(YHUDP* self)
     {
-        fpg(self);
+        RunUdpThread(self);
         return null;
     }
 
@@ -516,11 +516,11 @@ internal partial class Module1
         CloseUdp(self);
         if (*(byte*) ((int) self + 84) != 0)
         {
-            fpc(self);
+            OpenUdpP2P(self);
         }
         else
         {
-            fpb(self);
+            OpenUdp(self);
         }
     }
 
@@ -542,16 +542,16 @@ internal partial class Module1
         }
         else
         {
-            czt((std.ext_string*) ((int) self + 56), host);
+            AssignString((std.ext_string*) ((int) self + 56), host);
             *(int*) ((int) self + 80)  = port;
             *(bool*) ((int) self + 84) = asP2P;
             if (asP2P)
             {
-                created = fpq(self);
+                created = OpenUdp2P2P(self);
             }
             else
             {
-                created = fpp(self);
+                created = OpenUdp2(self);
             }
             result = created;
         }
@@ -581,7 +581,7 @@ internal partial class Module1
 
     internal static unsafe void* Udp2ThreadProc(YHUDP2* self)
     {
-        fpu(self);
+        RunUdp2Thread(self);
         return null;
     }
 
@@ -593,11 +593,11 @@ internal partial class Module1
         CloseUdp2(self);
         if (*(byte*) ((int) self + 84) != 0)
         {
-            fpq(self);
+            OpenUdp2P2P(self);
         }
         else
         {
-            fpp(self);
+            OpenUdp2(self);
         }
     }
 
@@ -683,7 +683,7 @@ internal partial class Module1
     {
         if (*(int*) ((int) self + 4) != 0)
         {
-            hzc(*(int*) ((int) self + 4));
+            ReleasePointer(*(int*) ((int) self + 4));
             *(int*) ((int) self + 4) = 0;
         }
         *(short*) self = 0;
@@ -778,7 +778,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool FieldIteratorEqual(std.nk* self, std.nk* _Right)
     {
-        if (czj((std._Iterator_base0*) self) != czj((std._Iterator_base0*) _Right))
+        if (GetIteratorContainer((std._Iterator_base0*) self) != GetIteratorContainer((std._Iterator_base0*) _Right))
         {
             CheckFieldIterators(self, _Right);
         }
@@ -849,7 +849,7 @@ internal partial class Module1
 
     internal static unsafe void OrphanFieldVector(std.nn* self)
     {
-        czg((std._Container_base0*) FieldVectorData(self));
+        OrphanContainerIterators((std._Container_base0*) FieldVectorData(self));
     }
 
     internal static unsafe std.nn* InitFieldVector(std.nn* self, std.np* _Al)
@@ -910,7 +910,7 @@ internal partial class Module1
     internal static unsafe std.nk* InitFieldConstIterator(std.nk* self, s_t_field** _Parg, std._Container_base0* _Pvector)
     {
         *(s_t_field***) self = _Parg;
-        czi((std._Iterator_base0*) self, _Pvector);
+        AdoptIterator((std._Iterator_base0*) self, _Pvector);
         return self;
     }
 
@@ -951,7 +951,7 @@ internal partial class Module1
 
     internal static unsafe void DeallocateFields(std.np* self, s_t_field** _Ptr, uint _Count)
     {
-        fst(_Ptr, _Count);
+        Deallocate(_Ptr, _Count);
     }
 
     internal static unsafe std.nq* InitFieldPair(std.nq* self, std._One_then_variadic_args_t tag, std.np* _Val1)
@@ -981,7 +981,7 @@ internal partial class Module1
 
     internal static unsafe std.nr* CopyFieldAllocator(std.nr* self, std.np* _Right)
     {
-        dia((std.np*) self, _Right);
+        CopyFieldAllocatorBase((std.np*) self, _Right);
         return self;
     }
 
@@ -1038,7 +1038,7 @@ internal partial class Module1
 
     internal static unsafe void DestroyValueDeque(std.adn* self)
     {
-        ftx((std.ado*) self);
+        DestroyValueDequeCore((std.ado*) self);
     }
 
     /// <summary>
@@ -1046,14 +1046,14 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int JsonArraySize(JsonArray* self)
     {
-        int   result = (int) ghb((Json.Value*) self);
+        int   result = (int) JsonValueSize((Json.Value*) self);
         return result;
     }
 
     [SpecialName]
     internal static unsafe std.adn* AssignValueDeque(std.adn* self, std.adn* _Right)
     {
-        fui((std.ado*) self, (std.ado*) _Right);
+        AssignValueDequeCore((std.ado*) self, (std.ado*) _Right);
         return self;
     }
 
@@ -1256,12 +1256,12 @@ internal partial class Module1
 
     internal static unsafe void AdoptErrorDequeIterator(std.adq* self, std.aeb* _Pdeque)
     {
-        cst((std._Iterator_base12*) self, (std._Container_base12*) _Pdeque);
+        AdoptIterator((std._Iterator_base12*) self, (std._Container_base12*) _Pdeque);
     }
 
     internal static unsafe void DeallocateErrorPointers(std.aem* self, Json.Reader.ErrorInfo** _Ptr, uint _Count)
     {
-        fxm(_Ptr, _Count);
+        Deallocate(_Ptr, _Count);
     }
 
     internal static unsafe uint* ErrorDequeSizeMutable(std.adv* self)
@@ -1313,7 +1313,7 @@ internal partial class Module1
 
     internal static unsafe void DeallocateValuePointerArrays(std.aen* self, Json.Value*** _Ptr, uint _Count)
     {
-        fxn(_Ptr, _Count);
+        Deallocate(_Ptr, _Count);
     }
 
     internal static unsafe std.aek* CopyValueAllocator(std.aek* self, std.aek* _Al)
@@ -1384,12 +1384,12 @@ internal partial class Module1
 
     internal static unsafe void DeallocateValuePointers(std.aek* self, Json.Value** _Ptr, uint _Count)
     {
-        fxo(_Ptr, _Count);
+        Deallocate(_Ptr, _Count);
     }
 
     internal static unsafe void DeallocateErrorInfos(std.adw* self, Json.Reader.ErrorInfo* _Ptr, uint _Count)
     {
-        fxp(_Ptr, _Count);
+        Deallocate(_Ptr, _Count);
     }
 
     [SpecialName]
@@ -1400,13 +1400,13 @@ internal partial class Module1
 
     internal static unsafe std._Container_proxy* AllocateProxyCore(std.aep* self, uint _Count)
     {
-        std._Container_proxy* result = fxq(_Count, 0, true);
+        std._Container_proxy* result = Allocate(_Count, 0, true);
         return result;
     }
 
     internal static unsafe void DeallocateProxyCore(std.aep* self, std._Container_proxy* _Ptr, uint _Count)
     {
-        fxr(_Ptr, _Count);
+        Deallocate(_Ptr, _Count);
     }
 
     internal static unsafe std.aeb* ErrorPairValMutable(std.ady* self)
@@ -1439,7 +1439,7 @@ internal partial class Module1
 
     internal static unsafe void AdoptValueDequeIterator(std.aea* self, std.aec* _Pdeque)
     {
-        cst((std._Iterator_base12*) self, (std._Container_base12*) _Pdeque);
+        AdoptIterator((std._Iterator_base12*) self, (std._Container_base12*) _Pdeque);
     }
 
     /// <summary>
