@@ -35,7 +35,7 @@ internal partial class Module1
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     internal static extern unsafe std.zd* Forward(std.zd* value);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
-    internal static extern unsafe void DestroyUdpValueCore(std.zc* al, YHUDP2** ptr);
+    internal static extern unsafe void DestroyUdpValueCore(std.UdpAllocator* al, YHUDP2** ptr);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
     internal static extern unsafe int PingCore(YHPing* self, uint destIp, PingReply* reply, uint timeout);
     [MethodImpl(MethodImplOptions.Unmanaged | MethodImplOptions.PreserveSig)]
@@ -181,8 +181,9 @@ namespace std
     internal struct aem { }
     internal struct aen { }
     internal struct aep { }
+    internal struct DataPacketAllocator { }
     internal struct ext_string { }
-    internal struct mh { }
+    internal struct IntAllocator { }
     internal struct nk { }
     internal struct nl { }
     internal struct nm { }
@@ -191,12 +192,11 @@ namespace std
     internal struct np { }
     internal struct nq { }
     internal struct nr { }
+    internal struct ReceiveDataAllocator { }
+    internal struct TimerPairAllocator { }
+    internal struct UdpAllocator { }
     internal struct xf { }
     internal struct xn { }
     internal struct yp { }
-    internal struct yy { }
-    internal struct za { }
-    internal struct zb { }
-    internal struct zc { }
     internal struct zd { }
 }

@@ -3,32 +3,32 @@ using System.Runtime.InteropServices;
 
 internal partial class Module1
 {
-    internal static unsafe void ConstructIntValue(std.mh* _Al, int* _Ptr, int* value)
+    internal static unsafe void ConstructIntValue(std.IntAllocator* _Al, int* _Ptr, int* value)
     {
         PlaceInt(_Al, _Ptr, Forward(value));
     }
 
-    internal static unsafe void ConstructReceiveDataValue(std.za* _Al, Resent_Receive_Data** _Ptr, Resent_Receive_Data** value)
+    internal static unsafe void ConstructReceiveDataValue(std.ReceiveDataAllocator* _Al, Resent_Receive_Data** _Ptr, Resent_Receive_Data** value)
     {
         PlaceReceiveData(_Al, _Ptr, Forward(value));
     }
 
-    internal static unsafe void ConstructDataPacketValue(std.zb* _Al, Resent_Data_Packet** _Ptr, Resent_Data_Packet** value)
+    internal static unsafe void ConstructDataPacketValue(std.DataPacketAllocator* _Al, Resent_Data_Packet** _Ptr, Resent_Data_Packet** value)
     {
         PlaceDataPacket(_Al, _Ptr, Forward(value));
     }
 
-    internal static unsafe void ConstructUdpValue(std.zc* _Al, YHUDP2** _Ptr, YHUDP2** value)
+    internal static unsafe void ConstructUdpValue(std.UdpAllocator* _Al, YHUDP2** _Ptr, YHUDP2** value)
     {
         PlaceUdp(_Al, _Ptr, Forward(value));
     }
 
-    internal static unsafe void DestroyUdpValue(std.zc* _Al, YHUDP2** _Ptr)
+    internal static unsafe void DestroyUdpValue(std.UdpAllocator* _Al, YHUDP2** _Ptr)
     {
         DestroyUdpValueCore(_Al, _Ptr);
     }
 
-    internal static unsafe void ConstructTimerPair(std.yy* self, std.xn* _Ptr, std.zd* value)
+    internal static unsafe void ConstructTimerPair(std.TimerPairAllocator* self, std.xn* _Ptr, std.zd* value)
     {
         std.xn* memory = (std.xn*) @new(8, _Ptr);
         std.xn* created;
@@ -42,7 +42,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void PlaceInt(std.mh* self, int* _Ptr, int* value)
+    internal static unsafe void PlaceInt(std.IntAllocator* self, int* _Ptr, int* value)
     {
         int* memory = (int*) @new(4, _Ptr);
         int* created;
@@ -60,7 +60,7 @@ internal partial class Module1
     /// <summary>
     /// The stored value is a 4-byte pointer, copied as an int, so this relies on 32-bit pointers.
     /// </summary>
-    internal static unsafe void PlaceReceiveData(std.za* self, Resent_Receive_Data** _Ptr, Resent_Receive_Data** value)
+    internal static unsafe void PlaceReceiveData(std.ReceiveDataAllocator* self, Resent_Receive_Data** _Ptr, Resent_Receive_Data** value)
     {
         Resent_Receive_Data** memory = (Resent_Receive_Data**) @new(4, _Ptr);
         Resent_Receive_Data** created;
@@ -75,7 +75,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void PlaceDataPacket(std.zb* self, Resent_Data_Packet** _Ptr, Resent_Data_Packet** value)
+    internal static unsafe void PlaceDataPacket(std.DataPacketAllocator* self, Resent_Data_Packet** _Ptr, Resent_Data_Packet** value)
     {
         Resent_Data_Packet** memory = (Resent_Data_Packet**) @new(4, _Ptr);
         Resent_Data_Packet** created;
@@ -90,7 +90,7 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void PlaceUdp(std.zc* self, YHUDP2** _Ptr, YHUDP2** value)
+    internal static unsafe void PlaceUdp(std.UdpAllocator* self, YHUDP2** _Ptr, YHUDP2** value)
     {
         YHUDP2** memory = (YHUDP2**) @new(4, _Ptr);
         YHUDP2** created;
