@@ -117,14 +117,12 @@ internal partial class Module1
 
     internal static unsafe int* ForwardInt(int* _Arg)
     {
-        int* result = _Arg;
-        return result;
+        return _Arg;
     }
 
     internal static unsafe YHTimer** ForwardTimer(YHTimer** _Arg)
     {
-        YHTimer** result = _Arg;
-        return result;
+        return _Arg;
     }
 
     internal static unsafe YHNetEnv* InitNetEnv(YHNetEnv* self)
@@ -181,8 +179,7 @@ internal partial class Module1
 
     internal static unsafe int Ping(YHPing* self, uint dwDestIP, PingReply* pPingReply, uint dwTimeout)
     {
-        int result = PingCore(self, dwDestIP, pPingReply, dwTimeout);
-        return result;
+        return PingCore(self, dwDestIP, pPingReply, dwTimeout);
     }
 
     /// <summary>
@@ -231,8 +228,7 @@ internal partial class Module1
         // The second fold absorbs that last carry; any bit left above 16 is cut by the ushort cast
         // below.
         sum             = sum + (sum >> 16);
-        ushort checksum = (ushort) ~sum;
-        return checksum;
+        return (ushort) ~sum;
     }
 
     /// <summary>
@@ -294,8 +290,7 @@ internal partial class Module1
 
     internal static unsafe int SendTcp(YHTCP* self, sbyte* buffer, int size)
     {
-        int   result = SendTcpCore(self, buffer, size);
-        return result;
+        return SendTcpCore(self, buffer, size);
     }
 
     internal static unsafe void SetProcessEnabled(YHTCP* self, [MarshalAs(UnmanagedType.U1)] bool flag)
@@ -348,8 +343,7 @@ internal partial class Module1
 
     internal static int TestFunc(int a)
     {
-        int   result = a;
-        return result;
+        return a;
     }
 
     /// <summary>
@@ -419,8 +413,7 @@ internal partial class Module1
         {
             flag = 0;
         }
-        bool result = flag != 0;
-        return result;
+        return flag != 0;
     }
 
     internal static unsafe std.xf* InitBase(std.xf* self)
@@ -436,14 +429,12 @@ internal partial class Module1
 
     internal static unsafe std.xf* ForwardBase(std.xf* _Arg)
     {
-        std.xf* result = _Arg;
-        return result;
+        return _Arg;
     }
 
     internal static unsafe std.yp* ForwardInner(std.yp* _Arg)
     {
-        std.yp* result = _Arg;
-        return result;
+        return _Arg;
     }
 
     internal static unsafe void DestroyUdp(YHUDP* self)
@@ -613,8 +604,7 @@ internal partial class Module1
         {
             value = value * 10 + (*(sbyte*) (str + pos) - 48);
         }
-        int result = value;
-        return result;
+        return value;
     }
 
     internal static unsafe int ip_to_int(sbyte* ip)
@@ -625,7 +615,6 @@ internal partial class Module1
         pos = 0;
         result = 0;
         octet = 3;
-        int value;
         while (true)
         {
             ch = *(sbyte*) (ip + pos);
@@ -651,8 +640,7 @@ internal partial class Module1
             }
             pos = pos + 1;
         }
-        value = result;
-        return value;
+        return result;
     }
 
     /// <summary>
@@ -715,14 +703,12 @@ internal partial class Module1
         {
             flag = 0;
         }
-        bool result = flag != 0;
-        return result;
+        return flag != 0;
     }
 
     internal static unsafe s_t_field** FieldIteratorValue(std.nl* self)
     {
-        s_t_field** result = FieldConstIteratorValue((std.nk*) self);
-        return result;
+        return FieldConstIteratorValue((std.nk*) self);
     }
 
     /// <summary>
@@ -748,22 +734,19 @@ internal partial class Module1
         {
             flag = 0;
         }
-        bool result = flag != 0;
-        return result;
+        return flag != 0;
     }
 
     internal static unsafe std.nl* FieldVectorEnd(std.nm* self, std.nl* iterator)
     {
         InitFieldIterator(iterator, *FieldVectorLastMutable((std.nn*) self), (std._Container_base0*) FieldVectorData((std.nn*) self));
-        std.nl* result = iterator;
-        return result;
+        return iterator;
     }
 
     internal static unsafe std.nl* FieldVectorBegin(std.nm* self, std.nl* iterator)
     {
         InitFieldIterator(iterator, *FieldVectorFirstMutable((std.nn*) self), (std._Container_base0*) FieldVectorData((std.nn*) self));
-        std.nl* result = iterator;
-        return result;
+        return iterator;
     }
 
     internal static unsafe void DestroyFieldVector(std.nm* self)
@@ -791,21 +774,18 @@ internal partial class Module1
         {
             flag = 0;
         }
-        bool result = flag != 0;
-        return result;
+        return flag != 0;
     }
 
     internal static unsafe s_t_field** FieldConstIteratorValue(std.nk* self)
     {
-        s_t_field** result = *(s_t_field***) self;
-        return result;
+        return *(s_t_field***) self;
     }
 
     internal static unsafe std.nl* IncrementFieldIterator(std.nl* self)
     {
         IncrementFieldConstIterator((std.nk*) self);
-        std.nl* result = self;
-        return result;
+        return self;
     }
 
     internal static unsafe std.nl* InitFieldIterator(std.nl* self, s_t_field** _Parg, std._Container_base0* _Pvector)
@@ -819,32 +799,27 @@ internal partial class Module1
     /// </summary>
     internal static unsafe s_t_field*** FieldVectorLast(std.nn* self)
     {
-        s_t_field*** result = (s_t_field***) ((int) FieldVectorDataConst(self) + 4);
-        return result;
+        return (s_t_field***) ((int) FieldVectorDataConst(self) + 4);
     }
 
     internal static unsafe s_t_field*** FieldVectorLastMutable(std.nn* self)
     {
-        s_t_field*** result = (s_t_field***) ((int) FieldVectorData(self) + 4);
-        return result;
+        return (s_t_field***) ((int) FieldVectorData(self) + 4);
     }
 
     internal static unsafe s_t_field*** FieldVectorFirst(std.nn* self)
     {
-        s_t_field*** result = (s_t_field***) FieldVectorDataConst(self);
-        return result;
+        return (s_t_field***) FieldVectorDataConst(self);
     }
 
     internal static unsafe s_t_field*** FieldVectorFirstMutable(std.nn* self)
     {
-        s_t_field*** result = (s_t_field***) FieldVectorData(self);
-        return result;
+        return (s_t_field***) FieldVectorData(self);
     }
 
     internal static unsafe std.no* FieldVectorData(std.nn* self)
     {
-        std.no* result = FieldPairDataMutable((std.nq*) self);
-        return result;
+        return FieldPairDataMutable((std.nq*) self);
     }
 
     internal static unsafe void OrphanFieldVector(std.nn* self)
@@ -889,8 +864,7 @@ internal partial class Module1
 
     internal static unsafe std.no* FieldPairDataMutable(std.nq* self)
     {
-        std.no* result = (std.no*) self;
-        return result;
+        return (std.no*) self;
     }
 
     internal static unsafe void CheckFieldIterators(std.nk* self, std.nk* other)
@@ -903,8 +877,7 @@ internal partial class Module1
     internal static unsafe std.nk* IncrementFieldConstIterator(std.nk* self)
     {
         *(int*) self = *(int*) self + 4;
-        std.nk* result = self;
-        return result;
+        return self;
     }
 
     internal static unsafe std.nk* InitFieldConstIterator(std.nk* self, s_t_field** _Parg, std._Container_base0* _Pvector)
@@ -921,32 +894,27 @@ internal partial class Module1
 
     internal static unsafe s_t_field*** FieldVectorEndOfStorage(std.nn* self)
     {
-        s_t_field*** result = (s_t_field***) ((int) FieldVectorData(self) + 8);
-        return result;
+        return (s_t_field***) ((int) FieldVectorData(self) + 8);
     }
 
     internal static unsafe std.no* FieldVectorDataConst(std.nn* self)
     {
-        std.no* result = FieldPairDataConst((std.nq*) self);
-        return result;
+        return FieldPairDataConst((std.nq*) self);
     }
 
     internal static unsafe std.nr* FieldVectorAllocator(std.nn* self)
     {
-        std.nr* result = FieldPairAllocator((std.nq*) self);
-        return result;
+        return FieldPairAllocator((std.nq*) self);
     }
 
     internal static unsafe std.no* FieldPairDataConst(std.nq* self)
     {
-        std.no* result = (std.no*) self;
-        return result;
+        return (std.no*) self;
     }
 
     internal static unsafe std.nr* FieldPairAllocator(std.nq* self)
     {
-        std.nr* result = (std.nr*) self;
-        return result;
+        return (std.nr*) self;
     }
 
     internal static unsafe void DeallocateFields(std.np* self, s_t_field** _Ptr, uint _Count)
@@ -987,16 +955,12 @@ internal partial class Module1
 
     internal static unsafe std.np* ForwardFieldAllocator(std.np* _Arg)
     {
-        std.np* result = _Arg;
-        return result;
+        return _Arg;
     }
 
     internal static unsafe std._Scalar_ptr_iterator_tag GetFieldIteratorTag(s_t_field** first, s_t_field** last)
     {
-        std._Scalar_ptr_iterator_tag result;
-        std._Scalar_ptr_iterator_tag tag = default(std._Scalar_ptr_iterator_tag);
-        result = tag;
-        return result;
+        return default(std._Scalar_ptr_iterator_tag);
     }
 
     internal static unsafe void DestroyFields(s_t_field** _First, s_t_field** _Last, std.nr* _Al, std._Scalar_ptr_iterator_tag tag)
@@ -1046,8 +1010,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int JsonArraySize(JsonArray* self)
     {
-        int   result = (int) JsonValueSize((Json.Value*) self);
-        return result;
+        return (int) JsonValueSize((Json.Value*) self);
     }
 
     [SpecialName]
@@ -1064,8 +1027,7 @@ internal partial class Module1
 
     internal static unsafe std.adr* GetErrorAllocator(std.adv* self)
     {
-        std.adr* result = ErrorPairAllocator((std.ady*) self);
-        return result;
+        return ErrorPairAllocator((std.ady*) self);
     }
 
     internal static unsafe void DestroyErrorDequeAlloc(std.ady* self)
@@ -1095,8 +1057,7 @@ internal partial class Module1
 
     internal static unsafe std.adr* ErrorPairAllocator(std.ady* self)
     {
-        std.adr* result = (std.adr*) self;
-        return result;
+        return (std.adr*) self;
     }
 
     internal static unsafe void DeallocateErrorMap(std.aed* self, Json.Reader.ErrorInfo** _Ptr, uint _Count)
@@ -1107,8 +1068,7 @@ internal partial class Module1
     internal static unsafe std.adw* CopyErrorAllocator(std.adw* self, std.adw* _Al)
     {
         CopyErrorAllocatorBase(self, _Al);
-        std.adw* result = self;
-        return result;
+        return self;
     }
 
     internal static unsafe void DeallocateErrors(std.adr* self, Json.Reader.ErrorInfo* _Ptr, uint _Count)
@@ -1128,38 +1088,32 @@ internal partial class Module1
     /// </summary>
     internal static unsafe uint* ErrorDequeSize(std.adv* self)
     {
-        uint* result = (uint*) ((int) ErrorDequeVal(self) + 16);
-        return result;
+        return (uint*) ((int) ErrorDequeVal(self) + 16);
     }
 
     internal static unsafe uint* ErrorDequeOffset(std.adv* self)
     {
-        uint* result = (uint*) ((int) ErrorDequeVal(self) + 12);
-        return result;
+        return (uint*) ((int) ErrorDequeVal(self) + 12);
     }
 
     internal static unsafe uint* ErrorDequeMapSize(std.adv* self)
     {
-        uint* result = (uint*) ((int) ErrorDequeValMutable(self) + 8);
-        return result;
+        return (uint*) ((int) ErrorDequeValMutable(self) + 8);
     }
 
     internal static unsafe Json.Reader.ErrorInfo*** ErrorDequeMap(std.adv* self)
     {
-        Json.Reader.ErrorInfo*** result = (Json.Reader.ErrorInfo***) ((int) ErrorDequeValMutable(self) + 4);
-        return result;
+        return (Json.Reader.ErrorInfo***) ((int) ErrorDequeValMutable(self) + 4);
     }
 
     internal static unsafe std.aeb* ErrorDequeVal(std.adv* self)
     {
-        std.aeb* result = ErrorPairVal((std.ady*) self);
-        return result;
+        return ErrorPairVal((std.ady*) self);
     }
 
     internal static unsafe std.adr* GetErrorAllocatorMutable(std.adv* self)
     {
-        std.adr* result = ErrorPairAllocatorMutable((std.ady*) self);
-        return result;
+        return ErrorPairAllocatorMutable((std.ady*) self);
     }
 
     internal static unsafe void DeallocateValueMap(std.aef* self, Json.Value*** _Ptr, uint _Count)
@@ -1174,26 +1128,22 @@ internal partial class Module1
 
     internal static unsafe uint* ValueDequeMapSize(std.adx* self)
     {
-        uint* result = (uint*) ((int) ValueDequeValMutable(self) + 8);
-        return result;
+        return (uint*) ((int) ValueDequeValMutable(self) + 8);
     }
 
     internal static unsafe Json.Value**** ValueDequeMap(std.adx* self)
     {
-        Json.Value**** result = (Json.Value****) ((int) ValueDequeValMutable(self) + 4);
-        return result;
+        return (Json.Value****) ((int) ValueDequeValMutable(self) + 4);
     }
 
     internal static unsafe std.aeg* GetValueAllocator(std.adx* self)
     {
-        std.aeg* result = ValuePairAllocator((std.adz*) self);
-        return result;
+        return ValuePairAllocator((std.adz*) self);
     }
 
     internal static unsafe std.aeg* GetValueAllocatorMutable(std.adx* self)
     {
-        std.aeg* result = ValuePairAllocatorMutable((std.adz*) self);
-        return result;
+        return ValuePairAllocatorMutable((std.adz*) self);
     }
 
     /// <summary>
@@ -1211,8 +1161,7 @@ internal partial class Module1
         {
             flag = 0;
         }
-        bool result = flag != 0;
-        return result;
+        return flag != 0;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -1227,8 +1176,7 @@ internal partial class Module1
         {
             flag = 0;
         }
-        bool result = flag != 0;
-        return result;
+        return flag != 0;
     }
 
     internal static unsafe void DeallocateProxy(std.ael* self, std._Container_proxy* _Ptr, uint _Count)
@@ -1238,20 +1186,17 @@ internal partial class Module1
 
     internal static unsafe std._Container_proxy* AllocateProxy(std.ael* self, uint _Count)
     {
-        std._Container_proxy* result = AllocateProxyCore((std.aep*) self, _Count);
-        return result;
+        return AllocateProxyCore((std.aep*) self, _Count);
     }
 
     internal static unsafe std.aeb* ErrorPairVal(std.ady* self)
     {
-        std.aeb* result = (std.aeb*) self;
-        return result;
+        return (std.aeb*) self;
     }
 
     internal static unsafe std.adr* ErrorPairAllocatorMutable(std.ady* self)
     {
-        std.adr* result = (std.adr*) self;
-        return result;
+        return (std.adr*) self;
     }
 
     internal static unsafe void AdoptErrorDequeIterator(std.adq* self, std.aeb* _Pdeque)
@@ -1266,20 +1211,17 @@ internal partial class Module1
 
     internal static unsafe uint* ErrorDequeSizeMutable(std.adv* self)
     {
-        uint* result = (uint*) ((int) ErrorDequeValMutable(self) + 16);
-        return result;
+        return (uint*) ((int) ErrorDequeValMutable(self) + 16);
     }
 
     internal static unsafe uint* ErrorDequeOffsetMutable(std.adv* self)
     {
-        uint* result = (uint*) ((int) ErrorDequeValMutable(self) + 12);
-        return result;
+        return (uint*) ((int) ErrorDequeValMutable(self) + 12);
     }
 
     internal static unsafe std.aeb* ErrorDequeValMutable(std.adv* self)
     {
-        std.aeb* result = ErrorPairValMutable((std.ady*) self);
-        return result;
+        return ErrorPairValMutable((std.ady*) self);
     }
 
     internal static unsafe void OrphanErrorDeque(std.adv* self)
@@ -1289,26 +1231,22 @@ internal partial class Module1
 
     internal static unsafe std._Container_proxy** ErrorDequeProxy(std.adv* self)
     {
-        std._Container_proxy** result = (std._Container_proxy**) ErrorDequeValMutable(self);
-        return result;
+        return (std._Container_proxy**) ErrorDequeValMutable(self);
     }
 
     internal static unsafe uint ErrorDequeBlock(std.adv* self, uint _Off)
     {
-        uint   result = ErrorDequeBlockIndex(ErrorDequeVal(self), _Off);
-        return result;
+        return ErrorDequeBlockIndex(ErrorDequeVal(self), _Off);
     }
 
     internal static unsafe std.aeg* ValuePairAllocator(std.adz* self)
     {
-        std.aeg* result = (std.aeg*) self;
-        return result;
+        return (std.aeg*) self;
     }
 
     internal static unsafe std.aeg* ValuePairAllocatorMutable(std.adz* self)
     {
-        std.aeg* result = (std.aeg*) self;
-        return result;
+        return (std.aeg*) self;
     }
 
     internal static unsafe void DeallocateValuePointerArrays(std.aen* self, Json.Value*** _Ptr, uint _Count)
@@ -1319,8 +1257,7 @@ internal partial class Module1
     internal static unsafe std.aek* CopyValueAllocator(std.aek* self, std.aek* _Al)
     {
         CopyValueAllocatorBase(self, _Al);
-        std.aek* result = self;
-        return result;
+        return self;
     }
 
     internal static unsafe std.aeg* ConvertValueAllocator(std.aeg* self, std.aek* _Right)
@@ -1331,38 +1268,32 @@ internal partial class Module1
 
     internal static unsafe uint* ValueDequeSize(std.adx* self)
     {
-        uint* result = (uint*) ((int) ValueDequeVal(self) + 16);
-        return result;
+        return (uint*) ((int) ValueDequeVal(self) + 16);
     }
 
     internal static unsafe uint* ValueDequeSizeMutable(std.adx* self)
     {
-        uint* result = (uint*) ((int) ValueDequeValMutable(self) + 16);
-        return result;
+        return (uint*) ((int) ValueDequeValMutable(self) + 16);
     }
 
     internal static unsafe uint* ValueDequeOffset(std.adx* self)
     {
-        uint* result = (uint*) ((int) ValueDequeVal(self) + 12);
-        return result;
+        return (uint*) ((int) ValueDequeVal(self) + 12);
     }
 
     internal static unsafe uint* ValueDequeOffsetMutable(std.adx* self)
     {
-        uint* result = (uint*) ((int) ValueDequeValMutable(self) + 12);
-        return result;
+        return (uint*) ((int) ValueDequeValMutable(self) + 12);
     }
 
     internal static unsafe std.aec* ValueDequeVal(std.adx* self)
     {
-        std.aec* result = ValuePairVal((std.adz*) self);
-        return result;
+        return ValuePairVal((std.adz*) self);
     }
 
     internal static unsafe std.aec* ValueDequeValMutable(std.adx* self)
     {
-        std.aec* result = ValuePairValMutable((std.adz*) self);
-        return result;
+        return ValuePairValMutable((std.adz*) self);
     }
 
     internal static unsafe void OrphanValueDeque(std.adx* self)
@@ -1372,14 +1303,12 @@ internal partial class Module1
 
     internal static unsafe std._Container_proxy** ValueDequeProxy(std.adx* self)
     {
-        std._Container_proxy** result = (std._Container_proxy**) ValueDequeValMutable(self);
-        return result;
+        return (std._Container_proxy**) ValueDequeValMutable(self);
     }
 
     internal static unsafe uint ValueDequeBlock(std.adx* self, uint _Off)
     {
-        uint   result = ValueDequeBlockIndex(ValueDequeVal(self), _Off);
-        return result;
+        return ValueDequeBlockIndex(ValueDequeVal(self), _Off);
     }
 
     internal static unsafe void DeallocateValuePointers(std.aek* self, Json.Value** _Ptr, uint _Count)
@@ -1400,8 +1329,7 @@ internal partial class Module1
 
     internal static unsafe std._Container_proxy* AllocateProxyCore(std.aep* self, uint _Count)
     {
-        std._Container_proxy* result = Allocate(_Count, 0, true);
-        return result;
+        return Allocate(_Count, 0, true);
     }
 
     internal static unsafe void DeallocateProxyCore(std.aep* self, std._Container_proxy* _Ptr, uint _Count)
@@ -1411,8 +1339,7 @@ internal partial class Module1
 
     internal static unsafe std.aeb* ErrorPairValMutable(std.ady* self)
     {
-        std.aeb* result = (std.aeb*) self;
-        return result;
+        return (std.aeb*) self;
     }
 
     /// <summary>
@@ -1421,20 +1348,17 @@ internal partial class Module1
     /// </summary>
     internal static unsafe uint ErrorDequeBlockIndex(std.aeb* self, uint _Off)
     {
-        uint   result = _Off & (uint) (*(int*) ((int) self + 8) - 1);
-        return result;
+        return _Off & (uint) (*(int*) ((int) self + 8) - 1);
     }
 
     internal static unsafe std.aec* ValuePairVal(std.adz* self)
     {
-        std.aec* result = (std.aec*) self;
-        return result;
+        return (std.aec*) self;
     }
 
     internal static unsafe std.aec* ValuePairValMutable(std.adz* self)
     {
-        std.aec* result = (std.aec*) self;
-        return result;
+        return (std.aec*) self;
     }
 
     internal static unsafe void AdoptValueDequeIterator(std.aea* self, std.aec* _Pdeque)
@@ -1448,8 +1372,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe uint ValueDequeBlockIndex(std.aec* self, uint _Off)
     {
-        uint   result = _Off / 4 & (uint) (*(int*) ((int) self + 8) - 1);
-        return result;
+        return _Off / 4 & (uint) (*(int*) ((int) self + 8) - 1);
     }
 
     [SpecialName]
