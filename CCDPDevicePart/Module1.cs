@@ -602,7 +602,7 @@ internal partial class Module1
         int   value = 0;
         for (int pos = start_idx; pos <= end_idx; pos = pos + 1)
         {
-            value = value * 10 + (*(sbyte*) (str + pos) - 48);
+            value = value * 10 + (*(str + pos) - 48);
         }
         return value;
     }
@@ -617,7 +617,7 @@ internal partial class Module1
         octet = 3;
         while (true)
         {
-            ch = *(sbyte*) (ip + pos);
+            ch = *(ip + pos);
             if (ch == 0)
             {
                 // The last part is added only while a byte position is still left (octet >= 0).
