@@ -3,38 +3,38 @@ using System.Runtime.InteropServices;
 
 internal partial class Module1
 {
-    internal static unsafe void ConstructIntValue(std.mh* _Al, int* _Ptr, int* value)
+    internal static unsafe void ConstructIntValue(std.IntAllocator* _Al, int* _Ptr, int* value)
     {
-        PlaceInt(_Al, _Ptr, fic(value));
+        PlaceInt(_Al, _Ptr, Forward(value));
     }
 
-    internal static unsafe void ConstructReceiveDataValue(std.za* _Al, Resent_Receive_Data** _Ptr, Resent_Receive_Data** value)
+    internal static unsafe void ConstructReceiveDataValue(std.ReceiveDataAllocator* _Al, Resent_Receive_Data** _Ptr, Resent_Receive_Data** value)
     {
-        PlaceReceiveData(_Al, _Ptr, fie(value));
+        PlaceReceiveData(_Al, _Ptr, Forward(value));
     }
 
-    internal static unsafe void ConstructDataPacketValue(std.zb* _Al, Resent_Data_Packet** _Ptr, Resent_Data_Packet** value)
+    internal static unsafe void ConstructDataPacketValue(std.DataPacketAllocator* _Al, Resent_Data_Packet** _Ptr, Resent_Data_Packet** value)
     {
-        PlaceDataPacket(_Al, _Ptr, fig(value));
+        PlaceDataPacket(_Al, _Ptr, Forward(value));
     }
 
-    internal static unsafe void ConstructUdpValue(std.zc* _Al, YHUDP2** _Ptr, YHUDP2** value)
+    internal static unsafe void ConstructUdpValue(std.UdpAllocator* _Al, YHUDP2** _Ptr, YHUDP2** value)
     {
-        PlaceUdp(_Al, _Ptr, fii(value));
+        PlaceUdp(_Al, _Ptr, Forward(value));
     }
 
-    internal static unsafe void DestroyUdpValue(std.zc* _Al, YHUDP2** _Ptr)
+    internal static unsafe void DestroyUdpValue(std.UdpAllocator* _Al, YHUDP2** _Ptr)
     {
-        fmh(_Al, _Ptr);
+        DestroyUdpValueCore(_Al, _Ptr);
     }
 
-    internal static unsafe void ConstructTimerPair(std.yy* self, std.xn* _Ptr, std.zd* value)
+    internal static unsafe void ConstructTimerPair(std.TimerPairAllocator* self, std.xn* _Ptr, std.zd* value)
     {
         std.xn* memory = (std.xn*) @new(8, _Ptr);
         std.xn* created;
         if (memory != null)
         {
-            created = InitTimerPair(memory, fhz(value));
+            created = InitTimerPair(memory, Forward(value));
         }
         else
         {
@@ -42,13 +42,13 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void PlaceInt(std.mh* self, int* _Ptr, int* value)
+    internal static unsafe void PlaceInt(std.IntAllocator* self, int* _Ptr, int* value)
     {
         int* memory = (int*) @new(4, _Ptr);
         int* created;
         if (memory != null)
         {
-            *memory = *fic(value);
+            *memory = *Forward(value);
             created = memory;
         }
         else
@@ -60,13 +60,13 @@ internal partial class Module1
     /// <summary>
     /// The stored value is a 4-byte pointer, copied as an int, so this relies on 32-bit pointers.
     /// </summary>
-    internal static unsafe void PlaceReceiveData(std.za* self, Resent_Receive_Data** _Ptr, Resent_Receive_Data** value)
+    internal static unsafe void PlaceReceiveData(std.ReceiveDataAllocator* self, Resent_Receive_Data** _Ptr, Resent_Receive_Data** value)
     {
         Resent_Receive_Data** memory = (Resent_Receive_Data**) @new(4, _Ptr);
         Resent_Receive_Data** created;
         if (memory != null)
         {
-            *(int*) memory = *(int*) fie(value);
+            *(int*) memory = *(int*) Forward(value);
             created = memory;
         }
         else
@@ -75,13 +75,13 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void PlaceDataPacket(std.zb* self, Resent_Data_Packet** _Ptr, Resent_Data_Packet** value)
+    internal static unsafe void PlaceDataPacket(std.DataPacketAllocator* self, Resent_Data_Packet** _Ptr, Resent_Data_Packet** value)
     {
         Resent_Data_Packet** memory = (Resent_Data_Packet**) @new(4, _Ptr);
         Resent_Data_Packet** created;
         if (memory != null)
         {
-            *(int*) memory = *(int*) fig(value);
+            *(int*) memory = *(int*) Forward(value);
             created = memory;
         }
         else
@@ -90,13 +90,13 @@ internal partial class Module1
         }
     }
 
-    internal static unsafe void PlaceUdp(std.zc* self, YHUDP2** _Ptr, YHUDP2** value)
+    internal static unsafe void PlaceUdp(std.UdpAllocator* self, YHUDP2** _Ptr, YHUDP2** value)
     {
         YHUDP2** memory = (YHUDP2**) @new(4, _Ptr);
         YHUDP2** created;
         if (memory != null)
         {
-            *(int*) memory = *(int*) fii(value);
+            *(int*) memory = *(int*) Forward(value);
             created = memory;
         }
         else
@@ -117,14 +117,12 @@ internal partial class Module1
 
     internal static unsafe int* ForwardInt(int* _Arg)
     {
-        int* result = _Arg;
-        return result;
+        return _Arg;
     }
 
     internal static unsafe YHTimer** ForwardTimer(YHTimer** _Arg)
     {
-        YHTimer** result = _Arg;
-        return result;
+        return _Arg;
     }
 
     internal static unsafe YHNetEnv* InitNetEnv(YHNetEnv* self)
@@ -181,8 +179,7 @@ internal partial class Module1
 
     internal static unsafe int Ping(YHPing* self, uint dwDestIP, PingReply* pPingReply, uint dwTimeout)
     {
-        int result = fne(self, dwDestIP, pPingReply, dwTimeout);
-        return result;
+        return PingCore(self, dwDestIP, pPingReply, dwTimeout);
     }
 
     /// <summary>
@@ -194,7 +191,7 @@ internal partial class Module1
         int result;
         if (!(null == szDestIP))
         {
-            result = fne(self, inet_addr(szDestIP), pPingReply, dwTimeout);
+            result = PingCore(self, inet_addr(szDestIP), pPingReply, dwTimeout);
         }
         else
         {
@@ -231,8 +228,7 @@ internal partial class Module1
         // The second fold absorbs that last carry; any bit left above 16 is cut by the ushort cast
         // below.
         sum             = sum + (sum >> 16);
-        ushort checksum = (ushort) ~sum;
-        return checksum;
+        return (ushort) ~sum;
     }
 
     /// <summary>
@@ -242,13 +238,13 @@ internal partial class Module1
     internal static unsafe AtomicBoolean* InitAtomicBoolean(AtomicBoolean* self)
     {
         *(sbyte*) self = 0;
-        cyd((YHLocker*) ((int) self + 4));
+        InitLocker((YHLocker*) ((int) self + 4));
         return self;
     }
 
     internal static unsafe void DestroyAtomicBoolean(AtomicBoolean* self)
     {
-        cye((YHLocker*) ((int) self + 4));
+        DestroyLocker((YHLocker*) ((int) self + 4));
     }
 
     /// <summary>
@@ -257,13 +253,13 @@ internal partial class Module1
     internal static unsafe AtomicInteger* InitAtomicInteger(AtomicInteger* self)
     {
         *(int*) self = 0;
-        cyd((YHLocker*) ((int) self + 4));
+        InitLocker((YHLocker*) ((int) self + 4));
         return self;
     }
 
     internal static unsafe void DestroyAtomicInteger(AtomicInteger* self)
     {
-        cye((YHLocker*) ((int) self + 4));
+        DestroyLocker((YHLocker*) ((int) self + 4));
     }
 
     internal static unsafe void DestroyTcp(YHTCP* self)
@@ -272,7 +268,7 @@ internal partial class Module1
 
     internal static unsafe void* TcpThreadProc(YHTCP* self)
     {
-        fnw(self);
+        RunTcpThread(self);
         return null;
     }
 
@@ -294,13 +290,12 @@ internal partial class Module1
 
     internal static unsafe int SendTcp(YHTCP* self, sbyte* buffer, int size)
     {
-        int   result = fnz(self, buffer, size);
-        return result;
+        return SendTcpCore(self, buffer, size);
     }
 
     internal static unsafe void SetProcessEnabled(YHTCP* self, [MarshalAs(UnmanagedType.U1)] bool flag)
     {
-        fnl((AtomicBoolean*) ((int) self + 108), flag);
+        SetAtomicBoolean((AtomicBoolean*) ((int) self + 108), flag);
     }
 
     /// <summary>
@@ -312,20 +307,20 @@ internal partial class Module1
     internal static unsafe bool CheckDelivery(YHTCP* self, int timeout)
     {
         bool result;
-        if (fnk((AtomicBoolean*) ((int) self + 108)))
+        if (GetAtomicBoolean((AtomicBoolean*) ((int) self + 108)))
         {
             ResetDelivery(self);
             result = true;
         }
         else
         {
-            int elapsed = fno((AtomicInteger*) ((int) self + 136), timeout);
+            int elapsed = AddAtomicInteger((AtomicInteger*) ((int) self + 136), timeout);
             // When the limit is reached, fmr is called with (1, 0) and the counter is reset, so
             // the next interval starts from zero.
             if (elapsed >= *(int*) ((int) self + 40))
             {
                 fmr((YHNet*) self, 1, 0);
-                fnp((AtomicInteger*) ((int) self + 136));
+                ResetAtomicInteger((AtomicInteger*) ((int) self + 136));
                 result = false;
             }
             else
@@ -338,8 +333,8 @@ internal partial class Module1
 
     internal static unsafe void ResetDelivery(YHTCP* self)
     {
-        fnj((AtomicBoolean*) ((int) self + 108));
-        fnp((AtomicInteger*) ((int) self + 136));
+        ResetAtomicBoolean((AtomicBoolean*) ((int) self + 108));
+        ResetAtomicInteger((AtomicInteger*) ((int) self + 136));
     }
 
     internal static void mStdFun2()
@@ -348,19 +343,18 @@ internal partial class Module1
 
     internal static int TestFunc(int a)
     {
-        int   result = a;
-        return result;
+        return a;
     }
 
     /// <summary>
     /// The value at offset 28 is an initial delay and offset 32 is the period, both handed to cyw
-    /// as wait times. fom runs once after the delay and then once per period. The thread exits as
+    /// as wait times. OnTimer runs once after the delay and then once per period. The thread exits as
     /// soon as cyw reports stop.
     /// </summary>
     internal static unsafe void* TimerThreadProc(YHTimer* self)
     {
         bool stopped = false;
-        // A delay of 0 or less skips the first wait, so the loop's wait comes before the first fom
+        // A delay of 0 or less skips the first wait, so the loop's wait comes before the first OnTimer
         // call.
         if (*(int*) ((int) self + 28) > 0)
         {
@@ -369,7 +363,7 @@ internal partial class Module1
             {
                 return null;
             }
-            fom(self);
+            OnTimer(self);
         }
         // Each cycle waits pollWait in cyv and then remainingWait in cyw, and the two add up to
         // the period. Example: period 250 gives 100 + 150.
@@ -387,7 +381,7 @@ internal partial class Module1
             // Yields the rest of the time slice on every cycle, including the cycles that continue
             // early.
             Sleep(0);
-            // A true result from cyv skips the rest of this cycle, so no cyw wait and no fom call
+            // A true result from cyv skips the rest of this cycle, so no cyw wait and no OnTimer call
             // happen until it returns false.
             if (cyv((YHThread*) self, (uint) pollWait))
             {
@@ -398,7 +392,7 @@ internal partial class Module1
             {
                 break;
             }
-            fom(self);
+            OnTimer(self);
         }
         return null;
     }
@@ -411,7 +405,7 @@ internal partial class Module1
     internal static unsafe bool IsNotSet(std.xf* self)
     {
         int   flag;
-        if (!fdc((std.yp*) self))
+        if (!IsSet((std.yp*) self))
         {
             flag = 1;
         }
@@ -419,31 +413,28 @@ internal partial class Module1
         {
             flag = 0;
         }
-        bool result = flag != 0;
-        return result;
+        return flag != 0;
     }
 
     internal static unsafe std.xf* InitBase(std.xf* self)
     {
-        fad((std.yp*) self);
+        InitInner((std.yp*) self);
         return self;
     }
 
     internal static unsafe void AssignBase(std.xf* self, std.xf* _Right)
     {
-        fot((std.yp*) self, (std.yp*) _Right);
+        AssignInner((std.yp*) self, (std.yp*) _Right);
     }
 
     internal static unsafe std.xf* ForwardBase(std.xf* _Arg)
     {
-        std.xf* result = _Arg;
-        return result;
+        return _Arg;
     }
 
     internal static unsafe std.yp* ForwardInner(std.yp* _Arg)
     {
-        std.yp* result = _Arg;
-        return result;
+        return _Arg;
     }
 
     internal static unsafe void DestroyUdp(YHUDP* self)
@@ -466,16 +457,16 @@ internal partial class Module1
         {
             // Host, port and mode are stored before the socket is created, because the reopen
             // method reads the mode back from offset 84.
-            czt((std.ext_string*) ((int) self + 56), host);
+            AssignString((std.ext_string*) ((int) self + 56), host);
             *(int*) ((int) self + 80)  = port;
             *(bool*) ((int) self + 84) = asP2P;
             if (asP2P)
             {
-                created = fpc(self);
+                created = OpenUdpP2P(self);
             }
             else
             {
-                created = fpb(self);
+                created = OpenUdp(self);
             }
             result = created;
         }
@@ -503,7 +494,7 @@ internal partial class Module1
 
     internal static unsafe void* UdpThreadProc(YHUDP* self)
     {
-        fpg(self);
+        RunUdpThread(self);
         return null;
     }
 
@@ -516,11 +507,11 @@ internal partial class Module1
         CloseUdp(self);
         if (*(byte*) ((int) self + 84) != 0)
         {
-            fpc(self);
+            OpenUdpP2P(self);
         }
         else
         {
-            fpb(self);
+            OpenUdp(self);
         }
     }
 
@@ -542,16 +533,16 @@ internal partial class Module1
         }
         else
         {
-            czt((std.ext_string*) ((int) self + 56), host);
+            AssignString((std.ext_string*) ((int) self + 56), host);
             *(int*) ((int) self + 80)  = port;
             *(bool*) ((int) self + 84) = asP2P;
             if (asP2P)
             {
-                created = fpq(self);
+                created = OpenUdp2P2P(self);
             }
             else
             {
-                created = fpp(self);
+                created = OpenUdp2(self);
             }
             result = created;
         }
@@ -581,7 +572,7 @@ internal partial class Module1
 
     internal static unsafe void* Udp2ThreadProc(YHUDP2* self)
     {
-        fpu(self);
+        RunUdp2Thread(self);
         return null;
     }
 
@@ -593,11 +584,11 @@ internal partial class Module1
         CloseUdp2(self);
         if (*(byte*) ((int) self + 84) != 0)
         {
-            fpq(self);
+            OpenUdp2P2P(self);
         }
         else
         {
-            fpp(self);
+            OpenUdp2(self);
         }
     }
 
@@ -611,10 +602,9 @@ internal partial class Module1
         int   value = 0;
         for (int pos = start_idx; pos <= end_idx; pos = pos + 1)
         {
-            value = value * 10 + (*(sbyte*) (str + pos) - 48);
+            value = value * 10 + (*(str + pos) - 48);
         }
-        int result = value;
-        return result;
+        return value;
     }
 
     internal static unsafe int ip_to_int(sbyte* ip)
@@ -625,10 +615,9 @@ internal partial class Module1
         pos = 0;
         result = 0;
         octet = 3;
-        int value;
         while (true)
         {
-            ch = *(sbyte*) (ip + pos);
+            ch = *(ip + pos);
             if (ch == 0)
             {
                 // The last part is added only while a byte position is still left (octet >= 0).
@@ -651,8 +640,7 @@ internal partial class Module1
             }
             pos = pos + 1;
         }
-        value = result;
-        return value;
+        return result;
     }
 
     /// <summary>
@@ -683,7 +671,7 @@ internal partial class Module1
     {
         if (*(int*) ((int) self + 4) != 0)
         {
-            hzc(*(int*) ((int) self + 4));
+            ReleasePointer(*(int*) ((int) self + 4));
             *(int*) ((int) self + 4) = 0;
         }
         *(short*) self = 0;
@@ -715,14 +703,12 @@ internal partial class Module1
         {
             flag = 0;
         }
-        bool result = flag != 0;
-        return result;
+        return flag != 0;
     }
 
     internal static unsafe s_t_field** FieldIteratorValue(std.nl* self)
     {
-        s_t_field** result = FieldConstIteratorValue((std.nk*) self);
-        return result;
+        return FieldConstIteratorValue((std.nk*) self);
     }
 
     /// <summary>
@@ -748,22 +734,19 @@ internal partial class Module1
         {
             flag = 0;
         }
-        bool result = flag != 0;
-        return result;
+        return flag != 0;
     }
 
     internal static unsafe std.nl* FieldVectorEnd(std.nm* self, std.nl* iterator)
     {
         InitFieldIterator(iterator, *FieldVectorLastMutable((std.nn*) self), (std._Container_base0*) FieldVectorData((std.nn*) self));
-        std.nl* result = iterator;
-        return result;
+        return iterator;
     }
 
     internal static unsafe std.nl* FieldVectorBegin(std.nm* self, std.nl* iterator)
     {
         InitFieldIterator(iterator, *FieldVectorFirstMutable((std.nn*) self), (std._Container_base0*) FieldVectorData((std.nn*) self));
-        std.nl* result = iterator;
-        return result;
+        return iterator;
     }
 
     internal static unsafe void DestroyFieldVector(std.nm* self)
@@ -778,7 +761,7 @@ internal partial class Module1
     [return: MarshalAs(UnmanagedType.U1)]
     internal static unsafe bool FieldIteratorEqual(std.nk* self, std.nk* _Right)
     {
-        if (czj((std._Iterator_base0*) self) != czj((std._Iterator_base0*) _Right))
+        if (GetIteratorContainer((std._Iterator_base0*) self) != GetIteratorContainer((std._Iterator_base0*) _Right))
         {
             CheckFieldIterators(self, _Right);
         }
@@ -791,21 +774,18 @@ internal partial class Module1
         {
             flag = 0;
         }
-        bool result = flag != 0;
-        return result;
+        return flag != 0;
     }
 
     internal static unsafe s_t_field** FieldConstIteratorValue(std.nk* self)
     {
-        s_t_field** result = *(s_t_field***) self;
-        return result;
+        return *(s_t_field***) self;
     }
 
     internal static unsafe std.nl* IncrementFieldIterator(std.nl* self)
     {
         IncrementFieldConstIterator((std.nk*) self);
-        std.nl* result = self;
-        return result;
+        return self;
     }
 
     internal static unsafe std.nl* InitFieldIterator(std.nl* self, s_t_field** _Parg, std._Container_base0* _Pvector)
@@ -819,37 +799,32 @@ internal partial class Module1
     /// </summary>
     internal static unsafe s_t_field*** FieldVectorLast(std.nn* self)
     {
-        s_t_field*** result = (s_t_field***) ((int) FieldVectorDataConst(self) + 4);
-        return result;
+        return (s_t_field***) ((int) FieldVectorDataConst(self) + 4);
     }
 
     internal static unsafe s_t_field*** FieldVectorLastMutable(std.nn* self)
     {
-        s_t_field*** result = (s_t_field***) ((int) FieldVectorData(self) + 4);
-        return result;
+        return (s_t_field***) ((int) FieldVectorData(self) + 4);
     }
 
     internal static unsafe s_t_field*** FieldVectorFirst(std.nn* self)
     {
-        s_t_field*** result = (s_t_field***) FieldVectorDataConst(self);
-        return result;
+        return (s_t_field***) FieldVectorDataConst(self);
     }
 
     internal static unsafe s_t_field*** FieldVectorFirstMutable(std.nn* self)
     {
-        s_t_field*** result = (s_t_field***) FieldVectorData(self);
-        return result;
+        return (s_t_field***) FieldVectorData(self);
     }
 
     internal static unsafe std.no* FieldVectorData(std.nn* self)
     {
-        std.no* result = FieldPairDataMutable((std.nq*) self);
-        return result;
+        return FieldPairDataMutable((std.nq*) self);
     }
 
     internal static unsafe void OrphanFieldVector(std.nn* self)
     {
-        czg((std._Container_base0*) FieldVectorData(self));
+        OrphanContainerIterators((std._Container_base0*) FieldVectorData(self));
     }
 
     internal static unsafe std.nn* InitFieldVector(std.nn* self, std.np* _Al)
@@ -889,8 +864,7 @@ internal partial class Module1
 
     internal static unsafe std.no* FieldPairDataMutable(std.nq* self)
     {
-        std.no* result = (std.no*) self;
-        return result;
+        return (std.no*) self;
     }
 
     internal static unsafe void CheckFieldIterators(std.nk* self, std.nk* other)
@@ -903,14 +877,13 @@ internal partial class Module1
     internal static unsafe std.nk* IncrementFieldConstIterator(std.nk* self)
     {
         *(int*) self = *(int*) self + 4;
-        std.nk* result = self;
-        return result;
+        return self;
     }
 
     internal static unsafe std.nk* InitFieldConstIterator(std.nk* self, s_t_field** _Parg, std._Container_base0* _Pvector)
     {
         *(s_t_field***) self = _Parg;
-        czi((std._Iterator_base0*) self, _Pvector);
+        AdoptIterator((std._Iterator_base0*) self, _Pvector);
         return self;
     }
 
@@ -921,37 +894,32 @@ internal partial class Module1
 
     internal static unsafe s_t_field*** FieldVectorEndOfStorage(std.nn* self)
     {
-        s_t_field*** result = (s_t_field***) ((int) FieldVectorData(self) + 8);
-        return result;
+        return (s_t_field***) ((int) FieldVectorData(self) + 8);
     }
 
     internal static unsafe std.no* FieldVectorDataConst(std.nn* self)
     {
-        std.no* result = FieldPairDataConst((std.nq*) self);
-        return result;
+        return FieldPairDataConst((std.nq*) self);
     }
 
     internal static unsafe std.nr* FieldVectorAllocator(std.nn* self)
     {
-        std.nr* result = FieldPairAllocator((std.nq*) self);
-        return result;
+        return FieldPairAllocator((std.nq*) self);
     }
 
     internal static unsafe std.no* FieldPairDataConst(std.nq* self)
     {
-        std.no* result = (std.no*) self;
-        return result;
+        return (std.no*) self;
     }
 
     internal static unsafe std.nr* FieldPairAllocator(std.nq* self)
     {
-        std.nr* result = (std.nr*) self;
-        return result;
+        return (std.nr*) self;
     }
 
     internal static unsafe void DeallocateFields(std.np* self, s_t_field** _Ptr, uint _Count)
     {
-        fst(_Ptr, _Count);
+        Deallocate(_Ptr, _Count);
     }
 
     internal static unsafe std.nq* InitFieldPair(std.nq* self, std._One_then_variadic_args_t tag, std.np* _Val1)
@@ -981,22 +949,18 @@ internal partial class Module1
 
     internal static unsafe std.nr* CopyFieldAllocator(std.nr* self, std.np* _Right)
     {
-        dia((std.np*) self, _Right);
+        CopyFieldAllocatorBase((std.np*) self, _Right);
         return self;
     }
 
     internal static unsafe std.np* ForwardFieldAllocator(std.np* _Arg)
     {
-        std.np* result = _Arg;
-        return result;
+        return _Arg;
     }
 
     internal static unsafe std._Scalar_ptr_iterator_tag GetFieldIteratorTag(s_t_field** first, s_t_field** last)
     {
-        std._Scalar_ptr_iterator_tag result;
-        std._Scalar_ptr_iterator_tag tag = default(std._Scalar_ptr_iterator_tag);
-        result = tag;
-        return result;
+        return default(std._Scalar_ptr_iterator_tag);
     }
 
     internal static unsafe void DestroyFields(s_t_field** _First, s_t_field** _Last, std.nr* _Al, std._Scalar_ptr_iterator_tag tag)
@@ -1038,7 +1002,7 @@ internal partial class Module1
 
     internal static unsafe void DestroyValueDeque(std.adn* self)
     {
-        ftx((std.ado*) self);
+        DestroyValueDequeCore((std.ado*) self);
     }
 
     /// <summary>
@@ -1046,14 +1010,13 @@ internal partial class Module1
     /// </summary>
     internal static unsafe int JsonArraySize(JsonArray* self)
     {
-        int   result = (int) ghb((Json.Value*) self);
-        return result;
+        return (int) JsonValueSize((Json.Value*) self);
     }
 
     [SpecialName]
     internal static unsafe std.adn* AssignValueDeque(std.adn* self, std.adn* _Right)
     {
-        fui((std.ado*) self, (std.ado*) _Right);
+        AssignValueDequeCore((std.ado*) self, (std.ado*) _Right);
         return self;
     }
 
@@ -1064,8 +1027,7 @@ internal partial class Module1
 
     internal static unsafe std.adr* GetErrorAllocator(std.adv* self)
     {
-        std.adr* result = ErrorPairAllocator((std.ady*) self);
-        return result;
+        return ErrorPairAllocator((std.ady*) self);
     }
 
     internal static unsafe void DestroyErrorDequeAlloc(std.ady* self)
@@ -1095,8 +1057,7 @@ internal partial class Module1
 
     internal static unsafe std.adr* ErrorPairAllocator(std.ady* self)
     {
-        std.adr* result = (std.adr*) self;
-        return result;
+        return (std.adr*) self;
     }
 
     internal static unsafe void DeallocateErrorMap(std.aed* self, Json.Reader.ErrorInfo** _Ptr, uint _Count)
@@ -1107,8 +1068,7 @@ internal partial class Module1
     internal static unsafe std.adw* CopyErrorAllocator(std.adw* self, std.adw* _Al)
     {
         CopyErrorAllocatorBase(self, _Al);
-        std.adw* result = self;
-        return result;
+        return self;
     }
 
     internal static unsafe void DeallocateErrors(std.adr* self, Json.Reader.ErrorInfo* _Ptr, uint _Count)
@@ -1128,38 +1088,32 @@ internal partial class Module1
     /// </summary>
     internal static unsafe uint* ErrorDequeSize(std.adv* self)
     {
-        uint* result = (uint*) ((int) ErrorDequeVal(self) + 16);
-        return result;
+        return (uint*) ((int) ErrorDequeVal(self) + 16);
     }
 
     internal static unsafe uint* ErrorDequeOffset(std.adv* self)
     {
-        uint* result = (uint*) ((int) ErrorDequeVal(self) + 12);
-        return result;
+        return (uint*) ((int) ErrorDequeVal(self) + 12);
     }
 
     internal static unsafe uint* ErrorDequeMapSize(std.adv* self)
     {
-        uint* result = (uint*) ((int) ErrorDequeValMutable(self) + 8);
-        return result;
+        return (uint*) ((int) ErrorDequeValMutable(self) + 8);
     }
 
     internal static unsafe Json.Reader.ErrorInfo*** ErrorDequeMap(std.adv* self)
     {
-        Json.Reader.ErrorInfo*** result = (Json.Reader.ErrorInfo***) ((int) ErrorDequeValMutable(self) + 4);
-        return result;
+        return (Json.Reader.ErrorInfo***) ((int) ErrorDequeValMutable(self) + 4);
     }
 
     internal static unsafe std.aeb* ErrorDequeVal(std.adv* self)
     {
-        std.aeb* result = ErrorPairVal((std.ady*) self);
-        return result;
+        return ErrorPairVal((std.ady*) self);
     }
 
     internal static unsafe std.adr* GetErrorAllocatorMutable(std.adv* self)
     {
-        std.adr* result = ErrorPairAllocatorMutable((std.ady*) self);
-        return result;
+        return ErrorPairAllocatorMutable((std.ady*) self);
     }
 
     internal static unsafe void DeallocateValueMap(std.aef* self, Json.Value*** _Ptr, uint _Count)
@@ -1174,26 +1128,22 @@ internal partial class Module1
 
     internal static unsafe uint* ValueDequeMapSize(std.adx* self)
     {
-        uint* result = (uint*) ((int) ValueDequeValMutable(self) + 8);
-        return result;
+        return (uint*) ((int) ValueDequeValMutable(self) + 8);
     }
 
     internal static unsafe Json.Value**** ValueDequeMap(std.adx* self)
     {
-        Json.Value**** result = (Json.Value****) ((int) ValueDequeValMutable(self) + 4);
-        return result;
+        return (Json.Value****) ((int) ValueDequeValMutable(self) + 4);
     }
 
     internal static unsafe std.aeg* GetValueAllocator(std.adx* self)
     {
-        std.aeg* result = ValuePairAllocator((std.adz*) self);
-        return result;
+        return ValuePairAllocator((std.adz*) self);
     }
 
     internal static unsafe std.aeg* GetValueAllocatorMutable(std.adx* self)
     {
-        std.aeg* result = ValuePairAllocatorMutable((std.adz*) self);
-        return result;
+        return ValuePairAllocatorMutable((std.adz*) self);
     }
 
     /// <summary>
@@ -1211,8 +1161,7 @@ internal partial class Module1
         {
             flag = 0;
         }
-        bool result = flag != 0;
-        return result;
+        return flag != 0;
     }
 
     [return: MarshalAs(UnmanagedType.U1)]
@@ -1227,8 +1176,7 @@ internal partial class Module1
         {
             flag = 0;
         }
-        bool result = flag != 0;
-        return result;
+        return flag != 0;
     }
 
     internal static unsafe void DeallocateProxy(std.ael* self, std._Container_proxy* _Ptr, uint _Count)
@@ -1238,48 +1186,42 @@ internal partial class Module1
 
     internal static unsafe std._Container_proxy* AllocateProxy(std.ael* self, uint _Count)
     {
-        std._Container_proxy* result = AllocateProxyCore((std.aep*) self, _Count);
-        return result;
+        return AllocateProxyCore((std.aep*) self, _Count);
     }
 
     internal static unsafe std.aeb* ErrorPairVal(std.ady* self)
     {
-        std.aeb* result = (std.aeb*) self;
-        return result;
+        return (std.aeb*) self;
     }
 
     internal static unsafe std.adr* ErrorPairAllocatorMutable(std.ady* self)
     {
-        std.adr* result = (std.adr*) self;
-        return result;
+        return (std.adr*) self;
     }
 
     internal static unsafe void AdoptErrorDequeIterator(std.adq* self, std.aeb* _Pdeque)
     {
-        cst((std._Iterator_base12*) self, (std._Container_base12*) _Pdeque);
+        AdoptIterator((std._Iterator_base12*) self, (std._Container_base12*) _Pdeque);
     }
 
     internal static unsafe void DeallocateErrorPointers(std.aem* self, Json.Reader.ErrorInfo** _Ptr, uint _Count)
     {
-        fxm(_Ptr, _Count);
+        Deallocate(_Ptr, _Count);
     }
 
     internal static unsafe uint* ErrorDequeSizeMutable(std.adv* self)
     {
-        uint* result = (uint*) ((int) ErrorDequeValMutable(self) + 16);
-        return result;
+        return (uint*) ((int) ErrorDequeValMutable(self) + 16);
     }
 
     internal static unsafe uint* ErrorDequeOffsetMutable(std.adv* self)
     {
-        uint* result = (uint*) ((int) ErrorDequeValMutable(self) + 12);
-        return result;
+        return (uint*) ((int) ErrorDequeValMutable(self) + 12);
     }
 
     internal static unsafe std.aeb* ErrorDequeValMutable(std.adv* self)
     {
-        std.aeb* result = ErrorPairValMutable((std.ady*) self);
-        return result;
+        return ErrorPairValMutable((std.ady*) self);
     }
 
     internal static unsafe void OrphanErrorDeque(std.adv* self)
@@ -1289,38 +1231,33 @@ internal partial class Module1
 
     internal static unsafe std._Container_proxy** ErrorDequeProxy(std.adv* self)
     {
-        std._Container_proxy** result = (std._Container_proxy**) ErrorDequeValMutable(self);
-        return result;
+        return (std._Container_proxy**) ErrorDequeValMutable(self);
     }
 
     internal static unsafe uint ErrorDequeBlock(std.adv* self, uint _Off)
     {
-        uint   result = ErrorDequeBlockIndex(ErrorDequeVal(self), _Off);
-        return result;
+        return ErrorDequeBlockIndex(ErrorDequeVal(self), _Off);
     }
 
     internal static unsafe std.aeg* ValuePairAllocator(std.adz* self)
     {
-        std.aeg* result = (std.aeg*) self;
-        return result;
+        return (std.aeg*) self;
     }
 
     internal static unsafe std.aeg* ValuePairAllocatorMutable(std.adz* self)
     {
-        std.aeg* result = (std.aeg*) self;
-        return result;
+        return (std.aeg*) self;
     }
 
     internal static unsafe void DeallocateValuePointerArrays(std.aen* self, Json.Value*** _Ptr, uint _Count)
     {
-        fxn(_Ptr, _Count);
+        Deallocate(_Ptr, _Count);
     }
 
     internal static unsafe std.aek* CopyValueAllocator(std.aek* self, std.aek* _Al)
     {
         CopyValueAllocatorBase(self, _Al);
-        std.aek* result = self;
-        return result;
+        return self;
     }
 
     internal static unsafe std.aeg* ConvertValueAllocator(std.aeg* self, std.aek* _Right)
@@ -1331,38 +1268,32 @@ internal partial class Module1
 
     internal static unsafe uint* ValueDequeSize(std.adx* self)
     {
-        uint* result = (uint*) ((int) ValueDequeVal(self) + 16);
-        return result;
+        return (uint*) ((int) ValueDequeVal(self) + 16);
     }
 
     internal static unsafe uint* ValueDequeSizeMutable(std.adx* self)
     {
-        uint* result = (uint*) ((int) ValueDequeValMutable(self) + 16);
-        return result;
+        return (uint*) ((int) ValueDequeValMutable(self) + 16);
     }
 
     internal static unsafe uint* ValueDequeOffset(std.adx* self)
     {
-        uint* result = (uint*) ((int) ValueDequeVal(self) + 12);
-        return result;
+        return (uint*) ((int) ValueDequeVal(self) + 12);
     }
 
     internal static unsafe uint* ValueDequeOffsetMutable(std.adx* self)
     {
-        uint* result = (uint*) ((int) ValueDequeValMutable(self) + 12);
-        return result;
+        return (uint*) ((int) ValueDequeValMutable(self) + 12);
     }
 
     internal static unsafe std.aec* ValueDequeVal(std.adx* self)
     {
-        std.aec* result = ValuePairVal((std.adz*) self);
-        return result;
+        return ValuePairVal((std.adz*) self);
     }
 
     internal static unsafe std.aec* ValueDequeValMutable(std.adx* self)
     {
-        std.aec* result = ValuePairValMutable((std.adz*) self);
-        return result;
+        return ValuePairValMutable((std.adz*) self);
     }
 
     internal static unsafe void OrphanValueDeque(std.adx* self)
@@ -1372,24 +1303,22 @@ internal partial class Module1
 
     internal static unsafe std._Container_proxy** ValueDequeProxy(std.adx* self)
     {
-        std._Container_proxy** result = (std._Container_proxy**) ValueDequeValMutable(self);
-        return result;
+        return (std._Container_proxy**) ValueDequeValMutable(self);
     }
 
     internal static unsafe uint ValueDequeBlock(std.adx* self, uint _Off)
     {
-        uint   result = ValueDequeBlockIndex(ValueDequeVal(self), _Off);
-        return result;
+        return ValueDequeBlockIndex(ValueDequeVal(self), _Off);
     }
 
     internal static unsafe void DeallocateValuePointers(std.aek* self, Json.Value** _Ptr, uint _Count)
     {
-        fxo(_Ptr, _Count);
+        Deallocate(_Ptr, _Count);
     }
 
     internal static unsafe void DeallocateErrorInfos(std.adw* self, Json.Reader.ErrorInfo* _Ptr, uint _Count)
     {
-        fxp(_Ptr, _Count);
+        Deallocate(_Ptr, _Count);
     }
 
     [SpecialName]
@@ -1400,19 +1329,17 @@ internal partial class Module1
 
     internal static unsafe std._Container_proxy* AllocateProxyCore(std.aep* self, uint _Count)
     {
-        std._Container_proxy* result = fxq(_Count, 0, true);
-        return result;
+        return Allocate(_Count, 0, true);
     }
 
     internal static unsafe void DeallocateProxyCore(std.aep* self, std._Container_proxy* _Ptr, uint _Count)
     {
-        fxr(_Ptr, _Count);
+        Deallocate(_Ptr, _Count);
     }
 
     internal static unsafe std.aeb* ErrorPairValMutable(std.ady* self)
     {
-        std.aeb* result = (std.aeb*) self;
-        return result;
+        return (std.aeb*) self;
     }
 
     /// <summary>
@@ -1421,25 +1348,22 @@ internal partial class Module1
     /// </summary>
     internal static unsafe uint ErrorDequeBlockIndex(std.aeb* self, uint _Off)
     {
-        uint   result = _Off & (uint) (*(int*) ((int) self + 8) - 1);
-        return result;
+        return _Off & (uint) (*(int*) ((int) self + 8) - 1);
     }
 
     internal static unsafe std.aec* ValuePairVal(std.adz* self)
     {
-        std.aec* result = (std.aec*) self;
-        return result;
+        return (std.aec*) self;
     }
 
     internal static unsafe std.aec* ValuePairValMutable(std.adz* self)
     {
-        std.aec* result = (std.aec*) self;
-        return result;
+        return (std.aec*) self;
     }
 
     internal static unsafe void AdoptValueDequeIterator(std.aea* self, std.aec* _Pdeque)
     {
-        cst((std._Iterator_base12*) self, (std._Container_base12*) _Pdeque);
+        AdoptIterator((std._Iterator_base12*) self, (std._Container_base12*) _Pdeque);
     }
 
     /// <summary>
@@ -1448,8 +1372,7 @@ internal partial class Module1
     /// </summary>
     internal static unsafe uint ValueDequeBlockIndex(std.aec* self, uint _Off)
     {
-        uint   result = _Off / 4 & (uint) (*(int*) ((int) self + 8) - 1);
-        return result;
+        return _Off / 4 & (uint) (*(int*) ((int) self + 8) - 1);
     }
 
     [SpecialName]
