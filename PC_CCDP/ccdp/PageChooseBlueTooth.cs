@@ -449,15 +449,15 @@ namespace PC_CCDP.ccdp
         /// </summary>
         private void buttonWifi_Click(object sender, EventArgs e)
         {
-            var mac = DeviceManager.Manager.BlueTooth.QueryWifiName();
-            if (string.IsNullOrEmpty(mac))
+            var wifiList = DeviceManager.Manager.BlueTooth.QueryWifiName();
+            if (string.IsNullOrEmpty(wifiList))
             {
                 YMessageBox.ShowInformation(YTextMap.Get(YStrings.Bluetooth.ManualWifi));
                 return;
             }
             try
             {
-                var status = Wifi.GetWifiStatus(mac);
+                var status = Wifi.GetWifiStatus(wifiList);
                 switch (status)
                 {
                     case "error":
@@ -465,7 +465,7 @@ namespace PC_CCDP.ccdp
                         YMessageBox.ShowInformation(YTextMap.Get(YStrings.Bluetooth.ManualWifi));
                         break;
                     case "ok":
-                        var connected = Wifi.GetWifiConnectedInfo(mac);
+                        var connected = Wifi.GetWifiConnectedInfo(wifiList);
                         if (!string.IsNullOrEmpty(connected))
                         {
                             textBoxWifiName.Text = connected;

@@ -89,16 +89,16 @@ namespace PC_CCDP.ccdp
 
         private void InitializeControls()
         {
-            string wifiName = DeviceManager.Manager.BlueTooth.QueryWifiName();
-            // With no name from the device, the list stays as it is.
-            if(string.IsNullOrEmpty(wifiName))
+            string wifiList = DeviceManager.Manager.BlueTooth.QueryWifiName();
+            // With no list from the device, the page stays as it is.
+            if(string.IsNullOrEmpty(wifiList))
             {
                 return;
             }
 
             try
             {
-                string query = Wifi.GetWifiStatus(wifiName);
+                string query = Wifi.GetWifiStatus(wifiList);
                 if (query == "error")
                 {
                     return;
@@ -109,7 +109,7 @@ namespace PC_CCDP.ccdp
                 }
                 else if(query == "ok")
                 {
-                    List<WifiInfo> l = Wifi.GetWifiInfoList(wifiName);
+                    List<WifiInfo> l = Wifi.GetWifiInfoList(wifiList);
                     // Keeps the first entry for each name, not the strongest: A(-70), B(-50),
                     // A(-40) gives A(-70), B(-50).
                     List<WifiInfo> list = l.Where((x, i) => l.FindIndex(z => z.Name == x.Name) == i).ToList();
