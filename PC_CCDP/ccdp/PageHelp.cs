@@ -77,12 +77,12 @@ namespace PC_CCDP.ccdp
         {
             ccdpTitleBar.Xbuilder
                 .SetTitle(YTextMap.Get(YStrings.Title.Help), 128, 128)
-                .SetLeftImage(Properties.Resources.backward, 20, (item, isTextOrNull) =>
+                .SetLeftImage(Properties.Resources.backward, 20, (item, left) =>
                 {
                     OnTitleLeftClick();
                     return true;
                 })
-                .SetRightText(YTextMap.Get(YStrings.Business.ViewPicture), 12, (item, isTextOrNull) =>
+                .SetRightText(YTextMap.Get(YStrings.Business.ViewPicture), 12, (item, left) =>
                 {
                     OnTitleRightClick();
                     return true;

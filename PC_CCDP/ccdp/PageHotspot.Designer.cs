@@ -57,7 +57,7 @@ namespace PC_CCDP.ccdp
             this.buttonStop.TabIndex = 12;
             this.buttonStop.Text = "关闭";
             this.buttonStop.UseVisualStyleBackColor = true;
-            this.buttonStop.Click += new System.EventHandler(this.button1_Click);
+            this.buttonStop.Click += new System.EventHandler(this.buttonStop_Click);
             // 
             // textBoxWifiName
             // 

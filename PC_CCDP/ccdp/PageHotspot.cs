@@ -98,7 +98,7 @@ namespace PC_CCDP.ccdp
         /// <summary>
         /// Stops the hotspot, then reads the state back rather than assuming it is now off.
         /// </summary>
-        private void button1_Click(object sender, EventArgs e)
+        private void buttonStop_Click(object sender, EventArgs e)
         {
             DeviceManager.Manager.BlueTooth.StopHotspot();
 
