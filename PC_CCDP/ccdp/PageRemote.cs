@@ -71,11 +71,10 @@ namespace PC_CCDP.ccdp
 
             public bool Expire()
             {
-                var time1 = this.Time;
-                var time2 = new TimeSpan(DateTime.Now.Ticks);
-                var time3 = new TimeSpan(this.Time.Ticks);
-                var result = time2.Subtract(time3);
-                if (result.TotalSeconds > 10)
+                var now = new TimeSpan(DateTime.Now.Ticks);
+                var lastSeen = new TimeSpan(this.Time.Ticks);
+                var elapsed = now.Subtract(lastSeen);
+                if (elapsed.TotalSeconds > 10)
                 {
                     return true;
                 }
