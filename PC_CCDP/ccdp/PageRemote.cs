@@ -191,7 +191,7 @@ namespace PC_CCDP.ccdp
             }
             if (what == WhatDetect)
             {
-                HandleDetec((string)param[0], (IPEndPoint)param[1]);
+                HandleDetect((string)param[0], (IPEndPoint)param[1]);
             }
             else if (what == WhatConnect)
             {
@@ -254,7 +254,7 @@ namespace PC_CCDP.ccdp
             }
         }
 
-        private void HandleDetec(string message, IPEndPoint endpoint)
+        private void HandleDetect(string message, IPEndPoint endpoint)
         {
             // Any detector reply hides the scanning layer, even one that is not a "search" reply.
             _mLayer.HideOpaqueLayer(0, false);
