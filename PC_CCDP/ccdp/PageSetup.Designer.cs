@@ -57,7 +57,7 @@ namespace PC_CCDP.ccdp
         private void InitializeButtons()
         {
             CImageTextBuilder builder = new CImageTextBuilder();
-            CImageText fn_ble = builder
+            CImageText fn_bind = builder
                 .SetLeftImage(Properties.Resources.wlan)
                 .SetLeftText(YStrings.Setup.BindToDevice)
                 .Build(100, Width, 54, (it, lf) =>
@@ -74,7 +74,7 @@ namespace PC_CCDP.ccdp
                     _mMainForm.ShowPanel(MainFrame.PageSwitchSrv);
                 }, DockStyle.Top);
 
-            CImageText fn_device = builder
+            CImageText fn_bluetooth = builder
                 .SetLeftImage(Properties.Resources.bluetooth)
                 .SetLeftText(YStrings.Setup.Init)
                 .Build(102, Width, 54, (it, lf) =>
@@ -149,12 +149,12 @@ namespace PC_CCDP.ccdp
             panelContainer.Controls.Add(fn_net);
             if (YCache.Cache.Online && _fnClear != null)
                 panelContainer.Controls.Add(_fnClear);
-            panelContainer.Controls.Add(fn_device);
+            panelContainer.Controls.Add(fn_bluetooth);
             panelContainer.Controls.Add(fn_lang);
             if (!YCache.Cache.Online && fn_update != null)
                 panelContainer.Controls.Add(fn_update);
             panelContainer.Controls.Add(fn_server);
-            panelContainer.Controls.Add(fn_ble);
+            panelContainer.Controls.Add(fn_bind);
         }
 
         protected override void Dispose(bool disposing)
