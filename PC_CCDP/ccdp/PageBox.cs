@@ -482,29 +482,29 @@ namespace PC_CCDP.ccdp
         }
         private void OnImageTextItemClick(object sender, EventArgs e)
         {
-            object tmp = null;
+            object tag = null;
 
             // The picture and the caption carry the tile's item as Tag. A null Tag is ignored.
             PictureBox pictureBox = sender as PictureBox;
             if (pictureBox != null)
             {
-                tmp = pictureBox.Tag;
+                tag = pictureBox.Tag;
             }
             else
             {
                 Control lable = sender as Control;
                 if (lable != null)
                 {
-                    tmp = lable.Tag;
+                    tag = lable.Tag;
                 }
             }
-            if (tmp == null)
+            if (tag == null)
             {
                 return;
             }
             // Tags are set only to Item instances in the builders above, so the cast holds for
             // those controls.
-            var item = (Item)tmp;
+            var item = (Item)tag;
             ShowNext(item);
         }
         private void ShowNext(Item item)
