@@ -121,7 +121,7 @@ namespace PC_CCDP.ccdp
             // stays responsive while devices reply.
             Task.Factory.StartNew(() =>
             {
-                for (var a = 0; a < 15; a++)
+                for (var i = 0; i < 15; i++)
                 {
                     DeviceManager.Manager.Device.broadcast_detect_once();
                     Thread.Sleep(200);
@@ -173,11 +173,11 @@ namespace PC_CCDP.ccdp
             if (device == null)
                 return;
 
-            var d = device.DeviceName;
+            var name = device.DeviceName;
 
             // English UI with this name prefix asks for confirmation; No cancels the bind, Yes
             // binds as usual.
-            if (d.StartsWith("VALBEREL-C", StringComparison.CurrentCultureIgnoreCase) &&
+            if (name.StartsWith("VALBEREL-C", StringComparison.CurrentCultureIgnoreCase) &&
                 YTextMap.IsEng)
             {
                 var result = YMessageBox.ShowChooseYesNo(YTextMap.Get(YStrings.Tips.Question.SwitchToChineseApp));
@@ -185,7 +185,7 @@ namespace PC_CCDP.ccdp
                     return;
             }
 
-            labelDevice.Text = d;
+            labelDevice.Text = name;
 
             YCacheFunction.Device.SetDevice(device.DeviceName, device.DeviceId, device.Ip, (short) device.Port, device.Fpga);
             YCacheFunction.Device.SetValidDevice(true);
@@ -200,18 +200,18 @@ namespace PC_CCDP.ccdp
 
             // This stays true for a DeviceId already in the list, so repeated reports of one
             // device never add a second row.
-            var find = true;
+            var known = true;
             lock (_mLocker)
             {
                 var old = _mDeviceItem.Find((it) => { return it.DeviceId == device.DeviceId; });
                 if (old == null)
                 {
                     _mDeviceItem.Add(device);
-                    find = false;
+                    known = false;
                 }
             }
 
-            if (!find)
+            if (!known)
             {
                 var item = CreateItem(device);
                 // With DockStyle.Top, each newly added item docks above the earlier ones, so the

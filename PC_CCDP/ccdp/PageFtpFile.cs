@@ -151,9 +151,9 @@ namespace PC_CCDP.ccdp
             {
                 CheckNData(fileItems, ref targetList);
             }
-            foreach (var list1 in list)
+            foreach (FileItems fileItems in list)
             {
-                RemoveVisible(list1);
+                RemoveVisible(fileItems);
             }
 
             // Only the first top-level item is shown. If it is not visible, _mCurrentItem stays
@@ -176,13 +176,13 @@ namespace PC_CCDP.ccdp
             if (item == null || item.Children == null) return;
             for (int i = item.Children.Count - 1; i >= 0; i--)
             {
-                var ssitem = item.Children[i];
-                if (!ssitem.Visible)
+                var child = item.Children[i];
+                if (!child.Visible)
                 {
                     item.Children.RemoveAt(i);
                     continue;
                 }
-                RemoveVisible(ssitem);
+                RemoveVisible(child);
             }
         }
         
@@ -365,8 +365,8 @@ namespace PC_CCDP.ccdp
                 if (!fileItems.Attributes.Contain(ItemMarks.AttrPrivate)
                     || !fileItems.Attributes.GetBoolean(ItemMarks.AttrPrivate, false))
                 {
-                    var item1 = CreateTextLabel(fileItems);
-                    list.Add(item1);
+                    var label = CreateTextLabel(fileItems);
+                    list.Add(label);
                 }
             }
             // Reversed for the same reason as in ShowImageText: with Dock Top the last control
@@ -408,13 +408,13 @@ namespace PC_CCDP.ccdp
             // The overlay stays until OnInvokeMessage receives WhatDoneOpen, which the OpenFtp
             // callback posts through HandleMessage.
             _mLayer.ShowOpaqueLayer(panelWeb, 125, true);
-            var ssp = file.Text;
-            var ssh = item.Nodes.Hdp != null ? item.Nodes.Hdp.Text : "";
-            if (!string.IsNullOrEmpty(ssh))
+            var folder = file.Text;
+            var hdp = item.Nodes.Hdp != null ? item.Nodes.Hdp.Text : "";
+            if (!string.IsNullOrEmpty(hdp))
             {
-                ssp = ssh;
+                folder = hdp;
             }
-            YFtp.OpenFtp("ftp://" + mHost + ":" + mPort + "/" + ssp + "/0003",
+            YFtp.OpenFtp("ftp://" + mHost + ":" + mPort + "/" + folder + "/0003",
                 r => HandleMessage(WhatDoneOpen));
         }
         
