@@ -49,7 +49,7 @@ namespace PC_CCDP.ccdp
         /// <summary>
         /// MAC to the number of further counted lists it may be missing from before removal.
         /// </summary>
-        private readonly Dictionary<string, int> _mBluetoothInt = new Dictionary<string, int>();
+        private readonly Dictionary<string, int> _mBluetoothCountdown = new Dictionary<string, int>();
         private string _mBuffer;
         private Timer _mTimerTaskScan;
         private Timer _mTimerTaskScanWait;
@@ -718,13 +718,13 @@ namespace PC_CCDP.ccdp
                                 // list that lacks it takes one off. A device seen once and then
                                 // missing from three lists goes 3, 2, 1, 0 and is dropped. One
                                 // more sighting resets it to 3.
-                                if (!found && _mBluetoothInt.ContainsKey(btDevice.Key))
+                                if (!found && _mBluetoothCountdown.ContainsKey(btDevice.Key))
                                 {
-                                    _mBluetoothInt[btDevice.Key]--;
-                                    if (_mBluetoothInt[btDevice.Key] <= 0)
+                                    _mBluetoothCountdown[btDevice.Key]--;
+                                    if (_mBluetoothCountdown[btDevice.Key] <= 0)
                                     {
-                                        _mBluetoothInt[btDevice.Key] = 0;
-                                        _mBluetoothInt.Remove(btDevice.Key);
+                                        _mBluetoothCountdown[btDevice.Key] = 0;
+                                        _mBluetoothCountdown.Remove(btDevice.Key);
                                         if (_mBluetoothDevices.ContainsKey(btDevice.Key))
                                         {
                                             invisibilities.Add(btDevice.Key);
@@ -757,13 +757,13 @@ namespace PC_CCDP.ccdp
                                 {
                                     continue;
                                 }
-                                if (!_mBluetoothInt.ContainsKey(btDevice.mac))
+                                if (!_mBluetoothCountdown.ContainsKey(btDevice.mac))
                                 {
-                                    _mBluetoothInt.Add(btDevice.mac, count);
+                                    _mBluetoothCountdown.Add(btDevice.mac, count);
                                 }
                                 else
                                 {
-                                    _mBluetoothInt[btDevice.mac] = count;
+                                    _mBluetoothCountdown[btDevice.mac] = count;
                                 }
                                 if (!_mBluetoothDevices.ContainsKey(btDevice.mac))
                                 {
