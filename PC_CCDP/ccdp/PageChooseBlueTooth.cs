@@ -842,11 +842,11 @@ namespace PC_CCDP.ccdp
                     // accepts an announcement. Status 1 returns before the trim below, leaving the
                     // returned remainder in _mBuffer for the next piece. Any other status ends the
                     // attempt.
-                    var d = Device.QueryBluetoothDeviceConfiguredInfo(_mBuffer);
-                    if (d.isFound)
+                    var configured = Device.QueryBluetoothDeviceConfiguredInfo(_mBuffer);
+                    if (configured.isFound)
                     {
-                        _mBuffer = d.retstring;
-                        switch (d.status)
+                        _mBuffer = configured.retstring;
+                        switch (configured.status)
                         {
                             case 0:
                                 labelStatus.Text = YTextMap.Get(YStrings.Bluetooth.Connecting);
