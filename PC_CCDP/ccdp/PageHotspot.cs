@@ -47,11 +47,8 @@ namespace PC_CCDP.ccdp
         /// </summary>
         private void buttonConfigure_Click(object sender, EventArgs e)
         {
-            string wifiName = "";
-            string wifiPassword = "";
-
-            wifiName = this.textBoxWifiName.Text;
-            wifiPassword = this.textBoxPassword.Text;
+            string wifiName = this.textBoxWifiName.Text;
+            string wifiPassword = this.textBoxPassword.Text;
 
             // The masked placeholder is eight asterisks, so it would pass the length check below.
             // It has to be rejected on its own.
@@ -80,11 +77,8 @@ namespace PC_CCDP.ccdp
 
         private void InitializeOther()
         {
-            string name = "";
-            string password = "";
-            
-            name = DeviceManager.Manager.BlueTooth.GetHotspotName();
-            password = DeviceManager.Manager.BlueTooth.GetHotspotPassword();
+            string name = DeviceManager.Manager.BlueTooth.GetHotspotName();
+            string password = DeviceManager.Manager.BlueTooth.GetHotspotPassword();
             DeviceManager.Manager.BlueTooth.GetHotspotState();
 
             this.textBoxWifiName.Text = name;
