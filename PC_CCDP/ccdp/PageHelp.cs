@@ -62,7 +62,7 @@ namespace PC_CCDP.ccdp
             {
                 return;
             }
-            if (!ParesHelpFile(_mHelpPath))
+            if (!ParseHelpFile(_mHelpPath))
             {
                 _mMainForm.ShowPanel(_mForm, null);
                 return;
@@ -119,7 +119,7 @@ namespace PC_CCDP.ccdp
         {
         }
 
-        private bool ParesHelpFile(string helpPath)
+        private bool ParseHelpFile(string helpPath)
         {
             List<string[]> items = QueryHelpItemsFromFile(helpPath);
             if (items == null || items.Count == 0)
@@ -333,8 +333,8 @@ namespace PC_CCDP.ccdp
                 // server path from it. For example, base "D:/res/web/img/help" with server path
                 // "D:/res/web" gives service "/img/help".
                 string root = _mBaseDirectory.Replace("\\", "/");
-                string wswPath = Resource.GetWebServerPath().Replace("\\","/");
-                string service = root.Replace(wswPath, "");
+                string webServerPath = Resource.GetWebServerPath().Replace("\\","/");
+                string service = root.Replace(webServerPath, "");
                 string url = $@"http://{YCache.Cache.DiagnosisServer.Host}:{YCache.Cache.DiagnosisServer.Port}/CCDPWebServer/";
                 string rc = Path.Combine(service, name);
                 rc = rc.Replace("\\", "/");

@@ -76,16 +76,16 @@ namespace PC_CCDP.ccdp
             String jsonStr = reader.ReadToEnd();
             response.Close();
             JsonObject json = new JsonObject(jsonStr);
-            string statuss = json.Get("status");
+            string status = json.Get("status");
             // "error", "nothing" and any unknown status leave the previous result on screen.
-            if (statuss == "error") {
+            if (status == "error") {
                 return;
             }
-            else if(statuss == "nothing")
+            else if(status == "nothing")
             {
                 return;
             }
-            else if(statuss == "ok")
+            else if(status == "ok")
             {
                 //显示查询到的车辆基础信息
                 List<JsonItem> jiList = json.GetArray("content");
