@@ -49,7 +49,7 @@ namespace PC_CCDP.ccdp
         /// <summary>
         /// MAC to the number of further counted lists it may be missing from before removal.
         /// </summary>
-        private readonly Dictionary<string, int> _mBluetoothInt = new Dictionary<string, int>();
+        private readonly Dictionary<string, int> _mBluetoothCountdown = new Dictionary<string, int>();
         private string _mBuffer;
         private Timer _mTimerTaskScan;
         private Timer _mTimerTaskScanWait;
@@ -449,15 +449,15 @@ namespace PC_CCDP.ccdp
         /// </summary>
         private void buttonWifi_Click(object sender, EventArgs e)
         {
-            var mac = DeviceManager.Manager.BlueTooth.QueryWifiName();
-            if (string.IsNullOrEmpty(mac))
+            var wifiList = DeviceManager.Manager.BlueTooth.QueryWifiName();
+            if (string.IsNullOrEmpty(wifiList))
             {
                 YMessageBox.ShowInformation(YTextMap.Get(YStrings.Bluetooth.ManualWifi));
                 return;
             }
             try
             {
-                var status = Wifi.GetWifiStatus(mac);
+                var status = Wifi.GetWifiStatus(wifiList);
                 switch (status)
                 {
                     case "error":
@@ -465,7 +465,7 @@ namespace PC_CCDP.ccdp
                         YMessageBox.ShowInformation(YTextMap.Get(YStrings.Bluetooth.ManualWifi));
                         break;
                     case "ok":
-                        var connected = Wifi.GetWifiConnectedInfo(mac);
+                        var connected = Wifi.GetWifiConnectedInfo(wifiList);
                         if (!string.IsNullOrEmpty(connected))
                         {
                             textBoxWifiName.Text = connected;
@@ -718,13 +718,13 @@ namespace PC_CCDP.ccdp
                                 // list that lacks it takes one off. A device seen once and then
                                 // missing from three lists goes 3, 2, 1, 0 and is dropped. One
                                 // more sighting resets it to 3.
-                                if (!found && _mBluetoothInt.ContainsKey(btDevice.Key))
+                                if (!found && _mBluetoothCountdown.ContainsKey(btDevice.Key))
                                 {
-                                    _mBluetoothInt[btDevice.Key]--;
-                                    if (_mBluetoothInt[btDevice.Key] <= 0)
+                                    _mBluetoothCountdown[btDevice.Key]--;
+                                    if (_mBluetoothCountdown[btDevice.Key] <= 0)
                                     {
-                                        _mBluetoothInt[btDevice.Key] = 0;
-                                        _mBluetoothInt.Remove(btDevice.Key);
+                                        _mBluetoothCountdown[btDevice.Key] = 0;
+                                        _mBluetoothCountdown.Remove(btDevice.Key);
                                         if (_mBluetoothDevices.ContainsKey(btDevice.Key))
                                         {
                                             invisibilities.Add(btDevice.Key);
@@ -757,13 +757,13 @@ namespace PC_CCDP.ccdp
                                 {
                                     continue;
                                 }
-                                if (!_mBluetoothInt.ContainsKey(btDevice.mac))
+                                if (!_mBluetoothCountdown.ContainsKey(btDevice.mac))
                                 {
-                                    _mBluetoothInt.Add(btDevice.mac, count);
+                                    _mBluetoothCountdown.Add(btDevice.mac, count);
                                 }
                                 else
                                 {
-                                    _mBluetoothInt[btDevice.mac] = count;
+                                    _mBluetoothCountdown[btDevice.mac] = count;
                                 }
                                 if (!_mBluetoothDevices.ContainsKey(btDevice.mac))
                                 {
@@ -842,11 +842,11 @@ namespace PC_CCDP.ccdp
                     // accepts an announcement. Status 1 returns before the trim below, leaving the
                     // returned remainder in _mBuffer for the next piece. Any other status ends the
                     // attempt.
-                    var d = Device.QueryBluetoothDeviceConfiguredInfo(_mBuffer);
-                    if (d.isFound)
+                    var configured = Device.QueryBluetoothDeviceConfiguredInfo(_mBuffer);
+                    if (configured.isFound)
                     {
-                        _mBuffer = d.retstring;
-                        switch (d.status)
+                        _mBuffer = configured.retstring;
+                        switch (configured.status)
                         {
                             case 0:
                                 labelStatus.Text = YTextMap.Get(YStrings.Bluetooth.Connecting);

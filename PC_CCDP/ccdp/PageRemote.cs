@@ -71,11 +71,10 @@ namespace PC_CCDP.ccdp
 
             public bool Expire()
             {
-                var time1 = this.Time;
-                var time2 = new TimeSpan(DateTime.Now.Ticks);
-                var time3 = new TimeSpan(this.Time.Ticks);
-                var result = time2.Subtract(time3);
-                if (result.TotalSeconds > 10)
+                var now = new TimeSpan(DateTime.Now.Ticks);
+                var lastSeen = new TimeSpan(this.Time.Ticks);
+                var elapsed = now.Subtract(lastSeen);
+                if (elapsed.TotalSeconds > 10)
                 {
                     return true;
                 }
@@ -192,7 +191,7 @@ namespace PC_CCDP.ccdp
             }
             if (what == WhatDetect)
             {
-                HandleDetec((string)param[0], (IPEndPoint)param[1]);
+                HandleDetect((string)param[0], (IPEndPoint)param[1]);
             }
             else if (what == WhatConnect)
             {
@@ -255,7 +254,7 @@ namespace PC_CCDP.ccdp
             }
         }
 
-        private void HandleDetec(string message, IPEndPoint endpoint)
+        private void HandleDetect(string message, IPEndPoint endpoint)
         {
             // Any detector reply hides the scanning layer, even one that is not a "search" reply.
             _mLayer.HideOpaqueLayer(0, false);
