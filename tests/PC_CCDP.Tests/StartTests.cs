@@ -640,8 +640,11 @@ namespace PC_CCDP.Tests
                 File.Delete(licence);
                 frame.ShowPanel(MainFrame.PageBusinessAntisteel, new Dictionary<string, object> { { "module", "ATmatch" }, { "carType", "T" }, { "pub", "pub.txt" },
                     { "lic", licence }, { "dev", dev }, { "emu", "1" } });
-                ((FormAntiSteel)Shown(frame)).InitializeDevice();
+                // The device starts once the page's licence thread has shown its own last status, which would
+                // otherwise overwrite the box's
                 ToolStripItem status = Find<StatusStrip>(Shown(frame)).Items["statusWhat"];
+                PagesTests.PumpUntil(() => status.Text == "emu test mode...");
+                ((FormAntiSteel)Shown(frame)).InitializeDevice();
                 PagesTests.PumpUntil(() => status.Text == YTextMap.Get(YStrings.Diagniosis.LoadProgram) + "打开授权文件失败");
             }
         }
